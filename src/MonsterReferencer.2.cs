@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Assets.SimpleZoneGenerator.Scripts;
 
 public partial class MonsterReferencer : MonoBehaviour {
 	/// <summary>

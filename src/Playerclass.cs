@@ -514,8 +514,8 @@ public class Playerclass {
     /// out-of-range id pads plspelllevels with zeros and returns 0. plspellincrementallearnings is
     /// not padded here.
     /// </summary>
-    public int what_is_spell_prof (int spellid, bool include_insignia) {
-        bool include = true;
+    public int what_is_spell_prof (int spellid, bool include_insignia = true, bool USE_ONLY_INNER_BONUS = false) {
+        bool include = !USE_ONLY_INNER_BONUS;
         int returngood = 0;
         if (this.plspelllevels.Count > spellid) {
             returngood = this.plspelllevels [spellid];
@@ -770,8 +770,8 @@ public class Playerclass {
     /// <summary>
     /// Out-of-range ids pad all three skill lists together, so they stay the same length.
     /// </summary>
-    public int what_is_skill_prof (int skillid, bool include_insignia) {
-        bool include = true;
+    public int what_is_skill_prof (int skillid, bool include_insignia = true, bool USE_ONLY_INNER_BONUS = false) {
+        bool include = !USE_ONLY_INNER_BONUS;
         int returngood = 0;
         if (this.plskilllevels.Count > skillid) {
             returngood = this.plskilllevels [skillid];

@@ -367,7 +367,7 @@ public class XML_Parser : MonoBehaviour {
 	//tag checkers
 	/////////////////////////////////////
 	//levelmaps!
-	public Dictionary<int, created_rdm_mapClass> check_tag_and_read_randommaps(string thetag, bool progress_file_tag_counter_twice)
+	public Dictionary<int, created_rdm_mapClass> check_tag_and_read_randommaps(string thetag, bool progress_file_tag_counter_twice = true)
 	{
 		Dictionary<int, created_rdm_mapClass> result = new Dictionary<int, created_rdm_mapClass>();
 
@@ -457,7 +457,7 @@ public class XML_Parser : MonoBehaviour {
 		return result;
 	}
 	
-	public Dictionary<string, List<Itemclass>> check_tag_and_read_shopdata(string thetag, bool progress_file_tag_counter_twice)
+	public Dictionary<string, List<Itemclass>> check_tag_and_read_shopdata(string thetag, bool progress_file_tag_counter_twice = true)
 	{
 		Dictionary<string, List<Itemclass>> result = new Dictionary<string, List<Itemclass>>();
 		// This holds the last-visit numbers read alongside the shop stock. It is rebuilt on each
@@ -541,7 +541,7 @@ public class XML_Parser : MonoBehaviour {
 		return result;
 	}
 
-	public List<Itemclass> check_tag_and_read_itemclasslist(string thetag, bool progress_file_tag_counter_twice)
+	public List<Itemclass> check_tag_and_read_itemclasslist(string thetag, bool progress_file_tag_counter_twice = true)
 	{
 		List<Itemclass> result = new List<Itemclass>();
 		if (static_stringparts.Length > file_tag_counter)
@@ -590,7 +590,7 @@ public class XML_Parser : MonoBehaviour {
 		return result;
 	}
 
-	public List<quickaction> check_tag_and_read_quickactionlist(string thetag, bool progress_file_tag_counter_twice)
+	public List<quickaction> check_tag_and_read_quickactionlist(string thetag, bool progress_file_tag_counter_twice = true)
 	{
 		List<quickaction> result = new List<quickaction>();
 		if (static_stringparts.Length > file_tag_counter)
@@ -659,7 +659,7 @@ public class XML_Parser : MonoBehaviour {
 		return result;
 	}
 	
-	public int check_tag_and_read_int(string thetag, bool progress_file_tag_counter_twice)
+	public int check_tag_and_read_int(string thetag, bool progress_file_tag_counter_twice = true)
 	{
 		// A missing or unparsable int returns 0. A tag that does not match is only logged and does
 		// not set any_error.
@@ -704,7 +704,7 @@ public class XML_Parser : MonoBehaviour {
 	}
 	
 	//read one bool. expects the bool is just written down fully as string TRUE or FALSE. Is case-insensitive!
-	public bool check_tag_and_read_bool(string thetag, bool progress_file_tag_counter_twice)
+	public bool check_tag_and_read_bool(string thetag, bool progress_file_tag_counter_twice = true)
 	{
 		bool result = false;
 		if (static_stringparts.Length > file_tag_counter)
@@ -749,7 +749,7 @@ public class XML_Parser : MonoBehaviour {
 		return result;
 	}
 	
-	public string check_tag_and_return_string(string thetag, bool progress_file_tag_counter_twice)
+	public string check_tag_and_return_string(string thetag, bool progress_file_tag_counter_twice = true)
 	{
 		// "invalid" is returned when the tag or its value is missing.
 		string result = "invalid";
@@ -783,7 +783,7 @@ public class XML_Parser : MonoBehaviour {
 		return result;
 	}
 	
-	public List<string> check_tag_and_read_stringlist(string thetag, bool progress_file_tag_counter_twice)
+	public List<string> check_tag_and_read_stringlist(string thetag, bool progress_file_tag_counter_twice = true)
 	{
 		List<string> result = new List<string>();
 		if (static_stringparts.Length > file_tag_counter)
@@ -830,7 +830,7 @@ public class XML_Parser : MonoBehaviour {
 		return result;
 	}
 	
-	public List<List<string>> check_tag_and_read_2dim_stringlist(string thetag, bool progress_file_tag_counter_twice)
+	public List<List<string>> check_tag_and_read_2dim_stringlist(string thetag, bool progress_file_tag_counter_twice = true)
 	{
 		List<List<string>> result = new List<List<string>>();
 		if (static_stringparts.Length > file_tag_counter)
@@ -886,7 +886,7 @@ public class XML_Parser : MonoBehaviour {
 		return result;
 	}
 	
-	public List<List<int>> check_tag_and_read_2dim_intlist(string thetag, bool progress_file_tag_counter_twice)
+	public List<List<int>> check_tag_and_read_2dim_intlist(string thetag, bool progress_file_tag_counter_twice = true)
 	{
 		List<List<int>> result = new List<List<int>>();
 		if (static_stringparts.Length > file_tag_counter)
@@ -949,7 +949,7 @@ public class XML_Parser : MonoBehaviour {
 		return result;
 	}
 	
-	public List<int> check_tag_and_read_intlist(string thetag, bool progress_file_tag_counter_twice)
+	public List<int> check_tag_and_read_intlist(string thetag, bool progress_file_tag_counter_twice = true)
 	{
 		List<int> result = new List<int>();
 		if (static_stringparts.Length > file_tag_counter)
@@ -1004,7 +1004,7 @@ public class XML_Parser : MonoBehaviour {
 		return result;
 	}
 	
-	public List<List<List<bool>>> check_tag_and_read_3dim_boollist(string thetag, bool progress_file_tag_counter_twice)
+	public List<List<List<bool>>> check_tag_and_read_3dim_boollist(string thetag, bool progress_file_tag_counter_twice = true)
 	{
 		List<List<List<bool>>> result = new List<List<List<bool>>>(); 
 		if (static_stringparts.Length > file_tag_counter)
@@ -1080,7 +1080,7 @@ public class XML_Parser : MonoBehaviour {
 		return result;
 	}
 	
-	public List<bool> check_tag_and_read_boollist(string thetag, bool progress_file_tag_counter_twice)
+	public List<bool> check_tag_and_read_boollist(string thetag, bool progress_file_tag_counter_twice = true)
 	{
 		List<bool> result = new List<bool>();
 		if (static_stringparts.Length > file_tag_counter)

@@ -1,0 +1,515 @@
+// The host's part of the game: builds the scene that the Unity scene file would hold (JOBS.md Part 2),
+// fills the public fields as the scene would, runs frames and carries out typed commands.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using SpriteTile;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class SceneHost
+{
+	public const float frame_time = 1f / 30f;
+
+	// Root objects and their components, in the order of JOBS.md 2.1. A class that is not in the
+	// build yet is left out.
+	static readonly string[][] roots =
+	{
+		new[] { "SceneMgr", "SceneManagement", "MusicMgr", "MainMenuHandler", "PopupManager", "CreditsHandler", "HelpHandler",
+			"OptionsHandler", "CharCreationHandler", "InventoryScreenHandler", "NPCScreenHandler", "FightSceneManagement", "CinematicsManager" },
+		new[] { "DM", "SaveLoadScript", "Gamedata", "ImageReferencer", "MapData", "SpellReferencer", "ItemCreator", "TileParameters",
+			"NPCReferencer", "WeaponactionsReferencer", "MonsterReferencer", "RdmDgnCreator", "DataValidator", "DgnBuilder", "NameReferencer",
+			"ItemReferencer", "SkillReferencer", "QuestReferencer", "DgnRoomReferencer", "DgnTypeReferencer", "WikiManager", "InsigniaCreator" },
+		new[] { "WorldMgr", "WorldInput", "line_of_sight_script", "LogViewManager" },
+		new[] { "TheCamera", "CameraScript" },
+	};
+
+	static readonly Dictionary<string, string> root_aliases = new Dictionary<string, string>
+	{
+		{ "DM", "DM" }, { "SceneMgr", "SceneMgr" }, { "Scene_Manager", "SceneMgr" }, { "SceneMGr", "SceneMgr" },
+		{ "WorldMgr", "WorldMgr" }, { "WorldViewMgr", "WorldMgr" }, { "TheCamera", "TheCamera" },
+	};
+
+	// The canvas each screen's objects live under (JOBS.md 2.2-2.3).
+	static readonly Dictionary<string, string> canvas_of = new Dictionary<string, string>
+	{
+		{ "SceneManagement", "MainmenuCanvas" }, { "MainMenuHandler", "MainmenuCanvas" }, { "PopupManager", "PopupCanvas" },
+		{ "CreditsHandler", "CreditsCanvas" }, { "HelpHandler", "HelpCanvas" }, { "OptionsHandler", "OptionsCanvas" },
+		{ "CharCreationHandler", "CharGenCanvas" }, { "InventoryScreenHandler", "InventoryCanvas" }, { "NPCScreenHandler", "NPCCanvas" },
+		{ "FightSceneManagement", "FightCanvas" }, { "CinematicsManager", "CinematicCanvas" }, { "WorldInput", "MapCanvas" },
+		{ "line_of_sight_script", "MapCanvas" }, { "LogViewManager", "MapCanvas" },
+	};
+
+	// SceneManagement's load-screen objects that must stay visible while the main menu canvas is off.
+	static readonly Dictionary<string, string> load_screen_parents = new Dictionary<string, string>
+	{
+		{ "InitLoadScreen", null }, { "InitText", "InitLoadScreen" }, { "HiddenFosterParent", null }, { "PreLoadFontsTextField", "HiddenFosterParent" },
+	};
+
+	// Element counts of the scene's lists (JOBS.md 2.4); "*" stands for any component.
+	static readonly Dictionary<string, int> list_counts = parse_counts(
+		"MainMenuHandler.gameslotbuttons=3 gameslotbuttontexts=3 gameslotlocationtexts=3 Backupnamelabels=4 BackupSlotRestoreBtns=4 " +
+		"gameslot_player0_pics=3 gameslot_player1_pics=3 gameslot_player2_pics=3 gameslot_player3_pics=3 gameslot_player4_pics=3 gameslot_player5_pics=3 " +
+		"gameslot_player0_texts=3 gameslot_player1_texts=3 gameslot_player2_texts=3 gameslot_player3_texts=3 gameslot_player4_texts=3 gameslot_player5_texts=3 " +
+		"CharCreationHandler.ClassChoiceBtns=9 ClassChoiceTicks=9 ClassChoiceRedcrosses=9 FeatChoiceBtns=4 FeatChoiceTicks=4 FeatChoiceRedcrosses=4 " +
+		"FeatHeaderTexts=4 FeatDetailTexts=4 MemberPics=6 MemberNameTexts=6 SlotUPBtns=6 SlotDownBtns=6 SlotDeleteBtns=6 " +
+		"OptionsHandler.Optionspanels=9 CandidateNameTextField=6 CandidatePic=6 FemaleEnableBtn=6 FemaleDisableBtn=6 ClassPicPlusBtn=6 ClassPicMinusBtn=6 Partypos_tiles=25 " +
+		"HelpHandler.HelpPages=76 " +
+		"NPCScreenHandler.FollowonBtns=4 FollowonBtnTexts=4 CategoryBtns=4 QuestionBtns=9 QuestionBtnTexts=9 TrainedSkillImages=3 playerpics=6 playeroverlaypics=6 " +
+		"WorldInput.RestChoiceBtns=6 RestChoiceTickmarks=6 RestChoiceRedCrosses=6 RestChoiceTexts=4 MultiChoiceBtns=9 MultiChoiceImages=9 FightLabels=4 " +
+		"playerpicsBtn=6 playeroverlaypics=6 playeroverlaypics2=6 playerhpbar=6 playerspbar=6 ChooseMapSpellPlayerpics=6 ChooseMapSpellPlayerdeathoverlay=6 " +
+		"ChooseMapSpellPlayerdeathoverlay2=6 ChooseMapSpellPlusBtns=6 ChooseMapSpellMinusBtns=6 Player0_mapspellBtns=6 Player1_mapspellBtns=6 Player2_mapspellBtns=6 " +
+		"Player3_mapspellBtns=6 Player4_mapspellBtns=6 Player5_mapspellBtns=6 Player0_mapspellPics=6 Player1_mapspellPics=6 Player2_mapspellPics=6 Player3_mapspellPics=6 " +
+		"Player4_mapspellPics=6 Player5_mapspellPics=6 Player0_mapspellLevel=6 Player1_mapspellLevel=6 Player2_mapspellLevel=6 Player3_mapspellLevel=6 Player4_mapspellLevel=6 " +
+		"Player5_mapspellLevel=6 Player0_mapspellCharges=6 Player1_mapspellCharges=6 Player2_mapspellCharges=6 Player3_mapspellCharges=6 Player4_mapspellCharges=6 " +
+		"Player5_mapspellCharges=6 ChoosableMapSpellTargetPlayerPic=6 ChoosableMapSpellTargetPlayerdeathoverlay=6 ChoosableMapSpellTargetPlayerdeathoverlay2=6 " +
+		"ChoosableMapSpellTargetPlayerText=6 duration_bars=14 " +
+		"FightSceneManagement.FightSpellLabels=12 MontypePanels=4 MontypePanelPics=4 MontypePanelCount=4 MontypePanelNames=4 MontypePanelKnowledgeText=4 " +
+		"QuickActionButtons=9 QuickActionImages=9 QuickActionLeveloverlays=9 QuickActionRechargeoverlays=9 pl_auto_ON_sign=6 pl_auto_OFF_sign=6 hpbar_players=6 " +
+		"spbar_players=6 playerpics=6 overlay_poison=6 overlay_cold=6 overlay_bleeding=6 overlay_sleep=6 overlay_stun=6 overlay_paralyse=6 overlay_death=6 " +
+		"overlay_deathdouble=6 overlay_highlight=6 overlay_fledtext=6 overlaytexts=6 FightResult_playerpics=6 FightResult_exptext=6 FightResult_leveltext=6 " +
+		"FightResult_gainedleveltext=6 FightResult_gainedspellskilltext=6 FightHelpQAImages=9 FightHelpQANames=9 FightHelpQAShortDescriptions=9 " +
+		"PlayerStatsImages=6 PlayerStatsHitTries=6 PlayerStatsHitSuccess=6 PlayerStatsAvgDam=6 PlayerStatsDirectKills=6 PlayerStatsSpellsCast=6 " +
+		"PlayerStatsSkillsUsed=6 PlayerStatsTotalDam=6 PlayerStatsDamTaken=6 AutoTactics_playerhighlights=6 AutoTactics_playerimages=6 " +
+		"FightTextObjects=20 FightProjectileObjects=20 " +
+		"InventoryScreenHandler.playerpics=6 playeroverlaypics=6 QAplayerpics=6 QAplayeroverlaypics=6 QABtnImages=9 SpellBooks=9 SpellSkillslot_image=8 " +
+		"SpellSkillslot_text=8 WeaponActionChoiceBtns=8 WeaponActionNames=8 WeaponActionPanels=8 WeaponActionRedcrossImages=8 WeaponActionTexts=8 " +
+		"WeaponActionTickedImages=8 CompareEquals=10 CompareLeftPlusses=10 CompareLeftTexts=10 CompareResultPanels=10 CompareRightPlusses=10 CompareRightTexts=10 " +
+		"equipmentslot_pics=12 equipmentslot_blankpics=12 equipmentslot_frames=12 invstash_slot_pics=16 invstash_frame_pics=16 lootslot_pics=12 lootslot_frames=12 " +
+		"shopslot_pics=8 shopslot_frames=8 " +
+		"MusicMgr.Sounds=40 MusicPieces_functions_and_menues=4 MusicPieces_ambience=12 MissSounds=2 PhysHitSounds=2 Soundplayers=8");
+
+	// Components the scene puts on the elements of a list (JOBS.md 2.2, 2.4).
+	static readonly Dictionary<string, string> element_components = new Dictionary<string, string>
+	{
+		{ "FightTextObjects", "FightTextBehaviour" }, { "overlaytexts", "FightTextBehaviour" }, { "FightProjectileObjects", "FightProjectileBehaviour" },
+	};
+
+	// Components the scene puts on single objects (JOBS.md 2.2).
+	static readonly Dictionary<string, string> object_components = new Dictionary<string, string>
+	{
+		{ "SpellChoiceWarningLabel", "TextFade" }, { "SpellChoiceTargetWarningLabel", "TextFade" }, { "SpellBookNameLabel", "TextFade" },
+		{ "FightmessageChoice_TopText", "TextFlashing" }, { "FightmessageChoice_BottomText", "TextFlashing" },
+		{ "Particles_gold_fromparty_to_shop", "ParticleSystem" }, { "Particles_gold_fromshop_to_party", "ParticleSystem" }, { "Particles_gold_shopspecial", "ParticleSystem" },
+	};
+
+	// Value settings (JOBS.md Part 3), for a headless host.
+	static readonly Dictionary<string, object> value_settings = new Dictionary<string, object>
+	{
+		{ "SceneManagement.Initstepdelay", 0f }, { "FightSceneManagement.arena_min_width", 18 }, { "FightSceneManagement.arena_min_height", 12 },
+		{ "FightSceneManagement.restriction_FightTexts", 20 }, { "FightSceneManagement.alternative_HPregeneration_factor_players", 1f },
+		{ "FightSceneManagement.alternative_HPregeneration_factor_monsters", 1f }, { "MusicMgr.restriction_soundplayers", 8 },
+		{ "DgnBuilder.min_setid", 0 }, { "DgnBuilder.max_setid", 13 }, { "DgnBuilder.min_tileid", 0 }, { "DgnBuilder.max_tileid", 399 },
+		{ "SaveLoadScript.DoC_version", "1.0" },
+	};
+
+	const int default_sprite_count = 400;
+
+	static Dictionary<string, int> parse_counts(string spec)
+	{
+		Dictionary<string, int> counts = new Dictionary<string, int>();
+		string component = "*";
+		foreach (string word in spec.Split(' ', StringSplitOptions.RemoveEmptyEntries))
+		{
+			string[] kv = word.Split('=');
+			string key = kv[0];
+			int dot = key.IndexOf('.');
+			if (dot >= 0) { component = key.Substring(0, dot); key = key.Substring(dot + 1); }
+			counts[component + "." + key] = int.Parse(kv[1]);
+		}
+		return counts;
+	}
+
+	public readonly Dictionary<string, GameObject> root_objects = new Dictionary<string, GameObject>();
+	readonly Dictionary<string, GameObject> canvases = new Dictionary<string, GameObject>();
+	readonly Dictionary<string, GameObject> made = new Dictionary<string, GameObject>();
+	readonly Assembly game = Assembly.Load("Game");
+	readonly TextWriter output;
+	readonly List<string> errors = new List<string>();
+	readonly string levels_dir = Path.Combine(AppContext.BaseDirectory, "levels");
+	Dictionary<string, string> last_texts = new Dictionary<string, string>();
+
+	public SceneHost(string data_dir, int? seed, TextWriter output)
+	{
+		this.output = output ?? TextWriter.Null;
+		EngineLoop.Reset();
+		Application.persistentDataPath = data_dir;
+		Directory.CreateDirectory(data_dir);
+		PreviewLabs.PlayerPrefs.Reload();
+		if (seed.HasValue) UnityEngine.Random.InitState(seed.Value);
+		Debug.error_logged += errors.Add;
+		build_scene();
+	}
+
+	public Type game_type(string name) { return game.GetType(name); }
+
+	public Component component(string type_name)
+	{
+		Type t = game_type(type_name) ?? typeof(Camera).Assembly.GetType("UnityEngine." + type_name);
+		if (t == null) return null;
+		foreach (GameObject go in all_objects(false))
+			foreach (Component c in go.GetComponents())
+				if (t.IsInstanceOfType(c)) return c;
+		return null;
+	}
+
+	public T get<T>() where T : Component { return (T)component(typeof(T).Name); }
+
+	// ---------------------------------------------------------------- the scene
+
+	void build_scene()
+	{
+		foreach (string[] r in roots)
+		{
+			GameObject go = new GameObject(r[0]);
+			root_objects[r[0]] = go;
+			if (r[0] == "TheCamera") { go.AddComponent<Camera>(); Camera.main = go.GetComponent<Camera>(); }
+			for (int i = 1; i < r.Length; i++)
+			{
+				Type t = game_type(r[i]);
+				if (t != null) go.AddComponent(t);
+			}
+		}
+		foreach (string name in canvas_of.Values.Distinct().Concat(new[] { "WoodenbackgroundCanvas" }))
+			canvases[name] = new GameObject(name);
+		foreach (GameObject root in root_objects.Values.ToList())
+			foreach (Component c in root.GetComponents())
+				if (c is MonoBehaviour mb && mb.GetType().Assembly == game) fill_fields(mb);
+	}
+
+	GameObject canvas_for(MonoBehaviour mb)
+	{
+		for (Type t = mb.GetType(); t != null; t = t.BaseType)
+			if (canvas_of.TryGetValue(t.Name, out string c)) return canvases[c];
+		return mb.gameObject;
+	}
+
+	GameObject scene_object(MonoBehaviour mb, string name)
+	{
+		if (canvases.TryGetValue(name, out GameObject canvas)) return canvas;
+		if (mb.GetType().Name == "SceneManagement" && load_screen_parents.TryGetValue(name, out string parent_name))
+		{
+			if (!made.TryGetValue(name, out GameObject ls))
+			{
+				ls = new GameObject(name);
+				if (parent_name != null) ls.transform.SetParent(scene_object(mb, parent_name).transform);
+				made[name] = ls;
+			}
+			return ls;
+		}
+		GameObject parent = canvas_for(mb);
+		string key = parent.name + "/" + name;
+		if (!made.TryGetValue(key, out GameObject go))
+		{
+			go = new GameObject(name);
+			go.transform.SetParent(parent.transform);
+			if (object_components.TryGetValue(name, out string comp)) attach(go, comp);
+			made[key] = go;
+		}
+		return go;
+	}
+
+	void attach(GameObject go, string type_name)
+	{
+		Type t = game_type(type_name) ?? typeof(Camera).Assembly.GetType("UnityEngine." + type_name);
+		if (t != null && go.GetComponents().All(c => !t.IsInstanceOfType(c))) go.AddComponent(t);
+	}
+
+	static bool is_unity_object(Type t) { return typeof(UnityEngine.Object).IsAssignableFrom(t); }
+
+	void fill_fields(MonoBehaviour mb)
+	{
+		Type type = mb.GetType();
+		foreach (FieldInfo f in type.GetFields(BindingFlags.Public | BindingFlags.Instance))
+		{
+			Type ft = f.FieldType;
+			bool hidden = f.GetCustomAttribute<HideInInspector>() != null;
+			string setting = f.DeclaringType.Name + "." + f.Name;
+			if (value_settings.TryGetValue(setting, out object v)) { f.SetValue(mb, Convert.ChangeType(v, ft, CultureInfo.InvariantCulture)); continue; }
+			if (is_unity_object(ft))
+			{
+				if (hidden) continue;
+				object value = single_value(mb, f.Name, ft);
+				if (value != null) f.SetValue(mb, value);
+			}
+			else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
+			{
+				if (f.GetValue(mb) != null) continue;
+				Type et = ft.GetGenericArguments()[0];
+				IList list = (IList)Activator.CreateInstance(ft);
+				if (is_unity_object(et) && !hidden) fill_list(mb, f.Name, et, list);
+				if (!(et.IsGenericType && et.GetGenericTypeDefinition() == typeof(List<>))) f.SetValue(mb, list);
+			}
+			else if (ft == typeof(string) && f.GetValue(mb) == null) f.SetValue(mb, "");
+		}
+	}
+
+	object single_value(MonoBehaviour mb, string name, Type ft)
+	{
+		if (ft == typeof(Sprite)) return new Sprite(name);
+		if (ft == typeof(AudioClip)) return new AudioClip(name);
+		if (ft == typeof(TextAsset)) return level(name);
+		if (root_aliases.TryGetValue(name, out string root))
+		{
+			GameObject r = root_objects[root];
+			if (ft == typeof(GameObject)) return r;
+			return r.GetComponents().FirstOrDefault(c => ft.IsInstanceOfType(c));
+		}
+		if (ft.Assembly == game) return null;  // a behaviour that the code itself hands on
+		GameObject go = scene_object(mb, name);
+		if (ft == typeof(GameObject)) return go;
+		if (ft == typeof(Transform) || ft == typeof(RectTransform)) return go.transform;
+		return go.GetComponents().FirstOrDefault(c => ft.IsInstanceOfType(c)) ?? go.AddComponent(ft);
+	}
+
+	void fill_list(MonoBehaviour mb, string name, Type et, IList list)
+	{
+		string type_name = mb.GetType().Name;
+		if (et == typeof(TextAsset)) { foreach (TextAsset t in levels()) list.Add(t); return; }
+		int count;
+		if (!list_counts.TryGetValue(type_name + "." + name, out count) && !list_counts.TryGetValue("*." + name, out count))
+			count = (et == typeof(Sprite) || et == typeof(AudioClip)) ? default_sprite_count : 0;
+		if (et == typeof(Sprite)) { for (int i = 0; i < count; i++) list.Add(new Sprite(name + "_" + i)); return; }
+		if (et == typeof(AudioClip)) { for (int i = 0; i < count; i++) list.Add(new AudioClip(name + "_" + i)); return; }
+		GameObject holder = scene_object(mb, name);
+		for (int i = 0; i < count; i++)
+		{
+			GameObject go = holder.transform.GetChild(i).gameObject;
+			go.name = name + "_" + i;
+			if (element_components.TryGetValue(name, out string comp)) attach(go, comp);
+			if (et == typeof(GameObject)) list.Add(go);
+			else if (et == typeof(Transform) || et == typeof(RectTransform)) list.Add(go.transform);
+			else list.Add(go.GetComponents().FirstOrDefault(c => et.IsInstanceOfType(c)) ?? go.AddComponent(et));
+		}
+	}
+
+	// ---------------------------------------------------------------- level files
+
+	TextAsset level(string name)
+	{
+		string path = Path.Combine(levels_dir, name + ".txt");
+		return File.Exists(path) ? TextAsset.FromFile(path) : null;
+	}
+
+	// WorldInput.the_levels is indexed by map id: map_<id>.txt; an id without a file holds null.
+	List<TextAsset> levels()
+	{
+		List<TextAsset> list = new List<TextAsset>();
+		if (!Directory.Exists(levels_dir)) return list;
+		foreach (string path in Directory.GetFiles(levels_dir, "map_*.txt"))
+		{
+			int id = int.Parse(Path.GetFileNameWithoutExtension(path).Substring(4));
+			while (list.Count <= id) list.Add(null);
+			list[id] = TextAsset.FromFile(path);
+		}
+		return list;
+	}
+
+	// ---------------------------------------------------------------- running
+
+	public void Frames(float seconds)
+	{
+		int n = Math.Max(1, (int)Math.Round(seconds / frame_time));
+		for (int i = 0; i < n; i++) EngineLoop.Frame(frame_time);
+	}
+
+	// Runs frames until the boot has reached the main menu (or gives up after 30 s of game time),
+	// printing what changes on the way.
+	public void Boot()
+	{
+		last_texts = texts();
+		Component sm = component("SceneManagement");
+		BindingFlags any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+		for (int i = 0; i < 900; i++)
+		{
+			EngineLoop.Frame(frame_time);
+			report();
+			if (sm == null) { if (i > 30) break; continue; }
+			if ((bool)sm.GetType().GetField("initiated", any).GetValue(sm) && (int)sm.GetType().GetField("nextstep", any).GetValue(sm) == -1
+				&& !(bool)sm.GetType().GetField("inittextneedstobehidden", any).GetValue(sm)) break;
+		}
+		report();
+	}
+
+	public void Quit()
+	{
+		EngineLoop.Quit();
+		PreviewLabs.PlayerPrefs.Flush();
+	}
+
+	public void Command(string line)
+	{
+		string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		try
+		{
+			switch (w[0])
+			{
+			case "click": click(w[1], w.Skip(2).ToArray()); break;
+			case "type": find_object(w[1]).GetComponent<InputField>().text = rest(line, 2); break;
+			case "slide": find_object(w[1]).GetComponent<Slider>().value = float.Parse(w[2], CultureInfo.InvariantCulture); break;
+			case "tap": tap(int.Parse(w[1]), int.Parse(w[2])); break;
+			case "wait": Frames(float.Parse(w[1], CultureInfo.InvariantCulture)); break;
+			case "screen": screen(); return;
+			default: output.WriteLine("unknown command: " + w[0]); return;
+			}
+		}
+		catch (Exception e)
+		{
+			if (e is TargetInvocationException tie && tie.InnerException != null) e = tie.InnerException;
+			output.WriteLine("EXCEPTION: " + e.GetType().Name + ": " + e.Message);
+			output.WriteLine(e.StackTrace);
+		}
+		Frames(1f);
+		report();
+	}
+
+	static string rest(string line, int words)
+	{
+		string s = line.TrimStart();
+		for (int i = 0; i < words; i++)
+		{
+			int sp = s.IndexOf(' ');
+			s = sp < 0 ? "" : s.Substring(sp + 1).TrimStart();
+		}
+		return s;
+	}
+
+	void click(string target, string[] args)
+	{
+		int dot = target.IndexOf('.');
+		Component c = component(target.Substring(0, dot));
+		if (c == null) throw new ArgumentException("no component " + target.Substring(0, dot) + " in the scene");
+		string method = target.Substring(dot + 1);
+		MethodInfo m = c.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
+			.FirstOrDefault(mi => mi.Name == method && mi.GetParameters().Length == args.Length);
+		if (m == null) throw new ArgumentException("no public method " + target + " with " + args.Length + " arguments");
+		ParameterInfo[] ps = m.GetParameters();
+		object[] values = new object[args.Length];
+		for (int i = 0; i < args.Length; i++)
+			values[i] = ps[i].ParameterType.IsEnum ? Enum.Parse(ps[i].ParameterType, args[i])
+				: Convert.ChangeType(args[i], ps[i].ParameterType, CultureInfo.InvariantCulture);
+		m.Invoke(c, values);
+	}
+
+	public void tap(int x, int y)
+	{
+		Vector3 s = Camera.main.WorldToScreenPoint(Tile.MapToWorldPosition(new Int2(x, y)));
+		Input.mousePosition = s;
+	}
+
+	public GameObject find_object(string name)
+	{
+		List<GameObject> found = all_objects(false).Where(g => g.name == name).ToList();
+		if (found.Count == 0) throw new ArgumentException("no object " + name + " in the scene");
+		return found.FirstOrDefault(g => g.activeInHierarchy) ?? found[0];
+	}
+
+	// ---------------------------------------------------------------- output
+
+	public IEnumerable<GameObject> all_objects(bool active_only)
+	{
+		Stack<GameObject> todo = new Stack<GameObject>(GameObject.roots.AsEnumerable().Reverse());
+		while (todo.Count > 0)
+		{
+			GameObject go = todo.Pop();
+			if (active_only && !go.activeSelf) continue;
+			yield return go;
+			for (int i = go.transform.childCount - 1; i >= 0; i--) todo.Push(go.transform.GetChild(i).gameObject);
+		}
+	}
+
+	// Every active non-empty Text, by object name.
+	public Dictionary<string, string> texts()
+	{
+		Dictionary<string, string> result = new Dictionary<string, string>();
+		foreach (GameObject go in all_objects(true))
+			foreach (Component c in go.GetComponents())
+				if (c is Text t && t.enabled && !string.IsNullOrEmpty(t.text))
+				{
+					string key = go.name;
+					for (int n = 2; result.ContainsKey(key); n++) key = go.name + "#" + n;
+					result[key] = t.text;
+				}
+		return result;
+	}
+
+	public string text_of(string name)
+	{
+		Text t = find_object(name).GetComponents().OfType<Text>().FirstOrDefault();
+		return t == null ? null : t.text;
+	}
+
+	public List<string> take_errors()
+	{
+		List<string> e = new List<string>(errors);
+		errors.Clear();
+		return e;
+	}
+
+	void report()
+	{
+		Dictionary<string, string> now = texts();
+		foreach (KeyValuePair<string, string> kv in now)
+			if (!last_texts.TryGetValue(kv.Key, out string before) || before != kv.Value)
+			{
+				// A text that only grew (a log) shows what was added.
+				string shown = before != null && before.Length > 0 && kv.Value.StartsWith(before) ? kv.Value.Substring(before.Length).TrimStart('\n') : kv.Value;
+				output.WriteLine(kv.Key + ": " + shown.Replace("\n", "\n    "));
+			}
+		last_texts = now;
+		foreach (string e in take_errors()) output.WriteLine("ERROR: " + e);
+	}
+
+	void screen()
+	{
+		foreach (KeyValuePair<string, string> kv in texts()) output.WriteLine(kv.Key + ": " + kv.Value.Replace("\n", "\n    "));
+		foreach (GameObject go in all_objects(true))
+			foreach (AudioSource a in go.GetComponents().OfType<AudioSource>())
+				if (a.isPlaying) output.WriteLine("playing: " + go.name + " " + (a.clip == null ? "-" : a.clip.name) + " volume " + a.volume);
+		last_texts = texts();
+		print_map();
+	}
+
+	void print_map()
+	{
+		Int2 size = Tile.GetMapSize();
+		if (size.x == 0 || Camera.main == null) return;
+		Vector3 c = Camera.main.transform.position;
+		int cx = (int)Math.Round(c.x / Tile.tile_distance), cy = (int)Math.Round(c.y / Tile.tile_distance);
+		Component tp = component("TileParameters");
+		MethodInfo walk = tp == null ? null : tp.GetType().GetMethod("give_tile_walkproperty");
+		output.WriteLine("map " + size.x + "x" + size.y + " around " + cx + "," + cy + ":");
+		for (int y = cy + 10; y >= cy - 10; y--)
+		{
+			char[] row = new char[41];
+			for (int x = cx - 20; x <= cx + 20; x++) row[x - cx + 20] = cell(new Int2(x, y), walk, tp);
+			output.WriteLine(y.ToString().PadLeft(4) + " " + new string(row));
+		}
+		output.WriteLine("legend: @ party, M monsters, N person, D door, C chest, o object, T text, F fountain, ^ landmark, . ground, # blocked, (blank) nothing");
+	}
+
+	static char cell(Int2 p, MethodInfo walk, Component tp)
+	{
+		TileInfo actor = Tile.GetTile(p, 2);
+		if (actor.set == 13) return '@';
+		if (actor.set >= 0) return 'M';
+		if (Tile.GetTile(p, 9).set >= 0) return 'N';
+		if (Tile.GetTile(p, 7).set >= 0)
+		{
+			int trig = Tile.GetTrigger(p, 7);
+			return trig > 100 ? 'C' : (trig >= 2 && trig <= 8 ? 'D' : 'o');
+		}
+		if (Tile.GetTile(p, 10).set >= 0) return 'T';
+		TileInfo landmark = Tile.GetTile(p, 1);
+		if (landmark.set == 4 && (landmark.tile == 124 || landmark.tile == 125)) return 'F';
+		if (landmark.set >= 0) return '^';
+		TileInfo ground = Tile.GetTile(p, 0);
+		if (ground.set < 0) return ' ';
+		if (walk == null) return '.';
+		return (bool)walk.Invoke(tp, new object[] { ground.set, ground.tile }) ? '.' : '#';
+	}
+}
