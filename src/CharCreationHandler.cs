@@ -381,6 +381,489 @@ public partial class CharCreationHandler : MonoBehaviour{
 	}
 
 	//PRIVATE
+	/// <summary>
+	/// The hero in the "new" fields goes into the first free slot and that slot is marked taken.
+	/// The outline keeps name, class, portrait, gender, feat and the rolled HP, SP, STR and DEX.
+	/// The figures the roll panel does not show are supplemented from the three hidden factors:
+	/// speed and evade from nimbleness, resistances from the factor that fits them, critical chance
+	/// from nimbleness. The starting gold is supplemented by feat (GOLD+ 100 per plus) on top of
+	/// 100 each. The class and feat changes to the other figures are applied in
+	/// execute_journey_onward, where the change_ helpers work on the game players.
+	/// A feat counts only if it is not the placeholder at index 0 and the class may take it;
+	/// otherwise plchosenfeat is -1 (shown as "NO FEAT").
+	/// </summary>
+	void accept_person_and_supplement_stats(){
+		int slot = -1;
+		for(int a=0; a<6; a++){
+			if(slot < 0 && !player_initiated[a]){
+				slot = a;
+			}
+		}
+		if(slot < 0){
+			Debug.LogError("no free party slot for "+newname);
+			return;
+		}
+		if(class_Selected < 0 || class_Selected >= game_data.shortnames_for_playerclasses.Count){
+			Debug.LogError("cannot accept "+newname+" with unknown playerclass "+class_Selected);
+			return;
+		}
+		
+		player_outline person = new player_outline();
+		person.plname = newname;
+		person.plclass = class_Selected;
+		person.picindex = classpic_index_selected;
+		person.is_male = is_male;
+		person.plchosenfeat = -1;
+		if(feat_selected > 0 && feat_selected < feat_data.Count){
+			if(!feat_data[feat_selected].forbid_playerclasses.Contains(game_data.shortnames_for_playerclasses[class_Selected])){
+				person.plchosenfeat = feat_selected;
+			}
+		}
+		
+		person.plhp = newhp;
+		person.plsp = newsp;
+		person.plstr = newstr;
+		person.pldex = newdex;
+		
+		// The factors run from 10 to 114. Example: nimble 60 gives speed and evade 96 and
+		// critical chance 3; physical 90 gives resist fire, cold and poison 11.
+		person.plspeed = 90 + nimblefactor/10;
+		person.plevade = 90 + nimblefactor/10;
+		person.plchancecrit = 1 + nimblefactor/30;
+		person.plresfire = 2 + physicalfactor/10;
+		person.plrescold = 2 + physicalfactor/10;
+		person.plrespoison = 2 + physicalfactor/10;
+		person.plreselec = 2 + psychfactor/10;
+		person.plresmagic = 2 + psychfactor/10;
+		person.plresdrain = 2 + psychfactor/10;
+		person.plressleep = 2 + psychfactor/10;
+		person.plresstone = 2 + nimblefactor/10;
+		person.plrescrit = 2 + nimblefactor/10;
+		person.plresparal = 2 + nimblefactor/10;
+		// Armor class and the bonus against undead come from gear, class and feat only.
+		person.plundeadboost = 0;
+		person.plAC_slice = 0;
+		person.plAC_pierce = 0;
+		person.plAC_bludg = 0;
+		person.plgold = 0;
+		
+		theplayers[slot] = person;
+		player_initiated[slot] = true;
+		
+		add_gold(slot, 100);
+		if(person.plchosenfeat == 2){
+			//DWARVISH ANCESTRY: GOLD+
+			add_gold(slot, 100);
+		}
+		else if(person.plchosenfeat == 4){
+			//NOBLE ORIGIN: GOLD+++
+			add_gold(slot, 300);
+		}
+		
+		// The feat is used up with this hero. The next one gets a feat only by choosing one (or by
+		// the default party setting it), never a leftover.
+		feat_selected = 0;
+	}
+	
+	/// <summary>
+	/// Turns the six outlines into the game's party and players and hands on to the prologue
+	/// question. The party starts from its defaults (a new game, whatever was loaded before) and
+	/// its gold is the sum of the outlines' gold. Each player is made afresh from its outline,
+	/// then in this order: class changes to the figures, starting gear, class skills and spells,
+	/// feat changes (figures, gear, skills, spells), the class minimum STR, the best weapon
+	/// technique and quick actions, and the recalculation of all figures at full HP and SP.
+	/// Feat scale, read from the feat texts: one + or - is 1 STR/DEX, 10% HP/SP/regeneration (SP+
+	/// also +1), 5 speed/evade/resistance, 2 critical chance, 3 skill/spell proficiency, 1 piece
+	/// of gear.
+	/// </summary>
+	void execute_journey_onward(){
+		for(int a=0; a<6; a++){
+			if(!player_initiated[a]){
+				Debug.LogError("cannot journey onward, party slot "+a+" is empty");
+				LoadingPopupPanel.SetActive(false);
+				PartySortPanel.SetActive(true);
+				display_partysortpanel();
+				return;
+			}
+		}
+		
+		party.set_party_defaults();
+		int difficulty = DM.GetComponent<SaveLoadScript>().difficulty;
+		SkillReferencer skill_ref = DM.GetComponent<SkillReferencer>();
+		// STR needed for classes 0-4, the same limits display_classes uses to offer them.
+		List<int> class_min_str = new List<int>(new int[]{13, 15, 10, 12, 9, 0, 0, 0, 0});
+		int totalgold = 0;
+		
+		for(int pc=0; pc<6; pc++){
+			player_outline person = theplayers[pc];
+			Playerclass pl = players[pc];
+			
+			// Fresh lists, twelve empty equipment slots, quick actions and auto tactics; the
+			// randomised test figures it also sets are all overwritten below.
+			pl.initiate_playerstuff();
+			pl.playername = person.plname;
+			pl.plclass = person.plclass;
+			pl.plpic_index = person.picindex;
+			pl.is_male = person.is_male;
+			pl.pllevel = 1;
+			pl.plclasslevel = 1;
+			pl.pllevelups = 0;
+			pl.plexp = 0;
+			pl.plexpfornextlevel = pl.what_exp_needed_for_next_level(pl.pllevelups-1, difficulty);
+			pl.plleveluppoints = pl.what_tp_gained_on_levelup();
+			pl.playerfeats = new List<string>();
+			if(person.plchosenfeat > 0){
+				pl.playerfeats.Add(feat_data[person.plchosenfeat].title);
+			}
+			pl.fightstartposition_relative_x = default_fightpos_x[pc];
+			pl.fightstartposition_relative_y = default_fightpos_y[pc];
+			
+			pl.plhp = person.plhp;
+			pl.plhpmax = person.plhp;
+			pl.plbasehpmax = person.plhp;
+			pl.plsp = person.plsp;
+			pl.plspmax = person.plsp;
+			pl.plbasespmax = person.plsp;
+			pl.plbasespeed = person.plspeed;
+			pl.plrealspeed = person.plspeed;
+			pl.plbaseevade = person.plevade;
+			pl.plrealevade = person.plevade;
+			pl.plbasetohit = 100;
+			pl.plrealtohit = 100;
+			pl.plbaseSTR = person.plstr;
+			pl.plrealSTR = person.plstr;
+			pl.plbaseDEX = person.pldex;
+			pl.plrealDEX = person.pldex;
+			pl.plbasereselec = person.plreselec;
+			pl.plrealreselec = person.plreselec;
+			pl.plbaseresfire = person.plresfire;
+			pl.plrealresfire = person.plresfire;
+			pl.plbaserescold = person.plrescold;
+			pl.plrealrescold = person.plrescold;
+			pl.plbaseresmagic = person.plresmagic;
+			pl.plrealresmagic = person.plresmagic;
+			pl.plbaserespoison = person.plrespoison;
+			pl.plrealrespoison = person.plrespoison;
+			pl.plbaseresdrain = person.plresdrain;
+			pl.plrealresdrain = person.plresdrain;
+			pl.plbaseresstone = person.plresstone;
+			pl.plrealresstone = person.plresstone;
+			pl.plbaserescrit = person.plrescrit;
+			pl.plrealrescrit = person.plrescrit;
+			pl.plbaseressleep = person.plressleep;
+			pl.plrealressleep = person.plressleep;
+			pl.plbaseresparal = person.plresparal;
+			pl.plrealresparal = person.plresparal;
+			pl.plchancecritbase = person.plchancecrit;
+			pl.plchancecritreal = person.plchancecrit;
+			pl.plbaseundead_boost = person.plundeadboost;
+			pl.plrealundead_boost = person.plundeadboost;
+			pl.plbaseAC_slice = person.plAC_slice;
+			pl.plbaseAC_pierce = person.plAC_pierce;
+			pl.plbaseAC_bludg = person.plAC_bludg;
+			pl.plAC_slice = person.plAC_slice;
+			pl.plAC_pierce = person.plAC_pierce;
+			pl.plAC_bludg = person.plAC_bludg;
+			// A new hero knows nothing yet; the lists keep their length.
+			for(int i=0; i<pl.plskilllevels.Count; i++){
+				pl.plskilllevels[i] = 0;
+			}
+			for(int i=0; i<pl.plspelllevels.Count; i++){
+				pl.plspelllevels[i] = 0;
+			}
+			
+			//class figures
+			switch(pl.plclass){
+			case 0:
+				change_hp(pc, 1.0f, 10);
+				break;
+			case 1:
+				change_hp(pc, 1.1f, 0);
+				change_hpregen(pc, 1.2f, 0);
+				change_sp(pc, 0.5f, 0);
+				break;
+			case 2:
+				change_respoison(pc, 5);
+				change_speed(pc, 3);
+				break;
+			case 3:
+				change_critchance(pc, 2);
+				break;
+			case 4:
+				change_evade(pc, 5);
+				change_critchance(pc, 2);
+				break;
+			case 5:
+				change_evade(pc, 5);
+				change_speed(pc, 3);
+				change_ressleep(pc, 5);
+				change_resparal(pc, 5);
+				break;
+			case 6:
+				change_undead(pc, 10);
+				change_spregen(pc, 1.1f, 0);
+				break;
+			case 7:
+				change_resmagic(pc, 5);
+				change_spregen(pc, 1.2f, 0);
+				break;
+			case 8:
+				change_respoison(pc, 5);
+				change_resstone(pc, 5);
+				change_spregen(pc, 1.1f, 0);
+				break;
+			default:
+				Debug.LogWarning("no class figures for playerclass: "+pl.plclass);
+				break;
+			}
+			
+			add_default_playerstuff(pc);
+			
+			// The weapon skill is the skill named like the class of the weapon in slot 3,
+			// unarmed (1) without a weapon.
+			int weaponskill = 1;
+			if(pl.playerequipmenttracker[3].Equals("filled")){
+				weaponskill = skill_ref.quick_skillnamelookup.IndexOf(pl.playerequipment[3].item_class);
+				if(weaponskill < 1){
+					Debug.LogError("no weapon skill for item class "+pl.playerequipment[3].item_class+", using unarmed");
+					weaponskill = 1;
+				}
+			}
+			
+			//class skills and spells, as the class level-up hints advise
+			switch(pl.plclass){
+			case 0:
+				increase_skill(pc, weaponskill, 8);
+				increase_skill(pc, 13, 3); //determination
+				increase_skill(pc, 27, 3); //shoulder bash
+				increase_skill(pc, 20, 3); //harden up
+				break;
+			case 1:
+				increase_skill(pc, weaponskill, 8);
+				increase_skill(pc, 12, 5); //rage
+				increase_skill(pc, 27, 3); //shoulder bash
+				increase_skill(pc, 19, 2); //repulsion
+				break;
+			case 2:
+				increase_skill(pc, weaponskill, 5);
+				// the bow of the ranger goes to the party inventory
+				int rangedskill = skill_ref.quick_skillnamelookup.IndexOf("ranged");
+				if(rangedskill > 0){
+					increase_skill(pc, rangedskill, 6);
+				}
+				increase_skill(pc, 13, 3); //determination
+				increase_skill(pc, 20, 2); //harden up
+				break;
+			case 3:
+				increase_skill(pc, weaponskill, 10);
+				increase_skill(pc, 13, 3); //determination
+				break;
+			case 4:
+				increase_skill(pc, weaponskill, 6);
+				increase_skill(pc, 30, 6); //lock picking
+				increase_skill(pc, 10, 4); //perception
+				increase_skill(pc, 14, 3); //shadow shift
+				increase_skill(pc, 24, 3); //evasion
+				break;
+			case 5:
+				increase_skill(pc, weaponskill, 3);
+				increase_skill(pc, 1, 6); //unarmed
+				increase_skill(pc, 28, 3); //healing hands
+				increase_skill(pc, 13, 3); //determination
+				increase_spell(pc, 14, 4); //heal
+				break;
+			case 6:
+				increase_skill(pc, weaponskill, 3);
+				increase_skill(pc, 29, 3); //magic lore
+				increase_spell(pc, 14, 6); //heal
+				increase_spell(pc, 1, 4); //resist evil
+				break;
+			case 7:
+				increase_skill(pc, weaponskill, 2);
+				increase_skill(pc, 29, 8); //magic lore
+				increase_skill(pc, 9, 3); //identify
+				increase_spell(pc, 11, 6); //magic missile
+				increase_spell(pc, 13, 3); //light
+				increase_spell(pc, 7, 3); //armor boost
+				break;
+			case 8:
+				increase_skill(pc, weaponskill, 3);
+				increase_skill(pc, 29, 5); //magic lore
+				increase_spell(pc, 12, 5); //lightning strike
+				increase_spell(pc, 15, 3); //hotspot
+				increase_spell(pc, 9, 3); //poison dart
+				increase_spell(pc, 2, 2); //resist fire
+				increase_spell(pc, 3, 2); //resist cold
+				break;
+			default:
+				Debug.LogWarning("no starting skills for playerclass: "+pl.plclass);
+				break;
+			}
+			
+			//feat
+			string shortname = game_data.shortnames_for_playerclasses[pl.plclass];
+			switch(person.plchosenfeat){
+			case 1: //ELVEN ANCESTRY
+				change_dex(pc, 1);
+				change_speed(pc, 5);
+				change_evade(pc, 5);
+				change_sp(pc, 1.1f, 1);
+				change_hp(pc, 0.9f, 0);
+				break;
+			case 2: //DWARVISH ANCESTRY
+				change_str(pc, 1);
+				change_hp(pc, 1.2f, 0);
+				change_reselec(pc, 5);
+				change_resfire(pc, 5);
+				change_rescold(pc, 5);
+				change_respoison(pc, 5);
+				change_resmagic(pc, 5);
+				change_resstone(pc, 5);
+				change_ressleep(pc, 5);
+				change_resparal(pc, 5);
+				change_speed(pc, -5);
+				change_sp(pc, 0.9f, 0);
+				party.partyinvitems.Add(item_creator.give_identified_item(new Lootclass(-1, "random", shortname, "good", "random", "random", "all", 25, 600)));
+				int axeskill = skill_ref.quick_skillnamelookup.IndexOf("2h axe");
+				if(axeskill > 0){
+					increase_skill(pc, axeskill, 3);
+				}
+				break;
+			case 3: //ORCISH ANCESTRY
+				change_str(pc, 1);
+				change_hp(pc, 1.1f, 0);
+				change_reselec(pc, 10);
+				change_resfire(pc, 10);
+				change_rescold(pc, 10);
+				change_respoison(pc, 10);
+				change_resmagic(pc, 10);
+				change_resstone(pc, 10);
+				change_ressleep(pc, 10);
+				change_resparal(pc, 10);
+				change_sp(pc, 0.8f, 0);
+				increase_skill(pc, 12, 3); //rage
+				increase_skill(pc, 1, 3); //unarmed
+				break;
+			case 4: //NOBLE ORIGIN, gold given on acceptance
+				party.partyinvitems.Add(item_creator.give_identified_item(new Lootclass(-1, "random", shortname, "good", "random", "random", "all", 25, 600)));
+				party.partyinvitems.Add(item_creator.give_identified_item(new Lootclass(-1, "random", shortname, "good", "random", "random", "all", 25, 600)));
+				break;
+			case 5: //INHERITANCE: one special piece of armor
+				party.partyinvitems.Add(item_creator.give_identified_item(new Lootclass(-1, "all armor", shortname, "good", "random", "nonblank", "all", 100, 1500)));
+				break;
+			case 6: //INHERITANCE: special ring or amulet
+				party.partyinvitems.Add(item_creator.give_identified_item(new Lootclass(-1, "jewelry", "any", "good", "random", "nonblank", "all", 100, 1500)));
+				break;
+			case 7: //RIGHTEOUSNESS
+				change_undead(pc, 10);
+				if(pl.plclass == 5 || pl.plclass == 6){
+					increase_skill(pc, 18, 3); //exorcise
+				}
+				break;
+			case 8: //PHYSIQUE
+				change_str(pc, 1);
+				change_dex(pc, 1);
+				change_hp(pc, 1.1f, 0);
+				break;
+			case 9: //INTELLECT
+				change_sp(pc, 1.2f, 2);
+				increase_skill(pc, 10, 3); //perception
+				increase_skill(pc, 9, 3); //identify
+				break;
+			case 10: //TOUGHNESS
+				change_resfire(pc, 10);
+				change_rescold(pc, 10);
+				change_reselec(pc, 10);
+				break;
+			case 11: //ANTINODE
+				change_sp(pc, 0.7f, 0);
+				change_resmagic(pc, 15);
+				break;
+			case 12: //SWIFTNESS
+				change_speed(pc, 10);
+				change_evade(pc, 5);
+				break;
+			case 13: //PROTEGE: every skill and spell the hero already has
+				for(int i=0; i<pl.plskilllevels.Count; i++){
+					if(pl.plskilllevels[i] > 0){
+						increase_skill(pc, i, 3);
+					}
+				}
+				for(int i=0; i<pl.plspelllevels.Count; i++){
+					if(pl.plspelllevels[i] > 0){
+						increase_spell(pc, i, 3);
+					}
+				}
+				break;
+			case 14: //BATTLEHARDY
+				increase_skill(pc, weaponskill, 6);
+				break;
+			case 15: //SUREHANDED
+				change_critchance(pc, 4);
+				break;
+			case 16: //MENACE
+				increase_skill(pc, 12, 6); //rage
+				break;
+			case 17: //BLACK SHEEP
+				increase_skill(pc, 14, 6); //shadow shift
+				break;
+			case 18: //IMMUNITY
+				change_respoison(pc, 20);
+				break;
+			case 19: //BODYCONTROL
+				change_ressleep(pc, 15);
+				change_resparal(pc, 15);
+				break;
+			case 20: //DYNAMO: Gamedata.calculate_playerstats reads the feat name
+				break;
+			case 21: //NODEMASTER
+				change_spregen(pc, 1.2f, 0);
+				change_speed(pc, -5);
+				change_evade(pc, -5);
+				break;
+			case 22: //TROLL ANCESTRY
+				change_str(pc, 2);
+				change_hp(pc, 1.2f, 0);
+				change_hpregen(pc, 1.2f, 0);
+				change_sp(pc, 0.8f, 0);
+				change_speed(pc, -10);
+				change_evade(pc, -10);
+				break;
+			case 23: //CARRIE
+				increase_spell(pc, 19, 9); //ignite
+				change_sp(pc, 1.2f, 2);
+				change_speed(pc, -20);
+				break;
+			case 24: //NERD
+				increase_skill(pc, 9, 12); //identify
+				change_str(pc, -1);
+				change_evade(pc, -5);
+				break;
+			default:
+				// -1: no feat
+				break;
+			}
+			// A feat must not take a hero below the STR the class was chosen with.
+			if(pl.plclass < class_min_str.Count && class_min_str[pl.plclass] > 0){
+				set_min_str(pc, class_min_str[pl.plclass]);
+			}
+			
+			waction_ref.reset_atwillaction_to_best(pc);
+			party.set_best_quickactions(pc);
+			game_data.calculate_playerstats(pc);
+			pl.plhp = pl.plhpmax;
+			pl.plsp = pl.plspmax;
+			
+			totalgold = totalgold + person.plgold;
+		}
+		
+		party.partygold = party.partygold + totalgold;
+		party.resetalldailyskills();
+		
+		LoadingPopupPanel.SetActive(false);
+		SceneMgr.GetComponent<SceneManagement>().ask_for_cinematic_choice();
+	}
+
 	void increase_skill(int pc, int skillid, int howmuch){
 		players[pc].plskilllevels[skillid] = players[pc].plskilllevels[skillid] + howmuch;
 		party.record_new_skill_discovered(skillid);

@@ -401,9 +401,9 @@ public class RdmDgnCreator : MonoBehaviour
 			spOpenSteps.RemoveAt(0);
 			if (PointEqualToPoint( currentStep.position, toTileCoord) )
 			{
-				constructPathAndStartAnimationFromStep(currentStep);
 				wheredidpathfindend_x = toTileCoord.x;
 				wheredidpathfindend_y = toTileCoord.y;
+				constructPathAndStartAnimationFromStep(currentStep);
 				spOpenSteps 	= new List<ShortestCorridorStep>();
 				spClosedSteps 	= new List<Int2>();
 				break;

@@ -80,7 +80,7 @@ public class SceneHost
 		"SpellSkillslot_text=8 WeaponActionChoiceBtns=8 WeaponActionNames=8 WeaponActionPanels=8 WeaponActionRedcrossImages=8 WeaponActionTexts=8 " +
 		"WeaponActionTickedImages=8 CompareEquals=10 CompareLeftPlusses=10 CompareLeftTexts=10 CompareResultPanels=10 CompareRightPlusses=10 CompareRightTexts=10 " +
 		"equipmentslot_pics=12 equipmentslot_blankpics=12 equipmentslot_frames=12 invstash_slot_pics=16 invstash_frame_pics=16 lootslot_pics=12 lootslot_frames=12 " +
-		"shopslot_pics=8 shopslot_frames=8 " +
+		"shopslot_pics=8 shopslot_frames=8 SpellGroupBtns=11 SkillGroupBtns=5 QAChoiceBtns=8 QAChoiceImages=8 QAChoiceTexts=8 " +
 		"MusicMgr.Sounds=40 MusicPieces_functions_and_menues=4 MusicPieces_ambience=12 MissSounds=2 PhysHitSounds=2 Soundplayers=8");
 
 	// Components the scene puts on the elements of a list (JOBS.md 2.2, 2.4).
@@ -226,6 +226,7 @@ public class SceneHost
 		Type type = mb.GetType();
 		foreach (FieldInfo f in type.GetFields(BindingFlags.Public | BindingFlags.Instance))
 		{
+			if (f.DeclaringType.Assembly != game) continue;
 			Type ft = f.FieldType;
 			bool hidden = f.GetCustomAttribute<HideInInspector>() != null;
 			string setting = f.DeclaringType.Name + "." + f.Name;
@@ -238,9 +239,11 @@ public class SceneHost
 			}
 			else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
 			{
-				if (f.GetValue(mb) != null) continue;
 				Type et = ft.GetGenericArguments()[0];
-				IList list = (IList)Activator.CreateInstance(ft);
+				IList list = (IList)f.GetValue(mb);
+				// The scene's list replaces an empty one that the code starts with.
+				if (list != null && (list.Count > 0 || !is_unity_object(et) || hidden)) continue;
+				list = (IList)Activator.CreateInstance(ft);
 				if (is_unity_object(et) && !hidden) fill_list(mb, f.Name, et, list);
 				if (!(et.IsGenericType && et.GetGenericTypeDefinition() == typeof(List<>))) f.SetValue(mb, list);
 			}
@@ -410,23 +413,25 @@ public class SceneHost
 
 	// ---------------------------------------------------------------- output
 
-	public IEnumerable<GameObject> all_objects(bool active_only)
+	public IEnumerable<GameObject> all_objects(bool active_only, GameObject except = null)
 	{
 		Stack<GameObject> todo = new Stack<GameObject>(GameObject.roots.AsEnumerable().Reverse());
 		while (todo.Count > 0)
 		{
 			GameObject go = todo.Pop();
-			if (active_only && !go.activeSelf) continue;
+			if (active_only && !go.activeSelf || go == except) continue;
 			yield return go;
 			for (int i = go.transform.childCount - 1; i >= 0; i--) todo.Push(go.transform.GetChild(i).gameObject);
 		}
 	}
 
-	// Every active non-empty Text, by object name.
+	// Every active non-empty Text, by object name; what is staged under the scene's invisible
+	// HiddenFosterParent is not shown.
 	public Dictionary<string, string> texts()
 	{
 		Dictionary<string, string> result = new Dictionary<string, string>();
-		foreach (GameObject go in all_objects(true))
+		made.TryGetValue("HiddenFosterParent", out GameObject hidden);
+		foreach (GameObject go in all_objects(true, hidden))
 			foreach (Component c in go.GetComponents())
 				if (c is Text t && t.enabled && !string.IsNullOrEmpty(t.text))
 				{

@@ -109,7 +109,7 @@ namespace SpriteTile
 
 		public static void SetTile(Int2 p, int layer, TileInfo t)
 		{
-			if (!inside(p)) throw new ArgumentException("tile " + p + " is outside the map " + size);
+			if (!inside(p)) return;  // a cell outside the map holds nothing
 			get_layer(layer).tiles[p.x, p.y] = t;
 		}
 
@@ -120,7 +120,7 @@ namespace SpriteTile
 
 		public static void SetTrigger(Int2 p, int layer, int trigger)
 		{
-			if (!inside(p)) throw new ArgumentException("trigger " + p + " is outside the map " + size);
+			if (!inside(p)) return;
 			get_layer(layer).triggers[p.x, p.y] = trigger;
 		}
 

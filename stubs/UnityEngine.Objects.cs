@@ -60,7 +60,14 @@ namespace UnityEngine
 		internal void call(string method)
 		{
 			MethodInfo m = GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
-			if (m != null) m.Invoke(this, null);
+			if (m == null) return;
+			// As in Unity, an exception in a behaviour is logged and the frame goes on.
+			try { m.Invoke(this, null); }
+			catch (TargetInvocationException e)
+			{
+				Exception inner = e.InnerException ?? e;
+				Debug.LogError(inner.GetType().Name + ": " + inner.Message + "\n" + inner.StackTrace);
+			}
 		}
 	}
 
