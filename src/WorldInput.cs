@@ -303,7 +303,7 @@ public partial class WorldInput : MonoBehaviour
     List<Int2>  spClosedSteps;
     List<ShortestPathStep> shortestPath;
     bool currentStepAction;
-    Int2 pendingMove;
+    Int2 pendingMove = new Int2(-1, -1);
 
     Int2 position;
     int gScore;
