@@ -239,6 +239,10 @@ public partial class MapData : MonoBehaviour {
 		map.chest_specifics[1] = set_SIMPLE_lootspec(0, 1, 2, 30, 240, 20, 120, 10, 25);
 		map.chest_specifics[2] = set_SIMPLE_lootspec(10, 1, 2, 80, 340, 60, 240, 30, 55);
 
+		// the house door (layer 7 trigger 2) and the secret passage in its west wall (layer 6 trigger 1)
+		// are made for a new party: the rolled values (16-18, 15-18) are beyond its lock picking and perception
+		map.door_difficulties[2] = 3;
+		map.secretpassage_difficulties[1] = 1;
 		// the steel door of the store house needs the key 1 of this map
 		map.keys_for_door8s["131x63"] = 1;
 

@@ -89,6 +89,13 @@ public class SceneHost
 		{ "FightTextObjects", "FightTextBehaviour" }, { "overlaytexts", "FightTextBehaviour" }, { "FightProjectileObjects", "FightProjectileBehaviour" },
 	};
 
+	// Lists whose element i sits inside element i of another list, as a button's label inside the button
+	// (hidden with it).
+	static readonly Dictionary<string, string> element_parents = new Dictionary<string, string>
+	{
+		{ "QuestionBtnTexts", "QuestionBtns" }, { "FollowonBtnTexts", "FollowonBtns" },
+	};
+
 	// Components the scene puts on single objects (JOBS.md 2.2).
 	static readonly Dictionary<string, string> object_components = new Dictionary<string, string>
 	{
@@ -281,7 +288,8 @@ public class SceneHost
 		GameObject holder = scene_object(mb, name);
 		for (int i = 0; i < count; i++)
 		{
-			GameObject go = holder.transform.GetChild(i).gameObject;
+			GameObject go = element_parents.TryGetValue(name, out string parent_list)
+				? scene_object(mb, parent_list).transform.GetChild(i).GetChild(0).gameObject : holder.transform.GetChild(i).gameObject;
 			go.name = name + "_" + i;
 			if (element_components.TryGetValue(name, out string comp)) attach(go, comp);
 			if (et == typeof(GameObject)) list.Add(go);
