@@ -96,6 +96,14 @@ public class SceneHost
 		{ "QuestionBtnTexts", "QuestionBtns" }, { "FollowonBtnTexts", "FollowonBtns" },
 	};
 
+	// Labels that the scene holds inside their panel or button, so that they hide with it.
+	static readonly Dictionary<string, string> object_parents = new Dictionary<string, string>
+	{
+		{ "SavingPopupHintLabel", "SavingPopupPanel" }, { "LoadingPopupHintLabel", "LoadingPopupPanel" },
+		{ "RecallingMapPopupHintLabel", "RecallingMapPopupPanel" }, { "TeleportBtnText", "TeleportBtn" },
+		{ "LoadingText_LoadingPopupPanel", "LoadingPopupPanel" }, { "ProcessingText_LoadingPopupPanel", "LoadingPopupPanel" },
+	};
+
 	// Components the scene puts on single objects (JOBS.md 2.2).
 	static readonly Dictionary<string, string> object_components = new Dictionary<string, string>
 	{
@@ -208,7 +216,7 @@ public class SceneHost
 			}
 			return ls;
 		}
-		GameObject parent = canvas_for(mb);
+		GameObject parent = object_parents.TryGetValue(name, out string holder) ? scene_object(mb, holder) : canvas_for(mb);
 		string key = parent.name + "/" + name;
 		if (!made.TryGetValue(key, out GameObject go))
 		{
