@@ -857,7 +857,7 @@ public partial class CharCreationHandler : MonoBehaviour{
 			totalgold = totalgold + person.plgold;
 		}
 		
-		party.partygold = party.partygold + totalgold;
+		party.partygold = totalgold;
 		party.resetalldailyskills();
 		
 		LoadingPopupPanel.SetActive(false);

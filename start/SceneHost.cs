@@ -44,6 +44,50 @@ public class SceneHost
 		{ "line_of_sight_script", "MapCanvas" }, { "LogViewManager", "MapCanvas" },
 	};
 
+	// Panels of a screen and the objects the scene holds inside them, so that hiding a panel hides them
+	// (JOBS.md 2.3: "all panels live under MainmenuCanvas"; the other objects stay on their canvas).
+	static readonly Dictionary<string, string> panel_of = parse_panels(
+		"MainMenuHandler.PickGameslotPanel=GameslotPlusBtn,GameslotMinusBtn,gameslotbuttons,gameslotbuttontexts,gameslotlocationtexts," +
+		"gameslot_player0_pics,gameslot_player1_pics,gameslot_player2_pics,gameslot_player3_pics,gameslot_player4_pics,gameslot_player5_pics," +
+		"gameslot_player0_texts,gameslot_player1_texts,gameslot_player2_texts,gameslot_player3_texts,gameslot_player4_texts,gameslot_player5_texts " +
+		"MainMenuHandler.ConfirmPanel=ConfirmOverwritePanel,ConfirmDefaultPanel,ConfirmCinematicsPanel " +
+		"MainMenuHandler.BackupRestorePanel=Backupnamelabels,BackupSlotRestoreBtns,SavegameAlreadyThereText,SavegameFreeText,BackupRestoreConfirmText," +
+		"BackupRestoreConfirmPanel " +
+		"MainMenuHandler.BackupRestoreConfirmPanel=BackupnameField " +
+		"MainMenuHandler.LoadingPopupPanel=LoadingText_LoadingPopupPanel,ProcessingText_LoadingPopupPanel " +
+		"CharCreationHandler.CharRollPanel=HPText,SPText,STRText,DEXText,CharGenClassPanel,CharGenFeatPanel,AcceptBtn " +
+		"CharCreationHandler.CharGenClassPanel=ClassChoiceBtns,ClassChoiceTicks,ClassChoiceRedcrosses " +
+		"CharCreationHandler.CharGenFeatPanel=FeatHeaderTexts,FeatDetailTexts,FeatChoiceBtns,FeatChoiceTicks,FeatChoiceRedcrosses " +
+		"CharCreationHandler.CharNamingPanel=CandidateImage,CandidateClassText,CandidateHPText,CandidateSPText,CandidateSTRText,CandidateDEXText," +
+		"CandidateFeatHeaderText,CandidateFeatDetailText,CandidateNameTextField,CandidateNameWarning,AddToPartyBtn,ClassPicPlusBtn,ClassPicMinusBtn," +
+		"FemaleEnableBtn,FemaleDisableBtn " +
+		"CharCreationHandler.PartySortPanel=MemberPics,MemberNameTexts,SlotUPBtns,SlotDownBtns,SlotDeleteBtns,CreateAnotherBtn,JourneyOnwardBtn " +
+		"OptionsHandler.Optionspanels_0=MusicSlider,SoundSlider,DifficultySlider,DifficultyText,AutoSaveEnableBtn,AutoSaveDisableBtn " +
+		"OptionsHandler.Optionspanels_1=FightSpeedSlider,FightMessageEnableBtn,FightMessageDisableBtn,FightMessageFadeSlider,FightOngoingDamEnableBtn," +
+		"FightOngoingDamDisableBtn,FightMusicSlider,FightMusicResultText " +
+		"OptionsHandler.Optionspanels_2=DayNightNormalTicked,DayNightLongTicked,DayNightOffTicked,NotifySkillResetEnableBtn,NotifySkillResetDisableBtn," +
+		"MapspeedSlider,MovestopSlider,MovestopText,DirBtnSlider,DirBtnResultText " +
+		"OptionsHandler.Optionspanels_3=UnequipInvTicked,UnequipStashTicked,UnequipWhicheverTicked,LootInvTicked,LootStashTicked,LootWhicheverTicked," +
+		"BuyInvTicked,BuyStashTicked,BuyWhicheverTicked " +
+		"OptionsHandler.Optionspanels_4=RestPreviousTicked,RestSunriseTicked,RestSPHPTicked " +
+		"OptionsHandler.Optionspanels_5=AdjacentActionTicked,DungeonRunTicked,HiddenDungeonRunTicked " +
+		"OptionsHandler.Optionspanels_6=MapZoonRestrictionTicked,FightParticleSurpressedTicked,SlowSaveTicked " +
+		"OptionsHandler.Optionspanels_7=NeedAPartyPanel_pics,CandidateNameTextField,CandidatePic,FemaleEnableBtn,FemaleDisableBtn,ClassPicPlusBtn,ClassPicMinusBtn " +
+		"OptionsHandler.Optionspanels_8=NeedAPartyPanel_order,HoldingPanel_for_partypos " +
+		"OptionsHandler.HoldingPanel_for_partypos=Partypos_tiles");
+
+	static Dictionary<string, string> parse_panels(string spec)
+	{
+		Dictionary<string, string> panels = new Dictionary<string, string>();
+		foreach (string word in spec.Split(' ', StringSplitOptions.RemoveEmptyEntries))
+		{
+			string[] kv = word.Split('=');
+			string component = kv[0].Substring(0, kv[0].IndexOf('.'));
+			foreach (string child in kv[1].Split(',')) panels[component + "." + child] = kv[0].Substring(component.Length + 1);
+		}
+		return panels;
+	}
+
 	// SceneManagement's load-screen objects that must stay visible while the main menu canvas is off.
 	static readonly Dictionary<string, string> load_screen_parents = new Dictionary<string, string>
 	{
@@ -127,6 +171,7 @@ public class SceneHost
 	public readonly Dictionary<string, GameObject> root_objects = new Dictionary<string, GameObject>();
 	readonly Dictionary<string, GameObject> canvases = new Dictionary<string, GameObject>();
 	readonly Dictionary<string, GameObject> made = new Dictionary<string, GameObject>();
+	readonly HashSet<GameObject> list_holders = new HashSet<GameObject>();
 	readonly Assembly game = Assembly.Load("Game");
 	readonly TextWriter output;
 	readonly List<string> errors = new List<string>();
@@ -206,11 +251,20 @@ public class SceneHost
 		if (!made.TryGetValue(key, out GameObject go))
 		{
 			go = new GameObject(name);
-			go.transform.SetParent(parent.transform);
+			go.transform.SetParent(panel_of.TryGetValue(mb.GetType().Name + "." + name, out string panel) ? panel_object(mb, panel).transform : parent.transform);
 			if (object_components.TryGetValue(name, out string comp)) attach(go, comp);
 			made[key] = go;
 		}
 		return go;
+	}
+
+	// A panel is a named object or an element of a list ("Optionspanels_0").
+	GameObject panel_object(MonoBehaviour mb, string panel)
+	{
+		int us = panel.LastIndexOf('_');
+		if (us > 0 && int.TryParse(panel.Substring(us + 1), out int index))
+			return scene_object(mb, panel.Substring(0, us)).transform.GetChild(index).gameObject;
+		return scene_object(mb, panel);
 	}
 
 	void attach(GameObject go, string type_name)
@@ -279,6 +333,7 @@ public class SceneHost
 		if (et == typeof(Sprite)) { for (int i = 0; i < count; i++) list.Add(new Sprite(name + "_" + i)); return; }
 		if (et == typeof(AudioClip)) { for (int i = 0; i < count; i++) list.Add(new AudioClip(name + "_" + i)); return; }
 		GameObject holder = scene_object(mb, name);
+		list_holders.Add(holder);
 		for (int i = 0; i < count; i++)
 		{
 			GameObject go = holder.transform.GetChild(i).gameObject;
@@ -352,8 +407,8 @@ public class SceneHost
 			switch (w[0])
 			{
 			case "click": click(w[1], w.Skip(2).ToArray()); break;
-			case "type": find_object(w[1]).GetComponent<InputField>().text = rest(line, 2); break;
-			case "slide": find_object(w[1]).GetComponent<Slider>().value = float.Parse(w[2], CultureInfo.InvariantCulture); break;
+			case "type": find_object(w[1], typeof(InputField)).GetComponent<InputField>().text = rest(line, 2); break;
+			case "slide": find_object(w[1], typeof(Slider)).GetComponent<Slider>().value = float.Parse(w[2], CultureInfo.InvariantCulture); break;
 			case "tap": tap(int.Parse(w[1]), int.Parse(w[2])); break;
 			case "wait": Frames(float.Parse(w[1], CultureInfo.InvariantCulture)); break;
 			case "screen": screen(); return;
@@ -404,10 +459,14 @@ public class SceneHost
 		Input.mousePosition = s;
 	}
 
-	public GameObject find_object(string name)
+	// Of objects with the same name (e.g. a Text and an InputField on two canvases), the one that carries
+	// the wanted component is meant.
+	public GameObject find_object(string name, Type carrying = null)
 	{
 		List<GameObject> found = all_objects(false).Where(g => g.name == name).ToList();
 		if (found.Count == 0) throw new ArgumentException("no object " + name + " in the scene");
+		if (carrying != null && found.Any(g => g.GetComponents().Any(carrying.IsInstanceOfType)))
+			found = found.Where(g => g.GetComponents().Any(carrying.IsInstanceOfType)).ToList();
 		return found.FirstOrDefault(g => g.activeInHierarchy) ?? found[0];
 	}
 
@@ -431,15 +490,27 @@ public class SceneHost
 	{
 		Dictionary<string, string> result = new Dictionary<string, string>();
 		made.TryGetValue("HiddenFosterParent", out GameObject hidden);
+		List<GameObject> covered = covered_canvases();
 		foreach (GameObject go in all_objects(true, hidden))
+			if (!covered.Any(c => is_under(go, c)))
 			foreach (Component c in go.GetComponents())
-				if (c is Text t && t.enabled && !string.IsNullOrEmpty(t.text))
-				{
-					string key = go.name;
-					for (int n = 2; result.ContainsKey(key); n++) key = go.name + "#" + n;
-					result[key] = t.text;
-				}
+			{
+				// An input field shows what is typed in it.
+				string shown = c is Text t && t.enabled ? t.text : c is InputField f && f.enabled ? f.text : null;
+				if (string.IsNullOrEmpty(shown)) continue;
+				string key = go.name;
+				for (int n = 2; result.ContainsKey(key); n++) key = go.name + "#" + n;
+				result[key] = shown;
+			}
 		return result;
+	}
+
+	// The full-screen menu canvases are drawn over the main menu and the world map (the options open over the map).
+	List<GameObject> covered_canvases()
+	{
+		string[] covering = { "OptionsCanvas", "CreditsCanvas", "HelpCanvas", "CharGenCanvas", "CinematicCanvas" };
+		if (!covering.Any(c => canvases[c].activeSelf)) return new List<GameObject>();
+		return new List<GameObject> { canvases["MainmenuCanvas"], canvases["MapCanvas"] };
 	}
 
 	public string text_of(string name)
@@ -461,8 +532,9 @@ public class SceneHost
 		foreach (KeyValuePair<string, string> kv in now)
 			if (!last_texts.TryGetValue(kv.Key, out string before) || before != kv.Value)
 			{
-				// A text that only grew (a log) shows what was added.
-				string shown = before != null && before.Length > 0 && kv.Value.StartsWith(before) ? kv.Value.Substring(before.Length).TrimStart('\n') : kv.Value;
+				// A text that only grew by lines (a log) shows what was added.
+				string shown = before != null && before.Length > 0 && kv.Value.Length > before.Length && kv.Value.StartsWith(before)
+					&& kv.Value[before.Length] == '\n' ? kv.Value.Substring(before.Length).TrimStart('\n') : kv.Value;
 				output.WriteLine(kv.Key + ": " + shown.Replace("\n", "\n    "));
 			}
 		last_texts = now;
@@ -475,14 +547,27 @@ public class SceneHost
 		foreach (GameObject go in all_objects(true))
 			foreach (AudioSource a in go.GetComponents().OfType<AudioSource>())
 				if (a.isPlaying) output.WriteLine("playing: " + go.name + " " + (a.clip == null ? "-" : a.clip.name) + " volume " + a.volume);
+		// The menu screens' questions, ticks and buttons carry the scene's own labels and no text: their names are shown.
+		string[] menus = { "MainmenuCanvas", "CharGenCanvas", "OptionsCanvas" };
+		List<GameObject> covered = covered_canvases();
+		string shown = string.Join(", ", all_objects(true).Where(g => g.activeInHierarchy && menus.Any(m => is_under(g, canvases[m])) && !covered.Any(c => is_under(g, c))
+			&& !list_holders.Contains(g) && System.Text.RegularExpressions.Regex.IsMatch(g.name, "(Panel|Ticked|Btns?|Btns?_[0-9]+)$")).Select(g => g.name));
+		if (shown.Length > 0) output.WriteLine("shown: " + shown);
 		last_texts = texts();
 		print_map();
+	}
+
+	static bool is_under(GameObject g, GameObject ancestor)
+	{
+		for (Transform t = g.transform.parent; t != null; t = t.parent) if (t.gameObject == ancestor) return true;
+		return false;
 	}
 
 	void print_map()
 	{
 		Int2 size = Tile.GetMapSize();
-		if (size.x == 0 || Camera.main == null) return;
+		// The menu screens cover the map; it shows with the world or a fight.
+		if (size.x == 0 || Camera.main == null || covered_canvases().Count > 0 || !canvases["MapCanvas"].activeSelf && !canvases["FightCanvas"].activeSelf) return;
 		Vector3 c = Camera.main.transform.position;
 		int cx = (int)Math.Round(c.x / Tile.tile_distance), cy = (int)Math.Round(c.y / Tile.tile_distance);
 		Component tp = component("TileParameters");
