@@ -468,7 +468,7 @@ public partial class CharCreationHandler : MonoBehaviour{
 	/// <summary>
 	/// Turns the six outlines into the game's party and players and hands on to the prologue
 	/// question. The party starts from its defaults (a new game, whatever was loaded before) and
-	/// its gold is the sum of the outlines' gold. Each player is made afresh from its outline,
+	/// the outlines' gold is added to its starting gold. Each player is made afresh from its outline,
 	/// then in this order: class changes to the figures, starting gear, class skills and spells,
 	/// feat changes (figures, gear, skills, spells), the class minimum STR, the best weapon
 	/// technique and quick actions, and the recalculation of all figures at full HP and SP.
@@ -857,7 +857,7 @@ public partial class CharCreationHandler : MonoBehaviour{
 			totalgold = totalgold + person.plgold;
 		}
 		
-		party.partygold = totalgold;
+		party.partygold = party.partygold + totalgold;
 		party.resetalldailyskills();
 		
 		LoadingPopupPanel.SetActive(false);

@@ -137,7 +137,7 @@ public class MainMenuTests
 			Assert.Equal(8, dakkone.plskilllevels[2]);      // 1h blade
 			Assert.Equal(6, game.player_data[1].plskilllevels[8]);   // the ranger's bow skill
 			Assert.All(game.player_data, p => Assert.Equal("INHERITANCE", p.playerfeats.Single()));
-			Assert.Equal(600, game.party_data.partygold);   // 100 each
+			Assert.InRange(game.party_data.partygold, 100000 + 600, 199999 + 600);   // the random start, and 100 each
 			Assert.Equal(6 + 1, game.party_data.partyinvitems.Count);   // an inherited piece each, the ranger's bow
 		}
 	}
