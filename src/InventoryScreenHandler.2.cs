@@ -615,6 +615,7 @@ public partial class InventoryScreenHandler : ManagersThatResizeStuff
 				// With no weapon, the at-will weapon id becomes -1 before the stats and best
 				// action are recomputed.
 				players[pl].platwillaction_weaponid = -1;
+				players[pl].plweaponhands = 1;
 				game_data.calculate_playerstats(pl);
 				waction_ref.reset_atwillaction_to_best(pl);
 			}
@@ -731,6 +732,7 @@ public partial class InventoryScreenHandler : ManagersThatResizeStuff
 			}
 			players[pl].playerequipment[3] = new Itemclass();
 			players[pl].playerequipmenttracker[3] = "free";
+			players[pl].plweaponhands = 1;
 			found = true;
 		}
 		
@@ -763,7 +765,7 @@ public partial class InventoryScreenHandler : ManagersThatResizeStuff
 				insignia_equip_message = "\nYour quickactions got updated for any insignia boost applicable.";
 			}
 			Music_mgr.play_inv_sound_for_itemslot(slot);
-			// plweaponhands is set only by the weapon slot, and two-handed types count as 2.
+			// plweaponhands follows the weapon slot: two-handed types count as 2, no weapon as 1.
 			if (slot == 3) {
 				if (typehere.Equals("2h blade") | typehere.Equals("2h axe") | typehere.Equals("2h blunt") |
 				    typehere.Equals("ranged") | typehere.Equals("staff")) {

@@ -162,16 +162,18 @@ public partial class NPCReferencer : MonoBehaviour {
 		t.add_followon("Elda", 3);
 		npc.topics.Add(t);
 		npc.topics.Add(new NPCclass.topic("hello", 0, true, "Back for more training? Good. Sweat now, bleed less later."));
-		npc.topics.Add(new NPCclass.topic("job", 0, false, "I train fighters to dodge blows and to search their surroundings. Some tricks, like picking locks, I only teach to friends of my friends."));
+		npc.topics.Add(new NPCclass.topic("job", 0, false, "I train fighters to handle a blade, to dodge blows and to search their surroundings. Some tricks, like picking locks, I only teach to friends of my friends."));
 		npc.topics.Add(new NPCclass.topic("Elda", 3, false, "Elda, the chronicler? She writes down everything that happens in BRACYA. If she sent you: fine, I got her message. Tell her so."));
 		npc.topics.Add(new NPCclass.topic("evil forces", 2, false, "The beasts in the hills grow bolder every week. Train well before you leave BRACYA."));
 		npc.dontknow_topic_text = "Don't waste my time with ";
 		npc.dontknow_person_text = "Never met anyone called ";
 
-		// skill 24 evasion, 10 search, 30 lock picking (opened by Elda's reward for quest 0)
+		// skill 24 evasion, 10 search, 30 lock picking (opened by Elda's reward for quest 0), 2 one-handed
+		// blades (up to the first weapon techniques, which need 10)
 		npc.any_trainer_capabilities.Add(new NPCclass.trainerstats(24, false, 10, 120));
 		npc.any_trainer_capabilities.Add(new NPCclass.trainerstats(10, false, 10, 100));
 		npc.any_trainer_capabilities.Add(new NPCclass.trainerstats(30, true, 8, 150));
+		npc.any_trainer_capabilities.Add(new NPCclass.trainerstats(2, false, 15, 80));
 		return npc;
 	}
 
@@ -219,10 +221,13 @@ public partial class NPCReferencer : MonoBehaviour {
 		add_quest_by_topic(npc, "wolves", 2,
 			"The hills are a bit safer thanks to you.",
 			"Three wolves less in the hills! Here is your reward, and your deed goes into the chronicle.");
-		// quest 1: map 2 (SHELTER) entered
-		add_quest_by_topic(npc, "shelter", 1,
+		// quest 1: map 2 (SHELTER) entered; the reward also hands over the spellbook BASICS OF MAGIC MISSILE
+		// (spell 11, book 1)
+		reward = add_quest_by_topic(npc, "shelter", 1,
 			"You know the way to the SHELTER now. Let's hope you never need it.",
-			"So you found the SHELTER. Good, now you know where you wake up when things go wrong. Here, for your trouble.");
+			"So you found the SHELTER. Good, now you know where you wake up when things go wrong. Here, for your trouble, and an old spellbook from my shelves.");
+		reward.gives_spellbooks = true;
+		reward.spellbooks_to_give.Add("11x1");
 		return npc;
 	}
 }
