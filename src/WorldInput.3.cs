@@ -244,6 +244,9 @@ public partial class WorldInput : MonoBehaviour {
 		}else{
 			int mapindex=themap.teleportpoints[affected_teleportpoint_index].targetmap;
 						sequence_detail=1;//(will change maps normally)
+			// The groups of the map left behind go now, before the autosave below, or a load would put them
+			// on the new map.
+			clearmonstergroups();
 			if (map_ref.is_this_map_a_random_one(mapindex)==false){
 				party.posx=themap.teleportpoints[affected_teleportpoint_index].targetx;
 				party.posy=themap.teleportpoints[affected_teleportpoint_index].targety;

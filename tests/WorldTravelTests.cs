@@ -1,0 +1,297 @@
+// World jobs J26-J33, J35 (JOBS.md): a new game with the default party on map 0 BRACYA, driven by the
+// typed commands a player gives.
+using System.Collections.Generic;
+using Xunit;
+
+public class WorldTravelTests
+{
+	static Scene new_game()
+	{
+		Scene scene = new Scene();
+		scene.start_default_game();
+		return scene;
+	}
+
+	static void walk_to(Scene scene, int x, int y)
+	{
+		scene.run("tap " + x + " " + y, "click WorldInput.landscape_click", "wait 3");
+	}
+
+	static bool mana_full(WorldInput w)
+	{
+		return w.players.TrueForAll(p => p.plsp == p.plspmax);
+	}
+
+	// Hero 4 casts LIGHT (the first map spell in her list), which costs mana.
+	static void cast_light(Scene scene)
+	{
+		scene.run("click WorldInput.CastBtn_clicked", "click WorldInput.MapSpellClicked 400");
+	}
+
+	static void rest(Scene scene, int goal)
+	{
+		WorldInput w = scene.get<WorldInput>();
+		scene.run("click WorldInput.RestBtn_clicked", "click WorldInput.RestChoice_clicked " + goal, "click WorldInput.RestNowBtn_clicked");
+		for (int s = 0; s < 30 && w.RestingPanel.activeSelf; s++) scene.run("wait 1");
+		Assert.False(w.RestingPanel.activeSelf);
+	}
+
+	[Fact]
+	public void J26_Rest_until_mana_is_refilled_and_break_off_a_rest()
+	{
+		using (Scene scene = new_game())
+		{
+			WorldInput w = scene.get<WorldInput>();
+			cast_light(scene);
+			Assert.False(mana_full(w));
+			scene.run("click WorldInput.RestBtn_clicked");
+			Assert.Equal("REST UNTIL SUNRISE", scene.text("RestChoiceTexts_0"));
+			Assert.Equal("EVERYONE IS HEALED", scene.text("RestChoiceTexts_1"));
+			Assert.Equal("REST UNTIL MANA REFILLED", scene.text("RestChoiceTexts_2"));
+			scene.run("click WorldInput.RestChoice_clicked 2", "click WorldInput.RestNowBtn_clicked");
+			Assert.Equal("UNTIL\nFULL MANA", scene.text("RestingGoalLabel"));
+			for (int s = 0; s < 30 && w.RestingPanel.activeSelf; s++) scene.run("wait 1");
+			Assert.False(w.RestingPanel.activeSelf);
+			Assert.True(mana_full(w));
+
+			scene.run("click WorldInput.RestBtn_clicked");
+			Assert.Equal("MANA IS FULL", scene.text("RestChoiceTexts_2"));
+			scene.run("click WorldInput.RestNowBtn_clicked", "click WorldInput.RestAborted_clicked");
+			Assert.Equal("You break off your rest.", scene.text("MessageText"));
+			Assert.False(w.RestingPanel.activeSelf);
+		}
+	}
+
+	[Fact]
+	public void J26_Each_rest_goal_ends_the_rest_where_it_says()
+	{
+		using (Scene scene = new_game())
+		{
+			WorldInput w = scene.get<WorldInput>();
+			Partyclass party = w.party;
+			List<Playerclass> pl = w.players;
+			rest(scene, 0);
+			Assert.Equal(268, party.totalgametime % 280);  // stops at 267 and steps one on
+
+			pl.ForEach(p => { p.plhp = 1; p.plsp = 0; });
+			rest(scene, 1);
+			Assert.True(pl.TrueForAll(p => p.plhp == p.plhpmax));
+			Assert.False(mana_full(w));
+
+			rest(scene, 2);
+			Assert.True(mana_full(w));
+
+			pl.ForEach(p => { p.plhp = 1; p.plsp = 0; });
+			rest(scene, 3);
+			Assert.True(pl.TrueForAll(p => p.plhp == p.plhpmax) && mana_full(w));
+
+			pl.ForEach(p => { p.plhp = 1; });
+			int t = party.totalgametime;
+			rest(scene, 4);
+			Assert.Equal(t + 15, party.totalgametime);
+			t = party.totalgametime;
+			rest(scene, 5);
+			Assert.Equal(t + 60, party.totalgametime);
+			Assert.False(pl.TrueForAll(p => p.plhp == p.plhpmax));
+		}
+	}
+
+	[Fact]
+	public void J27_The_mana_fountain_refills_once_a_day()
+	{
+		using (Scene scene = new_game())
+		{
+			WorldInput w = scene.get<WorldInput>();
+			cast_light(scene);
+			walk_to(scene, 133, 76);  // beside the fountain at (133,77)
+			Assert.True(w.UseBtn.activeSelf);
+			scene.run("click WorldInput.UseBtn_clicked");
+			Assert.Equal("YOU DRINK AND REGAIN FULL MANA!", scene.text("MessageText"));
+			Assert.True(mana_full(w));
+			cast_light(scene);
+			scene.run("click WorldInput.UseBtn_clicked");
+			Assert.StartsWith("IT SEEMS TEMPORARILY DEPLETED.", scene.text("MessageText"));
+			Assert.False(mana_full(w));
+		}
+	}
+
+	[Fact]
+	public void J28_Teleport_to_the_shelter_and_back()
+	{
+		using (Scene scene = new_game())
+		{
+			WorldInput w = scene.get<WorldInput>();
+			walk_to(scene, 134, 66);
+			Assert.True(w.TeleportBtn.activeSelf);
+			Assert.Equal("ENTER", scene.text("TeleportBtnText"));
+			scene.run("click WorldInput.TeleportBtn_clicked", "wait 1");
+			Assert.Equal("SHELTER", scene.text("MapNameText"));
+			Assert.Equal((2, 86, 112), (w.party.currentmap, w.party.posx, w.party.posy));
+
+			walk_to(scene, 89, 110);  // the exit (89,108) lies in the dark: the last steps by the buttons
+			scene.run("click WorldInput.DownBtn_clicked true", "click WorldInput.DownBtn_clicked true");
+			Assert.Equal("LEAVE", scene.text("TeleportBtnText"));
+			scene.run("click WorldInput.TeleportBtn_clicked", "wait 1");
+			Assert.Equal("BRACYA", scene.text("MapNameText"));
+			Assert.Equal((0, 134, 66), (w.party.currentmap, w.party.posx, w.party.posy));
+		}
+	}
+
+	[Fact]
+	public void J29_A_random_dungeon_is_built_left_and_found_again()
+	{
+		using (Scene scene = new_game())
+		{
+			WorldInput w = scene.get<WorldInput>();
+			Partyclass party = w.party;
+			walk_to(scene, 137, 66);
+			scene.run("click WorldInput.TeleportBtn_clicked", "wait 4");
+			Assert.Equal("ORC HIDEOUT", scene.text("MapNameText"));
+			Assert.Equal(99, party.currentmap);
+			created_rdm_mapClass dungeon = party.randommaps_saved[99];
+			Assert.Equal((dungeon.teleportpoints[0].posx, dungeon.teleportpoints[0].posy), (party.posx, party.posy));
+			Assert.Equal("LEAVE", scene.text("TeleportBtnText"));
+			int x = party.posx, y = party.posy;
+
+			scene.run("click WorldInput.TeleportBtn_clicked", "wait 1");
+			Assert.Equal((0, 137, 66), (party.currentmap, party.posx, party.posy));
+
+			scene.run("click WorldInput.TeleportBtn_clicked", "wait 1");
+			Assert.Equal("ORC HIDEOUT", scene.text("MapNameText"));
+			Assert.Same(dungeon, party.randommaps_saved[99]);
+			Assert.Equal((99, x, y), (party.currentmap, party.posx, party.posy));
+		}
+	}
+
+	[Fact]
+	public void J30_Saving_in_the_game_stores_where_the_party_stands()
+	{
+		using (Scene scene = new_game())
+		{
+			WorldInput w = scene.get<WorldInput>();
+			walk_to(scene, 140, 76);
+			scene.run("click WorldInput.save_Btn_clicked");
+			Assert.False(w.SavingPopupPanel.activeSelf);
+			Assert.Equal(140, PreviewLabs.PlayerPrefs.GetInt("DoC_party0_posx"));
+			Assert.Equal(76, PreviewLabs.PlayerPrefs.GetInt("DoC_party0_posy"));
+		}
+	}
+
+	[Fact]
+	public void J31_Loading_in_the_game_returns_to_the_save()
+	{
+		using (Scene scene = new_game())
+		{
+			WorldInput w = scene.get<WorldInput>();
+			walk_to(scene, 140, 76);
+			scene.run("click WorldInput.save_Btn_clicked");
+			walk_to(scene, 137, 70);
+			scene.run("click WorldInput.load_Btn_clicked");
+			Assert.False(w.LoadingPopupPanel.activeSelf);
+			Assert.Equal("BRACYA", scene.text("MapNameText"));
+			Assert.Equal((0, 140, 76), (w.party.currentmap, w.party.posx, w.party.posy));
+		}
+	}
+
+	[Fact]
+	public void J31_A_load_after_a_map_change_brings_no_monsters_of_the_map_left()
+	{
+		using (Scene scene = new Scene(seed: 5))
+		{
+			scene.start_default_game();
+			WorldInput w = scene.get<WorldInput>();
+			walk_to(scene, 137, 66);
+			scene.run("click WorldInput.TeleportBtn_clicked", "wait 4");  // into the orc hideout
+			Assert.NotEmpty(w.party.mgrposx);
+			scene.run("click WorldInput.TeleportBtn_clicked", "wait 1");  // LEAVE, with the autosave on BRACYA
+			scene.host.take_errors();
+			scene.run("click WorldInput.load_Btn_clicked", "wait 1");
+			Assert.Equal(0, w.party.currentmap);
+			Assert.Empty(w.party.mgrposx);
+			Assert.Empty(scene.host.take_errors());
+		}
+	}
+
+	[Fact]
+	public void J32_The_party_log_shows_an_open_quest_and_who_gave_it()
+	{
+		using (Scene scene = new_game())
+		{
+			WorldInput w = scene.get<WorldInput>();
+			scene.run("click WorldInput.LogBtn_click");
+			Assert.Equal("OPEN QUESTS:  NONE", scene.text("OpenQuestsText"));
+			scene.run("click LogViewManager.NPCsBtn_clicked");
+			Assert.Equal("NO NPCS FOUND", scene.text("NPCsText"));
+			scene.run("click WorldInput.back_from_PartyLogView");
+			Assert.False(w.PartyLogPanel.activeSelf);
+
+			walk_to(scene, 137, 71);  // beside Elda
+			scene.run("click WorldInput.TalkBtn_clicked", "click NPCScreenHandler.followon_question_clicked 0",
+				"click NPCScreenHandler.followon_question_clicked 0", "click NPCScreenHandler.backBtn_clicked");
+			scene.run("click WorldInput.LogBtn_click");
+			Assert.True(w.PartyLogPanel.activeSelf);
+			Assert.Equal("OPEN QUESTS:  1 of 1", scene.text("OpenQuestsText"));
+			Assert.StartsWith("FROM: Elda (BRACYA)", scene.text("OpenQuestFromText"));
+			scene.run("click LogViewManager.NPCsBtn_clicked");
+			Assert.Equal("NPC   1 of 1:", scene.text("NPCsText"));
+			Assert.Equal("Elda", scene.text("NPCsNameText"));
+			scene.run("click LogViewManager.MapsBtn_clicked");
+			Assert.Equal("NO MAPS OBTAINED YET", scene.text("MapsText"));
+		}
+	}
+
+	[Fact]
+	public void J33_The_cogwheel_menu_and_the_powers_of_Kratos_heart()
+	{
+		using (Scene scene = new_game())
+		{
+			WorldInput w = scene.get<WorldInput>();
+			Partyclass party = w.party;
+			scene.run("click WorldInput.CogwheelBtn_click", "click WorldInput.warpBtn_clicked");
+			Assert.True(w.MapOptionsPanel.activeSelf);
+			Assert.Equal("YOU DON'T KNOW HOW TO DO THIS YET\n(YOU NEED A CERTAIN ARTEFACT)", scene.text("WarpText"));
+			Assert.False(w.WarpPanel.activeSelf);
+			scene.run("click WorldInput.backfrom_cogwheelmenu");
+			Assert.False(w.MapOptionsPanel.activeSelf);
+
+			// No map of the data leads to Kratos' peak (59) and no one teaches the powers (34-36): set as found and taught.
+			foreach (int q in new[] { 32, 34, 35, 36 }) party.register_new_quest_and_timestamp(q);
+			foreach (int q in new[] { 34, 35, 36, 46 }) party.update_quest_as_fulfilled(q, true);
+			scene.run("click WorldInput.CogwheelBtn_click");
+			Assert.Equal("USE THE POWER OF KRATOS' HEART\n(YOU KNOW OF 3 POWERS)", scene.text("WarpText"));
+			scene.run("click WorldInput.warpBtn_clicked", "click WorldInput.WarpPowerA_set_new_mark");
+			Assert.True(w.WarpPanel.activeSelf);
+			Assert.Equal("AS ZALAAN TAUGHT YOU, YOU CAN:", scene.text("PowerSourceText"));
+			Assert.Equal(new List<int> { 0, 137, 73 }, party.teleportpointset);
+			scene.run("click WorldInput.warp_choice_clicked 1", "click WorldInput.WarpPowerB_go_to_castle", "wait 1");
+			Assert.Equal((23, 30, 220), (party.currentmap, party.posx, party.posy));
+			scene.run("click WorldInput.CogwheelBtn_click", "click WorldInput.warpBtn_clicked", "click WorldInput.WarpPowerA_go_to_mark", "wait 1");
+			Assert.Equal((0, 137, 73), (party.currentmap, party.posx, party.posy));
+			scene.run("click WorldInput.CogwheelBtn_click", "click WorldInput.warpBtn_clicked", "click WorldInput.warp_choice_clicked 2");
+			Assert.Equal("BRACYA (BROWN MOUNTAINS)", scene.text("MonumentLocationText"));
+			scene.run("click WorldInput.WarpPowerC_warpnow", "wait 1");
+			Assert.Equal((0, 162, 214), (party.currentmap, party.posx, party.posy));
+		}
+	}
+
+	[Fact]
+	public void J35_Popups_for_a_new_map_a_new_quest_and_the_daily_reset()
+	{
+		using (Scene scene = new_game())
+		{
+			PopupManager popups = scene.get<PopupManager>();
+			Assert.StartsWith("The mountain village of BRACYA.", scene.text("MapMoodTextField"));
+			Assert.Equal("move_out", popups.waiting_for_what_MapMood);  // in, held for a minute
+
+			walk_to(scene, 137, 71);
+			scene.run("click WorldInput.TalkBtn_clicked", "click NPCScreenHandler.followon_question_clicked 0",
+				"click NPCScreenHandler.followon_question_clicked 0", "wait 1");
+			Assert.Equal("GARRICK'S MESSAGE", scene.text("QuestReceived_Nametext"));
+			Assert.Equal("move_out", popups.waiting_for_what_QReceived);
+			scene.run("click NPCScreenHandler.backBtn_clicked");
+
+			rest(scene, 0);  // the night passes 140
+			Assert.Equal("ALL DAILY SKILLS HAVE RESET", scene.text("DailyResetText"));
+		}
+	}
+}
