@@ -50,7 +50,7 @@ public partial class MapData : MonoBehaviour {
 		}
 		set_mapCHAOSRIFT_data(20, true);                         // 20: the chaos rift
 		set_mapMONUMENTS_data(21, "ICY VALLEY", "Frost crunches under your boots. The valley is silent, only the wind moves between the white trees.", true, 2
-			, 126, 177, 12, 38, 102, 11);                        // ICY VALLEY - FOREST, ICY VALLEY (ISOLATED)
+			, 126, 177, 12, 41, 38, 102, 11, 50);               // ICY VALLEY - FOREST, ICY VALLEY (ISOLATED)
 		set_mapPLAIN_data(22);
 		set_map23_CASTLE_data();                                 // 23
 		for (int i = 24; i < 27; i++) {
@@ -60,25 +60,25 @@ public partial class MapData : MonoBehaviour {
 		set_mapPLAIN_data(28);
 		set_mapPLAIN_data(29);
 		set_mapMONUMENTS_data(30, "OUTLAW CAMP", "Cold ashes of campfires and trampled grass. Whoever camps here does not want to be found.", true, 0
-			, 139, 196, 12);                                     // OUTLAW CAMP
+			, 139, 196, 12, 47);                                 // OUTLAW CAMP
 		set_mapPLAIN_data(31);
 		set_mapMONUMENTS_data(32, "DRUID'S COVE", "Old stones stand in a ring by the water. The air hums faintly, as if the land itself was listening.", true, 5
-			, 111, 184, 12);                                     // DRUID'S COVE
+			, 111, 184, 12, 40);                                 // DRUID'S COVE, entered from BRACYA at (149,66) onto (113,184)
 		set_mapM_multi_gnomes_data(33, false);                   // 33: VASTNESS, sold in dialogue
 		set_mapEmberOrcs_data(34, false);                        // 34: LAIR, sold in dialogue
 		set_mapPLAIN_data(35);
 		set_mapMONUMENTS_data(36, "MOUNTAIN PATH", "A narrow path winds along the mountainside. Far up ahead you think you see the smoke of dragons.", true, 0
-			, 127, 147, 12, 80, 221, 11);                        // MOUNTAIN PATH (SOUTH), PATH TO DRAGONS
+			, 127, 147, 12, 42, 80, 221, 11, 49);               // MOUNTAIN PATH (SOUTH), PATH TO DRAGONS
 		set_mapM_multi_trolls_data(37);                          // 37: DEPTH, sold in dialogue
 		set_mapMONUMENTS_data(38, "VALLEY NORTH", "The northern valley opens wide before you, green hills under a pale sky.", true, 0
-			, 226, 112, 12, 71, 208, 11);                        // VALLEY NORTH (EAST), VALLEY NORTH (NORTHWEST)
+			, 226, 112, 12, 43, 71, 208, 11, 44);               // VALLEY NORTH (EAST), VALLEY NORTH (NORTHWEST)
 		set_mapPLAIN_data(39);
 		set_mapPLAIN_data(40);
 		set_mapMONUMENTS_data(41, "ABYSS", "The ground falls away into darkness. Strange shapes float in the deep, and the air tastes of magic.", false, 6
-			, 144, 122, 12);                                     // ABYSS
+			, 144, 122, 12, 48);                                 // ABYSS
 		set_mapPLAIN_data(42);
 		set_mapMONUMENTS_data(43, "RIVER CITY", "The river city lies quiet. Mercenaries watch the streets where merchants used to shout.", true, 1
-			, 100, 114, 12);                                     // RIVER CITY
+			, 100, 114, 12, 51);                                 // RIVER CITY
 		for (int i = 44; i < 58; i++) {
 			set_mapPLAIN_data(i);
 		}
@@ -194,7 +194,8 @@ public partial class MapData : MonoBehaviour {
 	/// The start: the village of BRACYA. Around the start (137,73) it holds one of everything the
 	/// world acts on: four NPCs, a door, a locked door, two chests, a random find, a secret passage,
 	/// a mana fountain, a sign, a light source, a wolf spawner, and the ways to the shelter, the orc
-	/// hideout, the chasm and the chaos rift. Two monuments lie far out at (48,41) and (162,214).
+	/// hideout, the chasm, Kratos' peak, the first chaos rift and the druids' cove; the chaos rift lies
+	/// far out at (228,234). Two monuments lie far out at (48,41) and (162,214).
 	/// </summary>
 	private void set_map0_BRACYA_data() {
 		int mapid = 0;
@@ -212,10 +213,14 @@ public partial class MapData : MonoBehaviour {
 		map.walkmessage = "The mountain village of BRACYA. Smoke rises from the chimneys, and the villagers eye you with curiosity. Adventurers are rare here, and welcome.";
 		map.maptimescale = 10;
 
-		// entrances: the shelter, the orc hideout (random, built on entry), the chasm, the chaos rift
+		// entrances: the shelter, the orc hideout (random, built on entry), the chasm, Kratos' peak,
+		// the first chaos rift, the druids' cove, the chaos rift
 		map.teleportpoints.Add(new TeleportpointClass(134, 66, true, "ENTER", 86, 112, 2));
 		map.teleportpoints.Add(new TeleportpointClass(137, 66, true, "ENTER", -1, -1, 99));
 		map.teleportpoints.Add(new TeleportpointClass(140, 66, true, "ENTER", 30, 30, 58));
+		map.teleportpoints.Add(new TeleportpointClass(143, 66, true, "ENTER", 30, 30, 59));
+		map.teleportpoints.Add(new TeleportpointClass(146, 66, true, "ENTER", 40, 40, 27));
+		map.teleportpoints.Add(new TeleportpointClass(149, 66, true, "ENTER", 113, 184, 32));
 		map.teleportpoints.Add(new TeleportpointClass(228, 234, true, "ENTER", 40, 40, 20));
 
 		// the brazier by the chest
@@ -246,7 +251,8 @@ public partial class MapData : MonoBehaviour {
 		// the steel door of the store house needs the key 1 of this map
 		map.keys_for_door8s["131x63"] = 1;
 
-		map.impacts_on_mapentry = new List<MapClass.mapentry_impact> { };
+		// the quests of the two monuments (45 at (48,41), 46 at (162,214)), fulfilled when invoked
+		map.impacts_on_mapentry = new List<MapClass.mapentry_impact> { start_quest_on_entry(45), start_quest_on_entry(46) };
 
 		map_data.Add(map);
 	}
@@ -309,7 +315,8 @@ public partial class MapData : MonoBehaviour {
 
 	/// <summary>
 	/// The chaos rifts: 20 the rift itself (entered from BRACYA at (228,234), the entry point quest 35
-	/// sets), 27 the first, temporary rift. Where the party falls is told apart by these ids
+	/// sets), 27 the first, temporary rift (entered from BRACYA at (146,66); entering it teaches the
+	/// power of Zalaan, quest 35). Where the party falls is told apart by these ids
 	/// (FightSceneManagement.remember_circumstances_of_death). Both arrive and leave at (40,40).
 	/// </summary>
 	private void set_mapCHAOSRIFT_data(int mapid, bool permanent) {
@@ -331,7 +338,11 @@ public partial class MapData : MonoBehaviour {
 		}
 		map.maptimescale = 10;
 
-		map.teleportpoints.Add(new TeleportpointClass(40, 40, true, "LEAVE", 228, 234, 0));
+		if (permanent) {
+			map.teleportpoints.Add(new TeleportpointClass(40, 40, true, "LEAVE", 228, 234, 0));
+		} else {
+			map.teleportpoints.Add(new TeleportpointClass(40, 40, true, "LEAVE", 146, 66, 0));
+		}
 
 		map.impacts_on_mapentry = new List<MapClass.mapentry_impact> { };
 
@@ -339,18 +350,20 @@ public partial class MapData : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// An outdoor map with one or two of the druids' monuments. monumentdata holds x, y and look
-	/// index (11 or 12) per monument, as worldInput.4.cs SearchBtn_clicked reads them for this map.
-	/// Next to each monument, two tiles east, a way leads back to BRACYA. These maps have no look
-	/// text for 11 or 12: a text there would replace the monument.
+	/// An outdoor map with one or two of the druids' monuments. monumentdata holds x, y, look index
+	/// (11 or 12) and quest (39 + monument number) per monument, as worldInput.4.cs
+	/// SearchBtn_clicked reads and numbers them for this map; the quest opens when the map is
+	/// entered, and invoking the monument fulfils it. Next to each monument, two tiles east, a way
+	/// leads back to BRACYA. These maps have no look text for 11 or 12: a text there would replace
+	/// the monument.
 	/// </summary>
 	private void set_mapMONUMENTS_data(int mapid, string displayname, string walkmessage, bool outdoor, int music, params int[] monumentdata) {
 		if (map_data.Count > mapid) {
 			Debug.LogError("map " + mapid + " cannot be set as it already exists");
 			return;
 		}
-		if (monumentdata.Length % 3 != 0) {
-			Debug.LogError("map " + mapid + ": monument data must come as x, y, look index");
+		if (monumentdata.Length % 4 != 0) {
+			Debug.LogError("map " + mapid + ": monument data must come as x, y, look index, quest");
 		}
 		MapClass map = new MapClass();
 		map.mapid = mapid;
@@ -362,11 +375,11 @@ public partial class MapData : MonoBehaviour {
 		map.walkmessage = walkmessage;
 		map.maptimescale = 10;
 
-		for (int i = 0; i + 2 < monumentdata.Length; i += 3) {
-			map.teleportpoints.Add(new TeleportpointClass(monumentdata[i] + 2, monumentdata[i + 1], true, "LEAVE", bracya_start_x, bracya_start_y, 0));
-		}
-
 		map.impacts_on_mapentry = new List<MapClass.mapentry_impact> { };
+		for (int i = 0; i + 3 < monumentdata.Length; i += 4) {
+			map.teleportpoints.Add(new TeleportpointClass(monumentdata[i] + 2, monumentdata[i + 1], true, "LEAVE", bracya_start_x, bracya_start_y, 0));
+			map.impacts_on_mapentry.Add(start_quest_on_entry(monumentdata[i + 3]));
+		}
 
 		map_data.Add(map);
 	}
@@ -408,8 +421,8 @@ public partial class MapData : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Kratos' mountain: his cracked chest is the random find 12 at (33,31), which gives his heart
-	/// instead of loot (worldInput.4.cs SearchBtn_clicked).
+	/// Kratos' mountain, entered from BRACYA at (143,66): his cracked chest is the random find 12 at
+	/// (33,31), which gives his heart instead of loot (worldInput.4.cs SearchBtn_clicked).
 	/// </summary>
 	private void set_map59_KRATOS_data() {
 		int mapid = 59;
@@ -427,7 +440,7 @@ public partial class MapData : MonoBehaviour {
 		map.walkmessage = "The summit is scorched by lightning. This was the seat of Kratos, the spirit of the mountain.";
 		map.maptimescale = 10;
 
-		map.teleportpoints.Add(new TeleportpointClass(30, 30, true, "LEAVE", bracya_start_x, bracya_start_y, 0));
+		map.teleportpoints.Add(new TeleportpointClass(30, 30, true, "LEAVE", 143, 66, 0));
 
 		// Kratos' chest: found at once, its content is set by the find itself
 		map.rdmfind_specifics[12] = set_SIMPLE_lootspec(0, 1, 1, 30, 140, 12, 110, 10, 25);
@@ -435,6 +448,16 @@ public partial class MapData : MonoBehaviour {
 		map.impacts_on_mapentry = new List<MapClass.mapentry_impact> { };
 
 		map_data.Add(map);
+	}
+
+	/// <summary>
+	/// An entry impact that opens the quest when the map is entered while the quest is unknown.
+	/// </summary>
+	private MapClass.mapentry_impact start_quest_on_entry(int questid) {
+		MapClass.mapentry_impact impact = new MapClass.mapentry_impact();
+		impact.quests_that_are_requirements_to_be_ungiven.Add(questid);
+		impact.quests_this_starts.Add(questid);
+		return impact;
 	}
 
 	/// <summary>

@@ -19,6 +19,7 @@ public partial class NPCReferencer : MonoBehaviour {
 		dummy = new_NPC("UNKNOWN", "someone you cannot make out", -1, 0);
 
 		set_map0_NPCs();
+		add_NPC(32, 0, set_druid_Ysolde());
 
 		initiate_guild_data();
 	}
@@ -228,6 +229,23 @@ public partial class NPCReferencer : MonoBehaviour {
 			"So you found the SHELTER. Good, now you know where you wake up when things go wrong. Here, for your trouble, and an old spellbook from my shelves.");
 		reward.gives_spellbooks = true;
 		reward.spellbooks_to_give.Add("11x1");
+		return npc;
+	}
+
+
+	//------------------------------------------------------------------------------------------------
+	// map 32: DRUID'S COVE
+
+	// Talking to her teaches the power of the druids (quest 36); her guild view opens the guild quest
+	// "blessings" (quest 39), without which the monuments give no blessing.
+	NPCclass set_druid_Ysolde() {
+		NPCclass npc = new_NPC("Ysolde", "a woman in a green cloak, kneeling by the old stones", 4, 1);
+		npc.topics.Add(new NPCclass.topic("hellonew", 0, true, "I am Ysolde, elder of the druids. These stones hold the old powers of the land. Whoever carries Kratos' heart can travel back to every stone whose carvings he has invoked."));
+		npc.topics.Add(new NPCclass.topic("hello", 0, true, "The stones remember you."));
+		npc.topics.Add(new NPCclass.topic("job", 0, false, "I tend the stones and lead the GUILD OF GEOMANCERS. Invoke the stones across the lands, and a druid of your party may join us. Look at the guild to learn more."));
+		npc.dontknow_topic_text = "The stones say nothing about ";
+		npc.dontknow_person_text = "The stones do not know anyone called ";
+		npc.leader_for_a_guild = 17; // GUILD OF GEOMANCERS, guild_data key
 		return npc;
 	}
 }

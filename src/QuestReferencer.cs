@@ -87,6 +87,7 @@ public class QuestReferencer : MonoBehaviour {
 	const int TRAINER = 1;
 	const int WARRIOR_GUILDMASTER = 2;
 	const int CHRONICLER = 3; // gives the BRACYA quests and writes down all other deeds of the party
+	const int DRUID_ELDER = 0; // NPC id of Ysolde on map 32, leader of the GUILD OF GEOMANCERS
 
 	public void initiate_my_stuff() {
 		quest_data = new List<questclass>();
@@ -135,16 +136,20 @@ public class QuestReferencer : MonoBehaviour {
 		add_unused_quests(31);
 		// 32: Kratos' heart, opened with 34-36 when the chest on map 59 is found; Partyclass rewards it
 		// (350 experience each) once 34, 35 and 36 are fulfilled. 34-36 are the three powers of the
-		// heart the warp panel shows.
+		// heart the warp panel shows: learned in the SHELTER (map 2, Parnosz), in the first chaos
+		// rift (map 27, Zalaan) and from Ysolde, the druids' elder (map 32, NPC 0).
 		new_quest(32, "Kratos' heart", "You found Kratos' heart, an odd-shaped blue object full of power. Find those who can teach you its powers: Zalaan, Parnosz and the druids.", true, 0, CHRONICLER, 0, 350);
 		add_unused_quests(33);
-		new_quest(34, "power of Parnosz", "Learn from Parnosz how to use Kratos' heart.", false, 0, CHRONICLER, 0, 200);
-		new_quest(35, "power of Zalaan", "Learn from Zalaan how to use Kratos' heart.", false, 0, CHRONICLER, 0, 200);
-		new_quest(36, "power of the druids", "Learn from the druids how to use Kratos' heart.", false, 0, CHRONICLER, 0, 200);
+		q = new_quest(34, "power of Parnosz", "Learn from Parnosz how to use Kratos' heart.", false, 0, CHRONICLER, 0, 200);
+		add_mapentry_condition(q, 2);
+		q = new_quest(35, "power of Zalaan", "Learn from Zalaan how to use Kratos' heart.", false, 0, CHRONICLER, 0, 200);
+		add_mapentry_condition(q, 27);
+		q = new_quest(36, "power of the druids", "Learn from the druids how to use Kratos' heart.", false, 0, CHRONICLER, 0, 200);
+		add_NPC_condition(q, 32, DRUID_ELDER);
 
 		add_unused_quests(38);
-		// 39: guild quest "blessings", fulfilled by Partyclass once more than 5 of 40-51 are fulfilled.
-		new_quest(39, "blessings", "Find at least 6 stone monuments across the lands and invoke their blessing by looking at their carvings.", true, 0, CHRONICLER, 3000, 2000);
+		// 39: guild quest "blessings" of Ysolde (map 32), fulfilled by Partyclass once more than 5 of 40-51 are fulfilled.
+		new_quest(39, "blessings", "Find at least 6 stone monuments across the lands and invoke their blessing by looking at their carvings.", true, 32, DRUID_ELDER, 3000, 2000);
 		// 40-51: one per monument (39 + monument number), fulfilled when its carvings are read.
 		List<string> monuments = new List<string> { "DRUID'S COVE", "ICY VALLEY - FOREST", "MOUNTAIN PATH (SOUTH)", "VALLEY NORTH (EAST)", "VALLEY NORTH (NORTHWEST)", "BRACYA (SNOWY MOUNTAINS)", "BRACYA (BROWN MOUNTAINS)", "OUTLAW CAMP", "ABYSS", "PATH TO DRAGONS", "ICY VALLEY (ISOLATED)", "RIVER CITY" };
 		for (int m = 0; m < monuments.Count; m++) {

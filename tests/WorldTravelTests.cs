@@ -240,6 +240,13 @@ public class WorldTravelTests
 		}
 	}
 
+	// Walks onto a teleport point and takes it.
+	static void teleport_at(Scene scene, int x, int y)
+	{
+		walk_to(scene, x, y);
+		scene.run("click WorldInput.TeleportBtn_clicked", "wait 1");
+	}
+
 	[Fact]
 	public void J33_The_cogwheel_menu_and_the_powers_of_Kratos_heart()
 	{
@@ -254,23 +261,49 @@ public class WorldTravelTests
 			scene.run("click WorldInput.backfrom_cogwheelmenu");
 			Assert.False(w.MapOptionsPanel.activeSelf);
 
-			// No map of the data leads to Kratos' peak (59) and no one teaches the powers (34-36): set as found and taught.
-			foreach (int q in new[] { 32, 34, 35, 36 }) party.register_new_quest_and_timestamp(q);
-			foreach (int q in new[] { 34, 35, 36, 46 }) party.update_quest_as_fulfilled(q, true);
+			walk_to(scene, 137, 67);  // up the road, clear of the find at (141,69) that stops a walk
+			teleport_at(scene, 143, 66);
+			Assert.Equal("KRATOS' PEAK", scene.text("MapNameText"));
+			walk_to(scene, 32, 31);  // beside Kratos' chest (33,31)
+			scene.run("click WorldInput.LookBtn_clicked", "click WorldInput.SearchBtn_clicked");
+			Assert.Equal("KRATOS' HEART", scene.text("QuestReceived_Nametext"));
+			scene.run("click WorldInput.CogwheelBtn_click");
+			Assert.Equal("YOU DON'T KNOW HOW TO USE KRATOS' HEART YET. FIND SOMEONE TO TEACH YOU.", scene.text("WarpText"));
+			scene.run("click WorldInput.backfrom_cogwheelmenu");
+			teleport_at(scene, 30, 30);
+			Assert.Equal((0, 143, 66), (party.currentmap, party.posx, party.posy));
+
+			teleport_at(scene, 146, 66);  // the first chaos rift: Zalaan's power
+			Assert.Equal("fulfilled", party.what_is_queststatus(35));
+			teleport_at(scene, 40, 40);
+			teleport_at(scene, 149, 66);  // the druids' cove: Ysolde teaches their power and gives the guild quest of the monuments
+			walk_to(scene, 113, 186);
+			scene.run("click WorldInput.TalkBtn_clicked", "click NPCScreenHandler.GuildBtn_clicked", "click NPCScreenHandler.show_guild_quest",
+				"click NPCScreenHandler.backBtn_clicked");
+			Assert.Equal("fulfilled", party.what_is_queststatus(36));
+			walk_to(scene, 112, 184);  // beside the monument (111,184)
+			scene.run("click WorldInput.LookBtn_clicked", "click WorldInput.SearchBtn_clicked");
+			Assert.Equal("fulfilled", party.what_is_queststatus(40));
+			teleport_at(scene, 113, 184);
+			teleport_at(scene, 134, 66);  // the shelter: Parnosz' power
+			Assert.Equal("fulfilled", party.what_is_queststatus(34));
+			Assert.Equal("rewarded", party.what_is_queststatus(32));
+
 			scene.run("click WorldInput.CogwheelBtn_click");
 			Assert.Equal("USE THE POWER OF KRATOS' HEART\n(YOU KNOW OF 3 POWERS)", scene.text("WarpText"));
 			scene.run("click WorldInput.warpBtn_clicked", "click WorldInput.WarpPowerA_set_new_mark");
 			Assert.True(w.WarpPanel.activeSelf);
 			Assert.Equal("AS ZALAAN TAUGHT YOU, YOU CAN:", scene.text("PowerSourceText"));
-			Assert.Equal(new List<int> { 0, 137, 73 }, party.teleportpointset);
+			Assert.Equal("SHELTER", scene.text("PowerAMarkLocationText"));
 			scene.run("click WorldInput.warp_choice_clicked 1", "click WorldInput.WarpPowerB_go_to_castle", "wait 1");
 			Assert.Equal((23, 30, 220), (party.currentmap, party.posx, party.posy));
 			scene.run("click WorldInput.CogwheelBtn_click", "click WorldInput.warpBtn_clicked", "click WorldInput.WarpPowerA_go_to_mark", "wait 1");
-			Assert.Equal((0, 137, 73), (party.currentmap, party.posx, party.posy));
+			Assert.Equal((2, 86, 112), (party.currentmap, party.posx, party.posy));
 			scene.run("click WorldInput.CogwheelBtn_click", "click WorldInput.warpBtn_clicked", "click WorldInput.warp_choice_clicked 2");
-			Assert.Equal("BRACYA (BROWN MOUNTAINS)", scene.text("MonumentLocationText"));
+			Assert.Equal("DRUID'S COVE", scene.text("MonumentLocationText"));
+			Assert.Equal("#1 OF #1 KNOWN", scene.text("MonumentCounterText"));
 			scene.run("click WorldInput.WarpPowerC_warpnow", "wait 1");
-			Assert.Equal((0, 162, 214), (party.currentmap, party.posx, party.posy));
+			Assert.Equal((32, 111, 184), (party.currentmap, party.posx, party.posy));
 		}
 	}
 
