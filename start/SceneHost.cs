@@ -156,6 +156,9 @@ public class SceneHost
 		{ "Particles_gold_fromparty_to_shop", "ParticleSystem" }, { "Particles_gold_fromshop_to_party", "ParticleSystem" }, { "Particles_gold_shopspecial", "ParticleSystem" },
 	};
 
+	// The music players loop, as the scene sets them.
+	static readonly string[] looping_players = { "AudioPlayer_mapambience", "AudioPlayer_functions_and_menus" };
+
 	// Value settings (JOBS.md Part 3), for a headless host.
 	static readonly Dictionary<string, object> value_settings = new Dictionary<string, object>
 	{
@@ -335,7 +338,9 @@ public class SceneHost
 		GameObject go = scene_object(mb, name);
 		if (ft == typeof(GameObject)) return go;
 		if (ft == typeof(Transform) || ft == typeof(RectTransform)) return go.transform;
-		return go.GetComponents().FirstOrDefault(c => ft.IsInstanceOfType(c)) ?? go.AddComponent(ft);
+		Component component = go.GetComponents().FirstOrDefault(c => ft.IsInstanceOfType(c)) ?? go.AddComponent(ft);
+		if (component is AudioSource player && looping_players.Contains(name)) player.loop = true;
+		return component;
 	}
 
 	void fill_list(MonoBehaviour mb, string name, Type et, IList list)
@@ -426,7 +431,10 @@ public class SceneHost
 			case "type": find_object(w[1], typeof(InputField)).GetComponent<InputField>().text = rest(line, 2); break;
 			case "slide": find_object(w[1], typeof(Slider)).GetComponent<Slider>().value = float.Parse(w[2], CultureInfo.InvariantCulture); break;
 			case "tap": tap(int.Parse(w[1]), int.Parse(w[2])); break;
-			case "wait": Frames(float.Parse(w[1], CultureInfo.InvariantCulture)); break;
+			case "wait":
+				// A long wait shows what changes second by second (story pages, a fight's turns).
+				for (float left = float.Parse(w[1], CultureInfo.InvariantCulture); left > 0f; left -= 1f) { Frames(Math.Min(1f, left)); report(); }
+				break;
 			case "screen": screen(); return;
 			default: output.WriteLine("unknown command: " + w[0]); return;
 			}

@@ -28,6 +28,7 @@ namespace UnityEngine
 
 	public class AudioClip : Object
 	{
+		public float length = 1f;  // a blank placeholder lasts one second
 		public AudioClip(string name) { this.name = name; }
 	}
 
@@ -48,12 +49,14 @@ namespace UnityEngine
 		public AudioClip clip;
 		public float volume = 1f;
 		public bool loop;
-		public bool isPlaying;
-		bool paused;
-		public void Play() { isPlaying = true; paused = false; }
-		public void Stop() { isPlaying = false; paused = false; }
-		public void Pause() { if (isPlaying) { isPlaying = false; paused = true; } }
-		public void UnPause() { if (paused) { isPlaying = true; paused = false; } }
+		bool playing, paused;
+		float started;
+		// A clip that does not loop has ended after its length.
+		public bool isPlaying { get { return playing && (loop || clip == null || Time.time - started < clip.length); } }
+		public void Play() { playing = true; paused = false; started = Time.time; }
+		public void Stop() { playing = false; paused = false; }
+		public void Pause() { if (isPlaying) { playing = false; paused = true; } }
+		public void UnPause() { if (paused) { playing = true; paused = false; } }
 	}
 
 	public class ParticleSystem : Component
