@@ -74,7 +74,10 @@ public class SceneHost
 		"OptionsHandler.Optionspanels_6=MapZoonRestrictionTicked,FightParticleSurpressedTicked,SlowSaveTicked " +
 		"OptionsHandler.Optionspanels_7=NeedAPartyPanel_pics,CandidateNameTextField,CandidatePic,FemaleEnableBtn,FemaleDisableBtn,ClassPicPlusBtn,ClassPicMinusBtn " +
 		"OptionsHandler.Optionspanels_8=NeedAPartyPanel_order,HoldingPanel_for_partypos " +
-		"OptionsHandler.HoldingPanel_for_partypos=Partypos_tiles");
+		"OptionsHandler.HoldingPanel_for_partypos=Partypos_tiles " +
+		"FightSceneManagement.FightIntroPanel=MontypePanels,MontypePanelPics,MontypePanelCount,MontypePanelNames,MontypePanelKnowledgeText," +
+		"FightIntroWarningTextGreen,FightIntroWarningTextNeutral,FightIntroWarningTextRed,FightIntroWarningTextGreen_HIGH," +
+		"FightIntroWarningTextNeutral_HIGH,FightIntroWarningTextRed_HIGH");
 
 	static Dictionary<string, string> parse_panels(string spec)
 	{
@@ -603,13 +606,14 @@ public class SceneHost
 			for (int x = cx - 20; x <= cx + 20; x++) row[x - cx + 20] = cell(new Int2(x, y), walk, tp);
 			output.WriteLine(y.ToString().PadLeft(4) + " " + new string(row));
 		}
-		output.WriteLine("legend: @ party, M monsters, N person, D door, C chest, o object, T text, F fountain, ^ landmark, . ground, # blocked, (blank) nothing");
+		output.WriteLine("legend: @ party, H hero in a fight, M monsters, N person, D door, C chest, o object, T text, F fountain, ^ landmark, . ground, # blocked, (blank) nothing");
 	}
 
 	static char cell(Int2 p, MethodInfo walk, Component tp)
 	{
 		TileInfo actor = Tile.GetTile(p, 2);
 		if (actor.set == 13) return '@';
+		if (actor.set == 9) return 'H';
 		if (actor.set >= 0) return 'M';
 		if (Tile.GetTile(p, 9).set >= 0) return 'N';
 		if (Tile.GetTile(p, 7).set >= 0)
