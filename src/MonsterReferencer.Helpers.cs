@@ -175,29 +175,12 @@ public partial class MonsterReferencer : MonoBehaviour {
 	// (negative: sp gained).
 
 	/// <summary>
-	/// Step toward the closest player. actions[0] of every type is this, and its time cost is also
-	/// the monster's plain move cost. The call gives no recharge, and a basic move must always be
-	/// available, so it has none (monsteraction's default of 100 would ration it).
+	/// What every action has: its type, the distances to the nearest player it is used at, mana,
+	/// chance, time cost, recharge and sound. The builders below add the rest.
 	/// </summary>
-	monsteraction new_ADVANCE_action(int dist_min, int dist_max, int chance, int timecost, string soundid) {
+	monsteraction new_action(string type, int dist_min, int dist_max, int mana, int chance, int timecost, int recharge_needed, int recharge_start_min, int recharge_start_max, string soundid) {
 		monsteraction a = new monsteraction();
-		a.type = "advance";
-		a.distance_to_any_enemy_min = dist_min;
-		a.distance_to_any_enemy_max = dist_max;
-		a.chance_if_possible = chance;
-		a.timecost_relevant_to_basespeed = timecost;
-		a.soundid = soundid;
-		a.recharge_needed = 0;
-		return a;
-	}
-
-	/// <summary>
-	/// Hits one adjacent player. damages: "type@min@max" or "type@n" (crit, cut, lifesteal, stone),
-	/// "cold@min@max@freeze".
-	/// </summary>
-	monsteraction new_MELEE_action(int dist_min, int dist_max, int mana, int chance, int timecost, int recharge_needed, int recharge_start_min, int recharge_start_max, int accuracy, string soundid, string actiontext, string[] damages) {
-		monsteraction a = new monsteraction();
-		a.type = "melee";
+		a.type = type;
 		a.distance_to_any_enemy_min = dist_min;
 		a.distance_to_any_enemy_max = dist_max;
 		a.mana_required = mana;
@@ -206,8 +189,26 @@ public partial class MonsterReferencer : MonoBehaviour {
 		a.recharge_needed = recharge_needed;
 		a.recharge_start_at_fightcommence_min = recharge_start_min;
 		a.recharge_start_at_fightcommence_max = recharge_start_max;
-		a.accuracy = accuracy;
 		a.soundid = soundid;
+		return a;
+	}
+
+	/// <summary>
+	/// Step toward the closest player. actions[0] of every type is this, and its time cost is also
+	/// the monster's plain move cost. The call gives no recharge, and a basic move must always be
+	/// available, so it has none (monsteraction's default of 100 would ration it).
+	/// </summary>
+	monsteraction new_ADVANCE_action(int dist_min, int dist_max, int chance, int timecost, string soundid) {
+		return new_action("advance", dist_min, dist_max, 0, chance, timecost, 0, 0, 0, soundid);
+	}
+
+	/// <summary>
+	/// Hits one adjacent player. damages: "type@min@max" or "type@n" (crit, cut, lifesteal, stone),
+	/// "cold@min@max@freeze".
+	/// </summary>
+	monsteraction new_MELEE_action(int dist_min, int dist_max, int mana, int chance, int timecost, int recharge_needed, int recharge_start_min, int recharge_start_max, int accuracy, string soundid, string actiontext, string[] damages) {
+		monsteraction a = new_action("melee", dist_min, dist_max, mana, chance, timecost, recharge_needed, recharge_start_min, recharge_start_max, soundid);
+		a.accuracy = accuracy;
 		a.actiontext = actiontext;
 		a.damages = new List<string>(damages);
 		return a;
@@ -218,20 +219,8 @@ public partial class MonsterReferencer : MonoBehaviour {
 	/// see, so line of sight is always needed (cover lowers accuracy, full cover blocks it).
 	/// </summary>
 	monsteraction new_SHOOT_action(int dist_min, int dist_max, int mana, int chance, int timecost, int recharge_needed, int recharge_start_min, int recharge_start_max, int accuracy, string soundid, string actiontext, string[] damages) {
-		monsteraction a = new monsteraction();
+		monsteraction a = new_MELEE_action(dist_min, dist_max, mana, chance, timecost, recharge_needed, recharge_start_min, recharge_start_max, accuracy, soundid, actiontext, damages);
 		a.type = "shoot";
-		a.distance_to_any_enemy_min = dist_min;
-		a.distance_to_any_enemy_max = dist_max;
-		a.mana_required = mana;
-		a.chance_if_possible = chance;
-		a.timecost_relevant_to_basespeed = timecost;
-		a.recharge_needed = recharge_needed;
-		a.recharge_start_at_fightcommence_min = recharge_start_min;
-		a.recharge_start_at_fightcommence_max = recharge_start_max;
-		a.accuracy = accuracy;
-		a.soundid = soundid;
-		a.actiontext = actiontext;
-		a.damages = new List<string>(damages);
 		a.lineofsightneeded = true;
 		return a;
 	}
@@ -241,23 +230,13 @@ public partial class MonsterReferencer : MonoBehaviour {
 	/// placement is "edge", "edge_all", "close by" or "close to player".
 	/// </summary>
 	monsteraction new_SUMMON_action(int dist_min, int dist_max, string other_condition, int mana, int chance, int timecost, int summoned_type, int count_min, int count_max, string placement, int recharge_needed, int recharge_start_min, int recharge_start_max, string soundid, string actiontext) {
-		monsteraction a = new monsteraction();
-		a.type = "summon";
-		a.distance_to_any_enemy_min = dist_min;
-		a.distance_to_any_enemy_max = dist_max;
+		monsteraction a = new_action("summon", dist_min, dist_max, mana, chance, timecost, recharge_needed, recharge_start_min, recharge_start_max, soundid);
 		a.other_condition = other_condition;
-		a.mana_required = mana;
-		a.chance_if_possible = chance;
-		a.timecost_relevant_to_basespeed = timecost;
 		a.output_id = summoned_type;
 		a.output_min = count_min;
 		a.output_max = count_max;
 		a.output_type = new List<string>();
 		a.output_type.Add(placement);
-		a.recharge_needed = recharge_needed;
-		a.recharge_start_at_fightcommence_min = recharge_start_min;
-		a.recharge_start_at_fightcommence_max = recharge_start_max;
-		a.soundid = soundid;
 		a.actiontext = actiontext;
 		return a;
 	}
@@ -268,25 +247,13 @@ public partial class MonsterReferencer : MonoBehaviour {
 	/// playerimpactshown the message lists each victim's damage after actiontext.
 	/// </summary>
 	monsteraction new_BLAST_action(int dist_min, int dist_max, int mana, int chance, int timecost, int recharge_needed, int recharge_start_min, int recharge_start_max, int accuracy, bool lineofsightneeded, bool playerimpactshown, int dam_range, string impact, string soundid, string actiontext, string[] damages) {
-		monsteraction a = new monsteraction();
+		monsteraction a = new_MELEE_action(dist_min, dist_max, mana, chance, timecost, recharge_needed, recharge_start_min, recharge_start_max, accuracy, soundid, actiontext, damages);
 		a.type = "blast";
-		a.distance_to_any_enemy_min = dist_min;
-		a.distance_to_any_enemy_max = dist_max;
-		a.mana_required = mana;
-		a.chance_if_possible = chance;
-		a.timecost_relevant_to_basespeed = timecost;
-		a.recharge_needed = recharge_needed;
-		a.recharge_start_at_fightcommence_min = recharge_start_min;
-		a.recharge_start_at_fightcommence_max = recharge_start_max;
-		a.accuracy = accuracy;
 		a.lineofsightneeded = lineofsightneeded;
 		a.playerimpactshown = playerimpactshown;
 		a.dam_range_max = dam_range;
 		a.output_type = new List<string>();
 		a.output_type.Add(impact);
-		a.soundid = soundid;
-		a.actiontext = actiontext;
-		a.damages = new List<string>(damages);
 		return a;
 	}
 
@@ -296,26 +263,9 @@ public partial class MonsterReferencer : MonoBehaviour {
 	/// ball ("fire ball", "frost ball", "lightning ball").
 	/// </summary>
 	monsteraction new_BALL_action(int dist_min, int dist_max, int mana, int chance, int timecost, int recharge_needed, int recharge_start_min, int recharge_start_max, int accuracy, bool lineofsightneeded, bool playerimpactshown, int dam_range, bool hit_optimal_tile, string balltype, string soundid, string actiontext, string[] damages) {
-		monsteraction a = new monsteraction();
+		monsteraction a = new_BLAST_action(dist_min, dist_max, mana, chance, timecost, recharge_needed, recharge_start_min, recharge_start_max, accuracy, lineofsightneeded, playerimpactshown, dam_range, hit_optimal_tile ? "hit optimal tile:true" : "hit optimal tile:false", soundid, actiontext, damages);
 		a.type = "ball";
-		a.distance_to_any_enemy_min = dist_min;
-		a.distance_to_any_enemy_max = dist_max;
-		a.mana_required = mana;
-		a.chance_if_possible = chance;
-		a.timecost_relevant_to_basespeed = timecost;
-		a.recharge_needed = recharge_needed;
-		a.recharge_start_at_fightcommence_min = recharge_start_min;
-		a.recharge_start_at_fightcommence_max = recharge_start_max;
-		a.accuracy = accuracy;
-		a.lineofsightneeded = lineofsightneeded;
-		a.playerimpactshown = playerimpactshown;
-		a.dam_range_max = dam_range;
-		a.output_type = new List<string>();
-		a.output_type.Add(hit_optimal_tile ? "hit optimal tile:true" : "hit optimal tile:false");
 		a.output_type.Add(balltype);
-		a.soundid = soundid;
-		a.actiontext = actiontext;
-		a.damages = new List<string>(damages);
 		return a;
 	}
 
@@ -324,22 +274,12 @@ public partial class MonsterReferencer : MonoBehaviour {
 	/// for RETREAT), output_type[1] "true" draws smoke around the landing tile.
 	/// </summary>
 	monsteraction new_JUMP_action(int dist_min, int dist_max, int chance, int timecost, int mana, int jump_min, int jump_max, bool teleport, bool smoke, int recharge_needed, int recharge_start_min, int recharge_start_max, string soundid, string actiontext) {
-		monsteraction a = new monsteraction();
-		a.type = "jump";
-		a.distance_to_any_enemy_min = dist_min;
-		a.distance_to_any_enemy_max = dist_max;
-		a.chance_if_possible = chance;
-		a.timecost_relevant_to_basespeed = timecost;
-		a.mana_required = mana;
+		monsteraction a = new_action("jump", dist_min, dist_max, mana, chance, timecost, recharge_needed, recharge_start_min, recharge_start_max, soundid);
 		a.output_min = jump_min;
 		a.output_max = jump_max;
 		a.output_type = new List<string>();
 		a.output_type.Add(teleport ? "true" : "false");
 		a.output_type.Add(smoke ? "true" : "false");
-		a.recharge_needed = recharge_needed;
-		a.recharge_start_at_fightcommence_min = recharge_start_min;
-		a.recharge_start_at_fightcommence_max = recharge_start_max;
-		a.soundid = soundid;
 		a.actiontext = actiontext;
 		return a;
 	}
@@ -348,21 +288,11 @@ public partial class MonsterReferencer : MonoBehaviour {
 	/// Self-buff lasting output_min..output_max, shown as buffname; effects like "resfire@35@50".
 	/// </summary>
 	monsteraction new_BUFFSELF_action(int dist_min, int dist_max, string other_condition, int mana, int chance, int timecost, int duration_min, int duration_max, string buffname, int recharge_needed, int recharge_start_min, int recharge_start_max, string soundid, string actiontext, string[] effects) {
-		monsteraction a = new monsteraction();
-		a.type = "buff self";
-		a.distance_to_any_enemy_min = dist_min;
-		a.distance_to_any_enemy_max = dist_max;
+		monsteraction a = new_action("buff self", dist_min, dist_max, mana, chance, timecost, recharge_needed, recharge_start_min, recharge_start_max, soundid);
 		a.other_condition = other_condition;
-		a.mana_required = mana;
-		a.chance_if_possible = chance;
-		a.timecost_relevant_to_basespeed = timecost;
 		a.output_min = duration_min;
 		a.output_max = duration_max;
 		a.target_condition_displaytext = buffname;
-		a.recharge_needed = recharge_needed;
-		a.recharge_start_at_fightcommence_min = recharge_start_min;
-		a.recharge_start_at_fightcommence_max = recharge_start_max;
-		a.soundid = soundid;
 		a.actiontext = actiontext;
 		a.damages = new List<string>(effects);
 		return a;
@@ -373,26 +303,11 @@ public partial class MonsterReferencer : MonoBehaviour {
 	/// within dam_range; lasts output_min..output_max, shown as debuffname.
 	/// </summary>
 	monsteraction new_DEBUFFENEMIES_action(int dist_min, int dist_max, string other_condition, int mana, int chance, int timecost, string targets, int dam_range, int duration_min, int duration_max, string debuffname, int recharge_needed, int recharge_start_min, int recharge_start_max, string soundid, string actiontext, string[] effects) {
-		monsteraction a = new monsteraction();
+		monsteraction a = new_BUFFSELF_action(dist_min, dist_max, other_condition, mana, chance, timecost, duration_min, duration_max, debuffname, recharge_needed, recharge_start_min, recharge_start_max, soundid, actiontext, effects);
 		a.type = "debuff enemies";
-		a.distance_to_any_enemy_min = dist_min;
-		a.distance_to_any_enemy_max = dist_max;
-		a.other_condition = other_condition;
-		a.mana_required = mana;
-		a.chance_if_possible = chance;
-		a.timecost_relevant_to_basespeed = timecost;
 		a.output_type = new List<string>();
 		a.output_type.Add(targets);
 		a.dam_range_max = dam_range;
-		a.output_min = duration_min;
-		a.output_max = duration_max;
-		a.target_condition_displaytext = debuffname;
-		a.recharge_needed = recharge_needed;
-		a.recharge_start_at_fightcommence_min = recharge_start_min;
-		a.recharge_start_at_fightcommence_max = recharge_start_max;
-		a.soundid = soundid;
-		a.actiontext = actiontext;
-		a.damages = new List<string>(effects);
 		return a;
 	}
 
@@ -400,14 +315,8 @@ public partial class MonsterReferencer : MonoBehaviour {
 	/// Heals output_min..output_max hp; a tenth of it also cures bleeding and/or poison when asked.
 	/// </summary>
 	monsteraction new_HEALSELF_action(int dist_min, int dist_max, string other_condition, int mana, int chance, int timecost, int heal_min, int heal_max, bool heals_bleeding, bool heals_poison, int recharge_needed, int recharge_start_min, int recharge_start_max, string soundid, string actiontext) {
-		monsteraction a = new monsteraction();
-		a.type = "heal self";
-		a.distance_to_any_enemy_min = dist_min;
-		a.distance_to_any_enemy_max = dist_max;
+		monsteraction a = new_action("heal self", dist_min, dist_max, mana, chance, timecost, recharge_needed, recharge_start_min, recharge_start_max, soundid);
 		a.other_condition = other_condition;
-		a.mana_required = mana;
-		a.chance_if_possible = chance;
-		a.timecost_relevant_to_basespeed = timecost;
 		a.output_min = heal_min;
 		a.output_max = heal_max;
 		a.output_type = new List<string>();
@@ -417,10 +326,6 @@ public partial class MonsterReferencer : MonoBehaviour {
 		if (heals_poison) {
 			a.output_type.Add("heal poison");
 		}
-		a.recharge_needed = recharge_needed;
-		a.recharge_start_at_fightcommence_min = recharge_start_min;
-		a.recharge_start_at_fightcommence_max = recharge_start_max;
-		a.soundid = soundid;
 		a.actiontext = actiontext;
 		return a;
 	}
@@ -430,23 +335,13 @@ public partial class MonsterReferencer : MonoBehaviour {
 	/// player. output_type[0] is the teleport flag ("true"/"false").
 	/// </summary>
 	monsteraction new_RETREAT_action(int dist_min, int dist_max, int min_distance_after, string other_condition, int chance, int timecost, int mana, int move_min, int move_max, bool teleport, int recharge_needed, int recharge_start_min, int recharge_start_max, string soundid, string actiontext) {
-		monsteraction a = new monsteraction();
-		a.type = "retreat";
-		a.distance_to_any_enemy_min = dist_min;
-		a.distance_to_any_enemy_max = dist_max;
+		monsteraction a = new_action("retreat", dist_min, dist_max, mana, chance, timecost, recharge_needed, recharge_start_min, recharge_start_max, soundid);
 		a.output_id = min_distance_after;
 		a.other_condition = other_condition;
-		a.chance_if_possible = chance;
-		a.timecost_relevant_to_basespeed = timecost;
-		a.mana_required = mana;
 		a.output_min = move_min;
 		a.output_max = move_max;
 		a.output_type = new List<string>();
 		a.output_type.Add(teleport ? "true" : "false");
-		a.recharge_needed = recharge_needed;
-		a.recharge_start_at_fightcommence_min = recharge_start_min;
-		a.recharge_start_at_fightcommence_max = recharge_start_max;
-		a.soundid = soundid;
 		a.actiontext = actiontext;
 		return a;
 	}
@@ -455,17 +350,7 @@ public partial class MonsterReferencer : MonoBehaviour {
 	/// Shows actiontext as a message of its own (no name in front).
 	/// </summary>
 	monsteraction new_TELL_action(int dist_min, int dist_max, int mana, int chance, int timecost, int recharge_needed, int recharge_start_min, int recharge_start_max, string soundid, string actiontext) {
-		monsteraction a = new monsteraction();
-		a.type = "tell";
-		a.distance_to_any_enemy_min = dist_min;
-		a.distance_to_any_enemy_max = dist_max;
-		a.mana_required = mana;
-		a.chance_if_possible = chance;
-		a.timecost_relevant_to_basespeed = timecost;
-		a.recharge_needed = recharge_needed;
-		a.recharge_start_at_fightcommence_min = recharge_start_min;
-		a.recharge_start_at_fightcommence_max = recharge_start_max;
-		a.soundid = soundid;
+		monsteraction a = new_action("tell", dist_min, dist_max, mana, chance, timecost, recharge_needed, recharge_start_min, recharge_start_max, soundid);
 		a.actiontext = actiontext;
 		return a;
 	}
@@ -475,16 +360,7 @@ public partial class MonsterReferencer : MonoBehaviour {
 	/// action has none (an empty actiontext shows no message, the default would be printed).
 	/// </summary>
 	monsteraction new_DIE_action(int dist_min, int dist_max, int chance, int timecost, int recharge_needed, int recharge_start_min, int recharge_start_max, string soundid, bool show_a_skull) {
-		monsteraction a = new monsteraction();
-		a.type = "die";
-		a.distance_to_any_enemy_min = dist_min;
-		a.distance_to_any_enemy_max = dist_max;
-		a.chance_if_possible = chance;
-		a.timecost_relevant_to_basespeed = timecost;
-		a.recharge_needed = recharge_needed;
-		a.recharge_start_at_fightcommence_min = recharge_start_min;
-		a.recharge_start_at_fightcommence_max = recharge_start_max;
-		a.soundid = soundid;
+		monsteraction a = new_action("die", dist_min, dist_max, 0, chance, timecost, recharge_needed, recharge_start_min, recharge_start_max, soundid);
 		a.actiontext = string.Empty;
 		a.show_a_skull = show_a_skull;
 		return a;
