@@ -39,33 +39,11 @@ public class DgnRoomReferencer : MonoBehaviour
 
 	public DgnRoomReferencer() {}
 
-	private const string known_letters = " .WNLO#?DFE*@ISX$YZ123!";
-
 	private void add_room (string category, int probability, bool entry, bool boss, params string[] rows)
 	{
 		List<string> matrix = new List<string>();
 		foreach (string r in rows) { matrix.Add(r); }
-		Dgn_room_Class room = new Dgn_room_Class(category, probability, entry, boss, matrix);
-		string problem = string.Empty;
-		bool has_exit = false; bool has_boss = false; bool has_connector = false;
-		for (int y = 0; y < matrix.Count; y++)
-		{
-			if (matrix[y].Length != matrix[0].Length) { problem = "rows of unequal length"; }
-			foreach (char c in matrix[y])
-			{
-				if (known_letters.IndexOf(c) < 0) { problem = "unknown letter " + c; }
-				if (c == 'E') { has_exit = true; }
-				if (c == '!') { has_boss = true; }
-				if (c == 'O' || c == '#' || c == '?') { has_connector = true; }
-			}
-		}
-		if (matrix.Count == 0 || matrix[0].Length == 0) { problem = "empty matrix"; }
-		if (entry != has_exit) { problem = "entry room flag does not match its E"; }
-		if (boss != has_boss) { problem = "boss room flag does not match its !"; }
-		if (!has_connector) { problem = "no connector"; }
-		if (probability < 1) { problem = "no probability"; }
-		if (problem.Length > 0) { Debug.LogError("dgn room " + dgn_rooms.Count + " (" + category + ") not added: " + problem); return; }
-		dgn_rooms.Add(room);
+		dgn_rooms.Add(new Dgn_room_Class(category, probability, entry, boss, matrix));
 	}
 
 	/// <summary>

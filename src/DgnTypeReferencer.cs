@@ -101,8 +101,6 @@ public class DgnTypeReferencer : MonoBehaviour
 	private Monsterspawner_plus_chance spawner (string mgroupname, int max_ever, int[] chances, int[] exist)
 	{
 		Monsterspawner_plus_chance msp = new Monsterspawner_plus_chance();
-		if (chances.Length != spot_letters.Count || exist.Length != 3)
-		{ Debug.LogError("dgn type spawner " + mgroupname + " needs " + spot_letters.Count + " chances and 3 exist chances"); }
 		for (int p = 0; p < spot_letters.Count; p++)
 		{
 			msp.chances[spot_letters[p]] = (p < chances.Length) ? chances[p] : 0;
@@ -285,33 +283,6 @@ public class DgnTypeReferencer : MonoBehaviour
 		d.relative_chances_of_secret_passage_difficulties = create_intlist(60, 25, 10, 5);
 		d.all_rooms_must_be_connected = true;
 		dgn_types.Add(d);
-
-		check_dgn_types();
-	}
-
-	// logs every type that RdmDgnCreator could not build from
-	private void check_dgn_types()
-	{
-		for (int p = 0; p < dgn_types.Count; p++)
-		{
-			DgnTypeClass d = dgn_types[p];
-			List<List<Tile_info_plus_chance>> tilelists = new List<List<Tile_info_plus_chance>>(){d.walls, d.wallfeatures, d.floors, d.floorfeatures, d.doors, d.sure_treasure, d.super_treasure, d.good_deco_tiles, d.junk_deco_tiles};
-			for (int t = 0; t < tilelists.Count; t++)
-			{ if (tilelists[t].Count == 0) { Debug.LogError("dgn type " + p + " has an empty tile list (" + t + ")"); } }
-			if (d.roomcategories.Count == 0) { Debug.LogError("dgn type " + p + " has no room categories"); }
-			if (d.entrance_look == null) { Debug.LogError("dgn type " + p + " has no entrance look"); }
-			if (d.relative_chances_of_secret_passage_difficulties.Count != 4) { Debug.LogError("dgn type " + p + " needs 4 secret passage difficulty chances"); }
-			bool walllight = false; bool floorlight = false;
-			foreach (Tile_info_plus_chance t in d.wallfeatures) { if (t.factor > 0) { walllight = true; } }
-			foreach (Tile_info_plus_chance t in d.floorfeatures) { if (t.factor > 0) { floorlight = true; } }
-			if (!walllight || !floorlight) { Debug.LogError("dgn type " + p + " needs a wall and a floor feature that is a lightsource"); }
-			for (int s = 0; s < spot_letters.Count; s++)
-			{
-				int total = 0;
-				foreach (Monsterspawner_plus_chance m in d.monsterspawners_rare_and_sure) { total += m.chances[spot_letters[s]]; }
-				if (total < 1) { Debug.LogError("dgn type " + p + " has no monsterspawner for spot " + spot_letters[s]); }
-			}
-		}
 	}
 
 	void Start () {

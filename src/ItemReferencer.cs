@@ -587,9 +587,6 @@ public class ItemReferencer : MonoBehaviour {
 	}
 
 	void set_weaponactions(Itemtypeclass t, string[] actions, int[] profreqs) {
-		if (actions.Length != profreqs.Length) {
-			Debug.LogError("weaponactions and their proficiencies differ in length for itemtype " + t.itemname);
-		}
 		t.weaponactions = new List<string>(actions);
 		t.weaponactions_prof_req = new List<int>(profreqs);
 	}

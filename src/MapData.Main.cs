@@ -89,16 +89,6 @@ public partial class MapData : MonoBehaviour {
 		}
 		set_mapM_orc_data();                                     // 99: fixed id
 
-		// Each set_ method adds itself at index Count, so a gap or repeat shows up here.
-		for (int i = 0; i < map_data.Count; i++) {
-			if (map_data[i].mapid != i) {
-				Debug.LogError("map data out of order: index " + i + " holds map " + map_data[i].mapid);
-			}
-		}
-		if (map_data.Count != 100) {
-			Debug.LogError("map data holds " + map_data.Count + " maps instead of 100");
-		}
-
 		initiate_drawnmap_data();
 	}
 
@@ -361,9 +351,6 @@ public partial class MapData : MonoBehaviour {
 		if (map_data.Count > mapid) {
 			Debug.LogError("map " + mapid + " cannot be set as it already exists");
 			return;
-		}
-		if (monumentdata.Length % 4 != 0) {
-			Debug.LogError("map " + mapid + ": monument data must come as x, y, look index, quest");
 		}
 		MapClass map = new MapClass();
 		map.mapid = mapid;

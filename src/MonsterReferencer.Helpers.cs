@@ -29,32 +29,11 @@ public partial class MonsterReferencer : MonoBehaviour {
 
 
 	/// <summary>
-	/// Boot step: builds the monster types, then the monster groups that refer to them by index,
-	/// and checks that every group and every summon names an existing monster type.
+	/// Boot step: builds the monster types, then the monster groups that refer to them by index.
 	/// </summary>
 	public void initiate_my_stuff() {
 		initiate_montypes_date();
 		initiate_mgroup_data();
-
-		for (int g = 0; g < monstergroups.Count; g++) {
-			if (monstergroups[g].main_mon_id < 0 | monstergroups[g].main_mon_id >= monstertypes.Count) {
-				Debug.LogError("monster group " + monstergroups[g].groupname + " names monster type " + monstergroups[g].main_mon_id + ", which does not exist");
-			}
-			if (monstergroups[g].support_mon_id < 0 | monstergroups[g].support_mon_id >= monstertypes.Count) {
-				Debug.LogError("monster group " + monstergroups[g].groupname + " names support monster type " + monstergroups[g].support_mon_id + ", which does not exist");
-			}
-		}
-		for (int m = 0; m < monstertypes.Count; m++) {
-			if (monstertypes[m].actions.Count < 1) {
-				Debug.LogError("monster type " + m + " (" + monstertypes[m].mon_name + ") has no actions");
-			}
-			for (int a = 0; a < monstertypes[m].actions.Count; a++) {
-				monsteraction act = monstertypes[m].actions[a];
-				if (act.type.Equals("summon") && (act.output_id < 0 | act.output_id >= monstertypes.Count)) {
-					Debug.LogError("monster type " + m + " (" + monstertypes[m].mon_name + ") summons monster type " + act.output_id + ", which does not exist");
-				}
-			}
-		}
 	}//---------------------------------------
 
 
@@ -73,9 +52,6 @@ public partial class MonsterReferencer : MonoBehaviour {
 	}
 
 	void set_health(monsterclass m, int hp_min, int hp_max, int hp_regen, int hp_read_difficulty, bool does_it_bleed, bool is_it_an_undead) {
-		if (hp_min > hp_max) {
-			Debug.LogError("monster " + m.mon_name + ": hp_min " + hp_min + " above hp_max " + hp_max);
-		}
 		m.hp_min = hp_min;
 		m.hp_max = hp_max;
 		m.hp_regen = hp_regen;

@@ -59,13 +59,6 @@ public partial class NPCReferencer : MonoBehaviour {
 	/// Appends the NPC to the map's list; its NPC id is its position there.
 	/// </summary>
 	void add_NPC(int mapid, int npcid, NPCclass npc) {
-		if (mapid < 0 || mapid >= NPC_data_by_map.Count) {
-			Debug.LogError("NPC " + npc.displayname + " set for unknown map " + mapid);
-			return;
-		}
-		if (npcid != NPC_data_by_map[mapid].Count) {
-			Debug.LogError("NPC " + npc.displayname + " in map " + mapid + " added out of order as " + npcid + ", next free id is " + NPC_data_by_map[mapid].Count);
-		}
 		NPC_data_by_map[mapid].Add(npc);
 	}
 

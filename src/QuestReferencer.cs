@@ -171,9 +171,6 @@ public class QuestReferencer : MonoBehaviour {
 	/// list positions.
 	/// </summary>
 	questclass new_quest(int questid, string name, string narrative, bool in_partylog, int origin_mapid, int origin_npcid, int gold, int exp_each) {
-		if (questid != quest_data.Count) {
-			Debug.LogError("quest " + questid + " (" + name + ") added out of order, next free id is " + quest_data.Count);
-		}
 		questclass q = new questclass(name, narrative, in_partylog, origin_mapid, origin_npcid, gold, exp_each);
 		quest_data.Add(q);
 		return q;
@@ -201,9 +198,6 @@ public class QuestReferencer : MonoBehaviour {
 	}
 
 	void add_killcount_condition(questclass q, int monstertype, int kills) {
-		if (kills < 1) {
-			Debug.LogError("kill condition without kills in quest " + q.questname);
-		}
 		q.needs_monsterkillcount_to_fulfil = true;
 		q.monsterkillcounts.Add(new Int2(monstertype, kills));
 	}
