@@ -399,15 +399,6 @@ public partial class CharCreationHandler : MonoBehaviour{
 				slot = a;
 			}
 		}
-		if(slot < 0){
-			Debug.LogError("no free party slot for "+newname);
-			return;
-		}
-		if(class_Selected < 0 || class_Selected >= game_data.shortnames_for_playerclasses.Count){
-			Debug.LogError("cannot accept "+newname+" with unknown playerclass "+class_Selected);
-			return;
-		}
-		
 		player_outline person = new player_outline();
 		person.plname = newname;
 		person.plclass = class_Selected;
@@ -477,16 +468,6 @@ public partial class CharCreationHandler : MonoBehaviour{
 	/// of gear.
 	/// </summary>
 	void execute_journey_onward(){
-		for(int a=0; a<6; a++){
-			if(!player_initiated[a]){
-				Debug.LogError("cannot journey onward, party slot "+a+" is empty");
-				LoadingPopupPanel.SetActive(false);
-				PartySortPanel.SetActive(true);
-				display_partysortpanel();
-				return;
-			}
-		}
-		
 		party.set_party_defaults();
 		int difficulty = DM.GetComponent<SaveLoadScript>().difficulty;
 		SkillReferencer skill_ref = DM.GetComponent<SkillReferencer>();

@@ -63,10 +63,6 @@ public class InsigniaCreator : MonoBehaviour {
 	/// "any_med", "any_big"). The item comes identified unless unidentified is true.
 	/// </summary>
 	public Itemclass create_insignia(Insignialootclass spec, bool unidentified) {
-		if (spec == null) {
-			Debug.LogError("create_insignia called without an insignia specification. making a minor insignia instead.");
-			return give_minor_insignia();
-		}
 		int classid = index_of_classname(spec.insigniaclass);
 		int itemid = spec.insigniaitemID;
 		if (itemid > -1 && !is_insignia_type(itemid)) {
@@ -79,9 +75,6 @@ public class InsigniaCreator : MonoBehaviour {
 
 		Itemclass theitem = new_insignia_item(itemid);
 		List<Insignialootclass.boost_wish> wishes = spec.ins_boosts;
-		if (wishes == null) {
-			wishes = new List<Insignialootclass.boost_wish>();
-		}
 		for (int i = 0; i < wishes.Count; i++) {
 			Insignialootclass.boost_wish wish = wishes[i];
 			// chance_to_exist is a percentage; 100 always exists.
@@ -111,11 +104,7 @@ public class InsigniaCreator : MonoBehaviour {
 	/// small general boost one time in three. Comes identified.
 	/// </summary>
 	public Itemclass give_minor_insignia() {
-		int classcount = 22;
-		if (game_data != null && game_data.names_for_playerclasses != null && game_data.names_for_playerclasses.Count > 0) {
-			classcount = game_data.names_for_playerclasses.Count;
-		}
-		int classid = Random.Range(0, classcount);
+		int classid = Random.Range(0, game_data.names_for_playerclasses.Count);
 		Itemclass theitem = new_insignia_item(insignia_itemid_for_class(classid));
 		add_random_skillspell_boost(theitem, classid, roll(1, 3));
 		if (Random.Range(0, 100) < 50) {
@@ -130,14 +119,11 @@ public class InsigniaCreator : MonoBehaviour {
 
 	// -1 (with an error) for a name that is no player class.
 	int index_of_classname(string classname) {
-		if (game_data != null && game_data.names_for_playerclasses != null && classname != null) {
-			int idx = game_data.names_for_playerclasses.IndexOf(classname);
-			if (idx > -1) {
-				return idx;
-			}
+		int idx = game_data.names_for_playerclasses.IndexOf(classname);
+		if (idx == -1) {
+			Debug.LogError("insignia for unknown player class: " + classname);
 		}
-		Debug.LogError("insignia for unknown player class: " + classname);
-		return -1;
+		return idx;
 	}
 
 	bool is_insignia_type(int itemid) {
@@ -151,7 +137,7 @@ public class InsigniaCreator : MonoBehaviour {
 	int insignia_itemid_for_class(int classid) {
 		int first_insignia = -1;
 		string shortname = string.Empty;
-		if (classid > -1 && game_data != null && game_data.shortnames_for_playerclasses != null && game_data.shortnames_for_playerclasses.Count > classid) {
+		if (classid > -1) {
 			shortname = game_data.shortnames_for_playerclasses[classid];
 		}
 		for (int i = 0; i < item_ref.itemtypes.Count; i++) {
@@ -185,14 +171,6 @@ public class InsigniaCreator : MonoBehaviour {
 	}
 
 	void add_skillspell_boost(Itemclass theitem, string skillorspell, int id, int impact) {
-		if (skillorspell.Equals("skill") && (skill_ref == null || skill_ref.skills_data == null || id < 1 || id >= skill_ref.skills_data.Count)) {
-			Debug.LogError("invalid skill id for insignia boost: " + id);
-			return;
-		}
-		if (skillorspell.Equals("spell") && (spell_ref == null || spell_ref.spells_data == null || id < 1 || id >= spell_ref.spells_data.Count)) {
-			Debug.LogError("invalid spell id for insignia boost: " + id);
-			return;
-		}
 		if (impact < 1) {
 			return;
 		}
@@ -214,22 +192,18 @@ public class InsigniaCreator : MonoBehaviour {
 		List<string> kinds = new List<string>();
 		List<int> ids = new List<int>();
 		if (classid > -1) {
-			if (skill_ref != null && skill_ref.skills_data != null) {
-				for (int i = 1; i < skill_ref.skills_data.Count; i++) {
-					List<int> maxlevels = skill_ref.skills_data[i].maxlevel_by_playerclass;
-					if (maxlevels != null && maxlevels.Count > classid && maxlevels[classid] > 0) {
-						kinds.Add("skill");
-						ids.Add(i);
-					}
+			for (int i = 1; i < skill_ref.skills_data.Count; i++) {
+				List<int> maxlevels = skill_ref.skills_data[i].maxlevel_by_playerclass;
+				if (maxlevels != null && maxlevels.Count > classid && maxlevels[classid] > 0) {
+					kinds.Add("skill");
+					ids.Add(i);
 				}
 			}
-			if (spell_ref != null && spell_ref.spells_data != null) {
-				for (int i = 1; i < spell_ref.spells_data.Count; i++) {
-					List<int> maxlevels = spell_ref.spells_data[i].maxlevel_by_playerclass;
-					if (maxlevels != null && maxlevels.Count > classid && maxlevels[classid] > 0) {
-						kinds.Add("spell");
-						ids.Add(i);
-					}
+			for (int i = 1; i < spell_ref.spells_data.Count; i++) {
+				List<int> maxlevels = spell_ref.spells_data[i].maxlevel_by_playerclass;
+				if (maxlevels != null && maxlevels.Count > classid && maxlevels[classid] > 0) {
+					kinds.Add("spell");
+					ids.Add(i);
 				}
 			}
 		}
@@ -345,13 +319,13 @@ public class InsigniaCreator : MonoBehaviour {
 	}
 
 	string boost_displayname(Itemclass.insignia_boosts b) {
-		if (b.boost_type.Equals("skill") && skill_ref != null && skill_ref.skills_data != null && b.boost_ID < skill_ref.skills_data.Count) {
+		if (b.boost_type.Equals("skill")) {
 			string skillname = skill_ref.skills_data[b.boost_ID].displayname_nobreak;
 			if (!string.IsNullOrEmpty(skillname)) {
 				return "Skill " + skillname;
 			}
 		}
-		if (b.boost_type.Equals("spell") && spell_ref != null && spell_ref.spells_data != null && b.boost_ID < spell_ref.spells_data.Count) {
+		if (b.boost_type.Equals("spell")) {
 			string spellname = spell_ref.spells_data[b.boost_ID].displayname_nobreak;
 			if (string.IsNullOrEmpty(spellname)) {
 				spellname = spell_ref.spells_data[b.boost_ID].spellname;

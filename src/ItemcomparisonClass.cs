@@ -29,9 +29,6 @@ public class ItemcomparisonClass {
 		rightstats = new List<string>();
 		results = new List<string>();
 		row_differs = new List<bool>();
-		if (leftitem == null || rightitem == null) {
-			Debug.LogError("item comparison needs two items");
-		}
 	}
 
 	/// <summary>
@@ -46,10 +43,6 @@ public class ItemcomparisonClass {
 		rightstats = new List<string>();
 		results = new List<string>();
 		row_differs = new List<bool>();
-		if (leftitem == null || rightitem == null || hero == null) {
-			Debug.LogError("item comparison without two items and a hero");
-			return;
-		}
 
 		// the hero's STR and speed without the worn (right) item, then with each item
 		int str_right = Mathf.Max(2, hero.plrealSTR);
@@ -218,12 +211,8 @@ public class ItemcomparisonClass {
 
 	void add_boost_rows() {
 		List<Itemclass.insignia_boosts> all = new List<Itemclass.insignia_boosts>();
-		if (leftitem.boosts != null) {
-			all.AddRange(leftitem.boosts);
-		}
-		if (rightitem.boosts != null) {
-			all.AddRange(rightitem.boosts);
-		}
+		all.AddRange(leftitem.boosts);
+		all.AddRange(rightitem.boosts);
 		List<string> done = new List<string>();
 		for (int i = 0; i < all.Count; i++) {
 			string key = all[i].boost_type + "-" + all[i].boost_ID;
@@ -240,11 +229,9 @@ public class ItemcomparisonClass {
 
 	int boost_sum(Itemclass item, string boosttype, int id) {
 		int sum = 0;
-		if (item.boosts != null) {
-			for (int i = 0; i < item.boosts.Count; i++) {
-				if (item.boosts[i].boost_type.Equals(boosttype) && item.boosts[i].boost_ID == id) {
-					sum += item.boosts[i].boost_impact;
-				}
+		for (int i = 0; i < item.boosts.Count; i++) {
+			if (item.boosts[i].boost_type.Equals(boosttype) && item.boosts[i].boost_ID == id) {
+				sum += item.boosts[i].boost_impact;
 			}
 		}
 		return sum;
@@ -252,10 +239,10 @@ public class ItemcomparisonClass {
 
 	string boost_name(string boosttype, int id) {
 		string name = null;
-		if (boosttype.Equals("skill") && skill_ref != null && skill_ref.skills_data != null && id > -1 && id < skill_ref.skills_data.Count) {
+		if (boosttype.Equals("skill")) {
 			name = skill_ref.skills_data[id].displayname_nobreak;
 		}
-		else if (boosttype.Equals("spell") && spell_ref != null && spell_ref.spells_data != null && id > -1 && id < spell_ref.spells_data.Count) {
+		else if (boosttype.Equals("spell")) {
 			name = spell_ref.spells_data[id].displayname_nobreak;
 		}
 		if (string.IsNullOrEmpty(name)) {
