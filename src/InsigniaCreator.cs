@@ -269,7 +269,7 @@ public class InsigniaCreator : MonoBehaviour {
 	/// </summary>
 	void finish_insignia(Itemclass theitem, bool unidentified) {
 		Itemtypeclass thetype = item_ref.itemtypes[theitem.item_ID];
-		theitem.fullname = capitalise(thetype.itemname);
+		theitem.fullname = DM.GetComponent<ItemCreator>().capfront(thetype.itemname);
 		int price = thetype.baseprice;
 		string lines = string.Empty;
 		for (int i = 0; i < theitem.boosts.Count; i++) {
@@ -335,23 +335,6 @@ public class InsigniaCreator : MonoBehaviour {
 			}
 		}
 		return b.boost_type + " " + b.boost_ID;
-	}
-
-	// Capitalises each word except "of" and "the", as ItemCreator.capfront does for item names.
-	string capitalise(string name) {
-		string[] words = name.Split(' ');
-		string result = string.Empty;
-		for (int i = 0; i < words.Length; i++) {
-			string w = words[i];
-			if (w.Length > 0 && !(w.Equals("of") || w.Equals("the"))) {
-				w = w.Substring(0, 1).ToUpper() + w.Substring(1);
-			}
-			if (i > 0) {
-				result += " ";
-			}
-			result += w;
-		}
-		return result;
 	}
 
 	void Start() {
