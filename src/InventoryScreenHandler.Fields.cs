@@ -391,10 +391,8 @@ public partial class InventoryScreenHandler : ManagersThatResizeStuff {
 		}
 	}
 
-	// An empty narrative means no item is selected, so the item buttons go too.
 	void clear_item_narrative() {
 		ItemNarrativeText.GetComponent<Text>().text = string.Empty;
-		item_deselected();
 	}
 
 	// The full text of an identified item: many lines, normal type.
