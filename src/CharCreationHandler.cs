@@ -382,15 +382,9 @@ public partial class CharCreationHandler : MonoBehaviour{
 
 	//PRIVATE
 	/// <summary>
-	/// The hero in the "new" fields goes into the first free slot and that slot is marked taken.
-	/// The outline keeps name, class, portrait, gender, feat and the rolled HP, SP, STR and DEX.
-	/// The figures the roll panel does not show are supplemented from the three hidden factors:
-	/// speed and evade from nimbleness, resistances from the factor that fits them, critical chance
-	/// from nimbleness. The starting gold is supplemented by feat (GOLD+ 100 per plus) on top of
-	/// 100 each. The class and feat changes to the other figures are applied in
-	/// execute_journey_onward, where the change_ helpers work on the game players.
-	/// A feat counts only if it is not the placeholder at index 0 and the class may take it;
-	/// otherwise plchosenfeat is -1 (shown as "NO FEAT").
+	/// Puts the hero of the "new" fields into the first free slot. The hidden factors give the
+	/// figures the roll panel does not show; a feat the class may not take becomes -1 ("NO FEAT").
+	/// Class and feat changes to the figures follow in execute_journey_onward.
 	/// </summary>
 	void accept_person_and_supplement_stats(){
 		int slot = -1;
@@ -457,15 +451,9 @@ public partial class CharCreationHandler : MonoBehaviour{
 	}
 	
 	/// <summary>
-	/// Turns the six outlines into the game's party and players and hands on to the prologue
-	/// question. The party starts from its defaults (a new game, whatever was loaded before) and
-	/// the outlines' gold is added to its starting gold. Each player is made afresh from its outline,
-	/// then in this order: class changes to the figures, starting gear, class skills and spells,
-	/// feat changes (figures, gear, skills, spells), the class minimum STR, the best weapon
-	/// technique and quick actions, and the recalculation of all figures at full HP and SP.
-	/// Feat scale, read from the feat texts: one + or - is 1 STR/DEX, 10% HP/SP/regeneration (SP+
-	/// also +1), 5 speed/evade/resistance, 2 critical chance, 3 skill/spell proficiency, 1 piece
-	/// of gear.
+	/// Turns the six outlines into the game's party and players (class figures, gear, skills and
+	/// spells, feat) and hands on to the prologue question. One + or - of a feat text is 1 STR/DEX,
+	/// 10% HP/SP, 5 speed/evade/resistance, 2 critical chance, 3 proficiency or 1 piece of gear.
 	/// </summary>
 	void execute_journey_onward(){
 		party.set_party_defaults();

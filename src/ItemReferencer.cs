@@ -76,18 +76,12 @@ public class ItemReferencer : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Ids 0..389. Blocks: 0-59 blades, 60-99 staves and blunt weapons, 100-122 axes, 123-179
-	/// ranged, 180-229 body armour, 230-279 shields, helms, capes, gloves and belts, 280-299 boots,
-	/// 300-358 amulet, a cape and ring, 359-380 class insignias (359 + class id), 381-389 special
-	/// insignias. Every id between the types below is an invalid placeholder.
-	/// Ids the code names: 1, 3, 60, 107, 123, 180, 181, 283, 286, 291 starting gear
-	/// (CharCreationHandler.add_default_playerstuff), 22 samurai guild blade, 204 fire acolyte
-	/// armour, 310 cute bunny loot, 335 strange rat ring, 376 geomancer crystals (quest item of
-	/// NPCScreenHandler, and the geomancer insignia), 389 insignia that lets mana recover anywhere
-	/// (Playerclass.can_this_player_overcome_manarecoveryblock).
-	/// Prices: set_base_and_max_price(base, max), where max caps how far condition, prefix and
-	/// suffix may raise the price. Mana: set_mana(min, max), the budget for magic prefixes and
-	/// suffixes.
+	/// Ids 0..389: 0-59 blades, 60-99 staves and blunt weapons, 100-122 axes, 123-179 ranged,
+	/// 180-299 armour, 300-358 amulets, rings and a cape, 359-389 insignias; other ids are invalid
+	/// placeholders. Ids the code names: 1, 3, 60, 107, 123, 180, 181, 283, 286, 291 starting gear
+	/// (CharCreationHandler.add_default_playerstuff), the others where they are set.
+	/// set_base_and_max_price(base, max): max caps what condition, prefix and suffix add;
+	/// set_mana(min, max): the budget for magic prefixes and suffixes.
 	/// </summary>
 	void initiate_itemtypes() {
 		itemtypes = new List<Itemtypeclass>();
