@@ -64,19 +64,11 @@ namespace PreviewLabs
 		public static void Reload() { store = null; }
 
 		public static bool HasKey(string key) { return data.ContainsKey(key); }
-		public static void DeleteKey(string key) { data.Remove(key); }
-		public static void DeleteAll() { data.Clear(); }
 
 		public static void SetInt(string key, int value) { data[key] = value.ToString(CultureInfo.InvariantCulture); }
 		public static int GetInt(string key, int fallback = 0)
 		{
 			return data.TryGetValue(key, out string v) && int.TryParse(v, NumberStyles.Integer, CultureInfo.InvariantCulture, out int i) ? i : fallback;
-		}
-
-		public static void SetFloat(string key, float value) { data[key] = value.ToString("R", CultureInfo.InvariantCulture); }
-		public static float GetFloat(string key, float fallback = 0f)
-		{
-			return data.TryGetValue(key, out string v) && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : fallback;
 		}
 
 		public static void SetString(string key, string value) { data[key] = value ?? ""; }

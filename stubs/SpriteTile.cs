@@ -32,19 +32,16 @@ namespace SpriteTile
 		{
 			public TileInfo[,] tiles;
 			public int[,] triggers;
-			public bool active = true;
 		}
 
 		static Int2 size = new Int2(0, 0);
 		static readonly Dictionary<int, Layer> layers = new Dictionary<int, Layer>();
-		public static readonly Dictionary<TileInfo, string> animations = new Dictionary<TileInfo, string>();
 		static Camera cam;
 
 		public static void NewLevel(int width, int height)
 		{
 			size = new Int2(width, height);
 			layers.Clear();
-			animations.Clear();
 		}
 
 		// Level format, one instruction a line, '#' starts a comment:
@@ -130,13 +127,9 @@ namespace SpriteTile
 			return layers[layer].triggers[p.x, p.y];
 		}
 
-		public static void SetLayerActive(int layer, bool on) { get_layer(layer).active = on; }
-		public static bool IsLayerActive(int layer) { return !layers.ContainsKey(layer) || layers[layer].active; }
-
-		public static void AnimateTile(TileInfo t, int frames, float fps, AnimType type)
-		{
-			animations[t] = frames + " frames at " + fps + " fps, " + type;
-		}
+		// Nothing is drawn, so layer visibility and tile animations change nothing.
+		public static void SetLayerActive(int layer, bool on) { }
+		public static void AnimateTile(TileInfo t, int frames, float fps, AnimType type) { }
 
 		public static void SetCamera() { cam = Camera.main; }
 

@@ -61,8 +61,7 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
-		public bool isPlaying;
-		public void Play() { isPlaying = true; }
+		public void Play() { }
 	}
 }
 

@@ -100,13 +100,6 @@ namespace UnityEngine
 			return AddComponent<T>();
 		}
 
-		public bool HasComponent<T>() where T : Component
-		{
-			foreach (Component c in components)
-				if (c is T) return true;
-			return false;
-		}
-
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
 		public Component AddComponent(Type type)

@@ -17,7 +17,6 @@ namespace UnityEngine
 		public float x, y, z;
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 		public Vector3(float x, float y) { this.x = x; this.y = y; z = 0f; }
-		public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0f); }
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
@@ -83,7 +82,6 @@ namespace UnityEngine
 		public static float Pow(float a, float b) { return (float)Math.Pow(a, b); }
 		// Unity rounds halves to the even number, as Math.Round does.
 		public static float Round(float a) { return (float)Math.Round(a); }
-		public static int RoundToInt(float a) { return (int)Math.Round(a); }
 		public static float Sqrt(float a) { return (float)Math.Sqrt(a); }
 	}
 
@@ -94,7 +92,6 @@ namespace UnityEngine
 		// int: max excluded (and min when max <= min); float: max included.
 		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
 		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
-		public static float value { get { return (float)rng.NextDouble(); } }
 	}
 
 	public static class Time
