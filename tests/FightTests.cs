@@ -11,26 +11,6 @@ using Xunit;
 public class FightTests
 {
 	static FightSceneManagement fight(Scene s) { return s.get<FightSceneManagement>(); }
-	static Partyclass party(Scene s) { return s.get<Gamedata>().party_data; }
-	static List<Playerclass> heroes(Scene s) { return s.get<Gamedata>().player_data; }
-	static bool shown(Scene s, string name) { return s.host.find_object(name).activeSelf; }
-
-	// Walks from the start towards the roaming wolves of map 0 until their group is adjacent and
-	// the fight opens, as a player clicking ahead of the party would.
-	static void walk_into_the_wolves(Scene s)
-	{
-		Partyclass p = party(s);
-		s.run("tap 147 80", "click WorldInput.landscape_click", "wait 4", "tap 152 87", "click WorldInput.landscape_click", "wait 4");
-		for (int k = 0; k < 40 && !shown(s, "FightCanvas"); k++)
-		{
-			int dx = p.mgrposx.Count > 0 ? p.mgrposx[0] - p.posx : 3, dy = p.mgrposy.Count > 0 ? p.mgrposy[0] - p.posy : 3;
-			// far off: up to four tiles each way; close by: one step along the longer way, never onto them
-			int sx = Math.Sign(dx) * Math.Min(Math.Abs(dx), 4), sy = Math.Sign(dy) * Math.Min(Math.Abs(dy), 4);
-			if (Math.Abs(dx) <= 4 && Math.Abs(dy) <= 4) { sx = Math.Abs(dx) >= Math.Abs(dy) ? Math.Sign(dx) : 0; sy = sx == 0 ? Math.Sign(dy) : 0; }
-			s.run("tap " + (p.posx + sx) + " " + (p.posy + sy), "click WorldInput.landscape_click", "wait 2");
-		}
-		s.run("wait 1");
-	}
 
 	static void start_fight(Scene s, params string[] groups)
 	{
@@ -56,7 +36,7 @@ public class FightTests
 	{
 		s.run("click FightSceneManagement.click_on_FightLogBtn");
 		string log = s.text("FightLogScrolltext");
-		while (shown(s, "FightLogPlusBtn"))
+		while (s.shown("FightLogPlusBtn"))
 		{
 			s.run("click FightSceneManagement.fightlogtext_plus_click");
 			log += "\n" + s.text("FightLogScrolltext");
@@ -68,22 +48,21 @@ public class FightTests
 	[Fact]
 	public void Walking_into_the_wolves_opens_the_fight_a_hero_steps_waits_and_the_party_flees()
 	{
-		using (Scene s = new Scene())
+		using (Scene s = Scene.new_game())
 		{
-			s.start_default_game();
-			walk_into_the_wolves(s);
+			s.walk_into_the_wolves();
 			FightSceneManagement f = fight(s);
-			Assert.True(shown(s, "FightCanvas"));
+			Assert.True(s.shown("FightCanvas"));
 			Assert.Equal("WOLVES", s.text("MontypePanelNames_1"));
-			int x = party(s).posx, y = party(s).posy;
+			int x = s.party().posx, y = s.party().posy;
 
-			List<bool> at_start = heroes(s).Select(h => h.plautoactivated).ToList();
+			List<bool> at_start = s.heroes().Select(h => h.plautoactivated).ToList();
 			s.run("click FightSceneManagement.FightIntro_SetAllAuto");
-			Assert.All(heroes(s), h => Assert.True(h.plautoactivated));
+			Assert.All(s.heroes(), h => Assert.True(h.plautoactivated));
 			s.run("click FightSceneManagement.FightIntro_SetAllSameAs");
-			Assert.Equal(at_start, heroes(s).Select(h => h.plautoactivated).ToList());
+			Assert.Equal(at_start, s.heroes().Select(h => h.plautoactivated).ToList());
 			s.run("click FightSceneManagement.FightIntro_SetAllAutoOff", "click FightSceneManagement.CommenceFightBtn_clicked");
-			Assert.All(heroes(s), h => Assert.False(h.plautoactivated));
+			Assert.All(s.heroes(), h => Assert.False(h.plautoactivated));
 			wait_for_a_hero(s);
 
 			// a step: a tap on a free tile beside the acting hero moves him there
@@ -115,25 +94,24 @@ public class FightTests
 			Assert.Contains("flees from the battle.", fight_log(s));
 
 			s.run("click FightSceneManagement.leave_fight_no_items", "wait 2");
-			Assert.True(shown(s, "MapCanvas"));
-			Assert.False(shown(s, "FightCanvas"));
-			Assert.Equal(new[] { 0, x, y }, new[] { party(s).currentmap, party(s).posx, party(s).posy });
+			Assert.True(s.shown("MapCanvas"));
+			Assert.False(s.shown("FightCanvas"));
+			Assert.Equal(new[] { 0, x, y }, new[] { s.party().currentmap, s.party().posx, s.party().posy });
 		}
 	}
 
 	[Fact]
 	public void A_hero_attacks_by_tapping_casts_a_quick_action_marks_a_target_and_goes_on_auto_by_the_tactics_editor()
 	{
-		using (Scene s = new Scene())
+		using (Scene s = Scene.new_game())
 		{
-			s.start_default_game();
 			start_fight(s, "wolves");
 			FightSceneManagement f = fight(s);
 
 			// help and log for the acting hero
 			int pl = f.playeracting;
 			s.run("click FightSceneManagement.click_on_FightHelpBtn");
-			Assert.Equal(heroes(s)[pl].playername.ToUpper() + "'s QUICKACTIONS ARE:", s.text("FightHelpHeaderText"));
+			Assert.Equal(s.heroes()[pl].playername.ToUpper() + "'s QUICKACTIONS ARE:", s.text("FightHelpHeaderText"));
 			s.run("click FightSceneManagement.leave_FightHelp", "click FightSceneManagement.click_on_FightLogBtn");
 			Assert.Equal("Page 1 of 1", s.text("FightLogPagesText"));
 			s.run("click FightSceneManagement.hide_fightlog");
@@ -149,10 +127,10 @@ public class FightTests
 
 			// a quick action: Berorm's lightning strike on a wolf
 			for (int i = 0; i < 20 && f.playeracting != 3; i++) { s.run("click FightSceneManagement.click_on_WAITactionBtn"); wait_for_a_hero(s); }
-			int sp = heroes(s)[3].plsp;
+			int sp = s.heroes()[3].plsp;
 			s.run("click FightSceneManagement.act_on_quickactionclick 0");
 			Assert.Equal("LIGHTNING STRIKE I", s.text("ChooseTargetTypeText"));
-			Assert.True(heroes(s)[3].plsp < sp);
+			Assert.True(s.heroes()[3].plsp < sp);
 			mid = f.calculator.active_monsters_and_their_ID[0];
 			monster_pos(f, mid, out mx, out my);
 			s.run("tap " + mx + " " + my, "click FightSceneManagement.click_on_fightarena");
@@ -169,12 +147,12 @@ public class FightTests
 			pl = f.playeracting;
 			s.run("click FightSceneManagement.show_autotactics", "click FightSceneManagement.autochoices_playerclicked " + pl,
 				"click FightSceneManagement.autochoices_interruptMinus_clicked", "click FightSceneManagement.autochoices_interruptMinus_clicked");
-			Assert.Equal("own never", heroes(s)[pl].plautomaticinterrupt);
+			Assert.Equal("own never", s.heroes()[pl].plautomaticinterrupt);
 			Assert.Equal("NEVER", s.text("auto_HPText"));
 			s.run("click FightSceneManagement.leave_autotactics");
 			f.auto_actor_inspect = -1;
 			s.run("click FightSceneManagement.auto_Btn_turningON " + pl);
-			Assert.True(heroes(s)[pl].plautoactivated);
+			Assert.True(s.heroes()[pl].plautoactivated);
 			Assert.Equal(pl, f.auto_actor_inspect);
 		}
 	}
@@ -227,9 +205,8 @@ public class FightTests
 	[Fact]
 	public void Monsters_bite_shoot_and_cast_and_a_defeat_wakes_the_party_in_the_shelter()
 	{
-		using (Scene s = new Scene())
+		using (Scene s = Scene.new_game())
 		{
-			s.start_default_game();
 			start_fight(s, "boss rat", "archers");
 			FightSceneManagement f = fight(s);
 			for (int i = 0; i < 300 && f.fightoutcome == "fight"; i++)
@@ -247,19 +224,18 @@ public class FightTests
 			Assert.Equal("(DEAD)", s.text("FightResult_leveltext_0"));
 
 			s.run("click FightSceneManagement.leave_fight_no_items", "wait 2");
-			Assert.Equal(new[] { 2, 92, 112 }, new[] { party(s).currentmap, party(s).posx, party(s).posy });
+			Assert.Equal(new[] { 2, 92, 112 }, new[] { s.party().currentmap, s.party().posx, s.party().posy });
 			Assert.Equal("SHELTER", s.text("MapNameText"));
-			Assert.All(heroes(s), h => Assert.InRange(h.plhp * 100 / h.plhpmax, 69, 84));
+			Assert.All(s.heroes(), h => Assert.InRange(h.plhp * 100 / h.plhpmax, 69, 84));
 		}
 	}
 
 	[Fact]
 	public void A_victory_gives_experience_levels_gold_loot_and_a_spellbook()
 	{
-		using (Scene s = new Scene())
+		using (Scene s = Scene.new_game())
 		{
-			s.start_default_game();
-			int gold = party(s).partygold;
+			int gold = s.party().partygold;
 			start_fight(s, "boss rat", "undead wizard");
 			FightSceneManagement f = fight(s);
 			kill_all_monsters(s);
@@ -273,24 +249,23 @@ public class FightTests
 			Assert.Matches(@"^\+\d+ XP$", xp);
 			Assert.All(Enumerable.Range(1, 5), p => Assert.Equal(xp, s.text("FightResult_exptext_" + p)));
 			Assert.All(Enumerable.Range(0, 6), p => Assert.Equal("( GAINED A LEVEL ! )", s.text("FightResult_gainedleveltext_" + p)));
-			Assert.All(heroes(s), h => Assert.Equal(1, h.pllevelups));
+			Assert.All(s.heroes(), h => Assert.Equal(1, h.pllevelups));
 			Assert.Matches("^(BASICS|PRINCIPLES) OF ", s.text("FightResult_booktitle"));
 			Assert.Equal("CHECK ITEMS", s.text("FightResult_LeaveFight_items_btn_text"));
 
 			int found = f.loot_earned.Count, earned = f.gold_earned;
 			s.run("click FightSceneManagement.leave_fight_get_loot", "wait 2");
-			Assert.True(shown(s, "InventoryCanvas"));
+			Assert.True(s.shown("InventoryCanvas"));
 			Assert.Equal(found, s.get<InventoryScreenHandler>().lootitems.Count);
-			Assert.Equal(gold + earned, party(s).partygold);
+			Assert.Equal(gold + earned, s.party().partygold);
 		}
 	}
 
 	[Fact]
 	public void Loot_goes_to_inventory_and_stash_one_by_one_or_all_and_leaving_with_loot_left_warns()
 	{
-		using (Scene s = new Scene())
+		using (Scene s = Scene.new_game())
 		{
-			s.start_default_game();
 			InventoryScreenHandler inv = s.get<InventoryScreenHandler>();
 			ItemCreator creator = s.get<ItemCreator>();
 			// what a chest hands over (worldInput.4.cs): items, gold and two spellbooks (spell, book type)
@@ -310,7 +285,7 @@ public class FightTests
 			Assert.Equal("SPELLBOOKS FOUND 1/2:", s.text("Loot_bookheader"));
 			Assert.Equal("PAGE 1 / 2", s.text("LootItemspageText"));
 
-			List<Itemclass> bag = party(s).partyinvitems, stash = party(s).partystashitems;
+			List<Itemclass> bag = s.party().partyinvitems, stash = s.party().partystashitems;
 			int in_bag = bag.Count;
 			Itemclass first = inv.lootitems[0], second = inv.lootitems[1];
 			s.run("click InventoryScreenHandler.lootslot_clicked 1", "click InventoryScreenHandler.LootToInvBtn_clicked");
@@ -322,28 +297,27 @@ public class FightTests
 			Assert.Equal("PAGE 1 / 1", s.text("LootItemspageText"));
 
 			s.run("click InventoryScreenHandler.check_for_return_from_inventory");
-			Assert.True(shown(s, "LootWarningPanel"));
-			Assert.True(shown(s, "InventoryCanvas"));
+			Assert.True(s.shown("LootWarningPanel"));
+			Assert.True(s.shown("InventoryCanvas"));
 			s.run("click InventoryScreenHandler.hide_warningscreen");
-			Assert.False(shown(s, "LootWarningPanel"));
+			Assert.False(s.shown("LootWarningPanel"));
 			s.run("click InventoryScreenHandler.check_for_return_from_inventory", "click InventoryScreenHandler.Forgot_TakeAllLoot_then_leave_Btn_click", "wait 1");
 			Assert.Empty(inv.lootitems);
 			Assert.Equal(in_bag + 12, bag.Count);
-			Assert.True(shown(s, "MapCanvas"));
-			Assert.False(shown(s, "InventoryCanvas"));
+			Assert.True(s.shown("MapCanvas"));
+			Assert.False(s.shown("InventoryCanvas"));
 		}
 	}
 
 	[Fact]
 	public void The_fight_of_fate_in_the_chasm_cannot_be_fled_and_winning_it_plays_the_epilogue_to_the_main_menu()
 	{
-		using (Scene s = new Scene())
+		using (Scene s = Scene.new_game())
 		{
-			s.start_default_game();
-			for (int i = 0; i < 8 && party(s).posy != 66; i++) s.run("tap 140 66", "click WorldInput.landscape_click", "wait 2");
+			for (int i = 0; i < 8 && s.party().posy != 66; i++) s.run("tap 140 66", "click WorldInput.landscape_click", "wait 2");
 			s.run("click WorldInput.TeleportBtn_clicked", "wait 3");
 			Assert.Equal("THE CHASM", s.text("MapNameText"));
-			for (int y = 31; y < 36 && !shown(s, "FightCanvas"); y++) s.run("tap 30 " + y, "click WorldInput.landscape_click", "wait 2");
+			for (int y = 31; y < 36 && !s.shown("FightCanvas"); y++) s.run("tap 30 " + y, "click WorldInput.landscape_click", "wait 2");
 			Assert.Equal("THIS IS A FIGHT OF FATE. NO FLEEING.", s.text("FightIntroWarningTextRed_HIGH"));
 
 			s.run("click FightSceneManagement.FightIntro_SetAllAutoOff", "click FightSceneManagement.CommenceFightBtn_clicked");
@@ -352,19 +326,19 @@ public class FightTests
 			int pl = f.playeracting;
 			s.run("click FightSceneManagement.click_on_FLEEactionBtn");
 			Assert.Equal("alive", f.calculator.fight_playerdata[pl].status);
-			Assert.Equal("FATE is holding " + heroes(s)[pl].playername + " back from fleeing the battle.", f.messagetext);
+			Assert.Equal("FATE is holding " + s.heroes()[pl].playername + " back from fleeing the battle.", f.messagetext);
 
 			kill_all_monsters(s);
 			s.run("click FightSceneManagement.click_on_WAITactionBtn", "wait 3");
-			Assert.True(shown(s, "CinematicCanvas"));
-			Assert.False(shown(s, "FightCanvas"));
+			Assert.True(s.shown("CinematicCanvas"));
+			Assert.False(s.shown("FightCanvas"));
 			Assert.Equal("The fight of fate is won.", s.text("CinematicText"));
 			s.run("wait 6");
 			Assert.Equal("The evil forces are broken, and the lands can breathe again.", s.text("CinematicText"));
 			s.run("wait 12");
-			Assert.False(shown(s, "CinematicCanvas"));
-			Assert.True(shown(s, "MainmenuCanvas"));
-			Assert.True(shown(s, "MainmenuPanel"));
+			Assert.False(s.shown("CinematicCanvas"));
+			Assert.True(s.shown("MainmenuCanvas"));
+			Assert.True(s.shown("MainmenuPanel"));
 		}
 	}
 }

@@ -9,48 +9,13 @@ public class InventoryTests
 {
 	const string INV = "click InventoryScreenHandler.";
 
-	static Scene new_game()
-	{
-		Scene scene = new Scene();
-		scene.start_default_game();
-		return scene;
-	}
-
-	static Partyclass party(Scene scene) { return scene.get<Gamedata>().party_data; }
-
-	static Playerclass hero(Scene scene, int pl) { return scene.get<Gamedata>().player_data[pl]; }
-
-	static bool active(Scene scene, string name) { return scene.host.find_object(name).activeSelf; }
-
-	// Walks to the tile beside an NPC of map 0 (coord.md) and talks to him.
-	static void talk_from(Scene scene, int x, int y)
-	{
-		scene.run("tap " + x + " " + y, "click WorldInput.landscape_click", "wait 3", "click WorldInput.TalkBtn_clicked");
-	}
-
-	// Walks north east from the start until the wolves of map 0's spawner (160,95) show, then at them
-	// until the fight begins.
-	static void walk_into_the_wolves(Scene scene)
-	{
-		Partyclass p = party(scene);
-		scene.run("tap 145 80", "click WorldInput.landscape_click", "wait 5", "tap 152 86", "click WorldInput.landscape_click", "wait 5",
-			"tap 157 92", "click WorldInput.landscape_click", "wait 5");
-		for (int i = 0; i < 10 && !active(scene, "FightCanvas"); i++)
-		{
-			Assert.NotEmpty(p.mgrposx);
-			int x = (p.posx + p.mgrposx[0]) / 2, y = (p.posy + p.mgrposy[0]) / 2;
-			scene.run("tap " + x + " " + y, "click WorldInput.landscape_click", "wait 2");
-		}
-		Assert.True(active(scene, "FightCanvas"));
-	}
-
 	[Fact]
 	public void J20_inventory_equip_refuse_stash_sort_compare_stats_and_back_to_world_and_fight()
 	{
-		using (Scene scene = new_game())
+		using (Scene scene = Scene.new_game())
 		{
 			InventoryScreenHandler inv = scene.get<InventoryScreenHandler>();
-			Partyclass p = party(scene);
+			Partyclass p = scene.party();
 
 			// issue 3: hero 0 of the scene's party, stats view
 			inv.change_player_and_initiate_stats_view(0, false, false, true, false);
@@ -64,21 +29,21 @@ public class InventoryTests
 
 			// a mage may not use the short bow (item 2): no EQUIP, the class popup names it
 			scene.run(INV + "playerclick_inv 4", INV + "invstash_click 2");
-			Assert.False(active(scene, "EquipBtn"));
-			Assert.True(active(scene, "SeeClassBtn"));
+			Assert.False(scene.shown("EquipBtn"));
+			Assert.True(scene.shown("SeeClassBtn"));
 			scene.run(INV + "show_itemclass_popup");
 			Assert.Equal("short bow", scene.text("ClassAllowedItemnameText"));
 
 			// the fighter equips the leather armor of the bag (item 3) and removes it again
 			scene.run(INV + "playerclick_inv 0", INV + "invstash_click 3");
-			Assert.True(active(scene, "EquipBtn"));
+			Assert.True(scene.shown("EquipBtn"));
 			Itemclass armor = p.partyinvitems[2];
-			Itemclass worn = hero(scene, 0).playerequipment[4];
+			Itemclass worn = scene.hero(0).playerequipment[4];
 			scene.run(INV + "equip_clicked");
-			Assert.Same(armor, hero(scene, 0).playerequipment[4]);
+			Assert.Same(armor, scene.hero(0).playerequipment[4]);
 			Assert.Contains(worn, p.partyinvitems);
 			scene.run(INV + "equipmentslot_clicked 4", INV + "remove_clicked");
-			Assert.Equal("free", hero(scene, 0).playerequipmenttracker[4]);
+			Assert.Equal("free", scene.hero(0).playerequipmenttracker[4]);
 			Assert.Equal("ITEMS 1-8 OF 8", scene.text("PartyItemsText"));
 
 			// the short bow to the stash and back
@@ -93,7 +58,7 @@ public class InventoryTests
 			{
 				scene.run(INV + "playerclick_inv " + pl);
 				foreach (int slot in new[] { 3, 4, 10 })
-					if (hero(scene, pl).playerequipmenttracker[slot].Equals("filled")) scene.run(INV + "equipmentslot_clicked " + slot, INV + "remove_clicked");
+					if (scene.hero(pl).playerequipmenttracker[slot].Equals("filled")) scene.run(INV + "equipmentslot_clicked " + slot, INV + "remove_clicked");
 			}
 			int count = p.partyinvitems.Count;
 			Assert.True(count > 16);
@@ -120,25 +85,25 @@ public class InventoryTests
 
 			// attack and resistance views
 			scene.run(INV + "AttackBtn_clicked");
-			Assert.Equal("" + hero(scene, 0).plattackspeed, scene.text("AttacktimeText"));
+			Assert.Equal("" + scene.hero(0).plattackspeed, scene.text("AttacktimeText"));
 			scene.run(INV + "ResistBtn_clicked");
-			Assert.Equal(hero(scene, 0).plrealresfire + "%", scene.text("ResFireText"));
+			Assert.Equal(scene.hero(0).plrealresfire + "%", scene.text("ResFireText"));
 
 			// back to the world
 			scene.run(INV + "check_for_return_from_inventory");
-			Assert.True(active(scene, "MapCanvas"));
-			Assert.False(active(scene, "InventoryCanvas"));
+			Assert.True(scene.shown("MapCanvas"));
+			Assert.False(scene.shown("InventoryCanvas"));
 
 			// to the wolves, into the fight, the inventory of hero 0 and back to the fight
-			walk_into_the_wolves(scene);
+			scene.walk_into_the_wolves();
 			scene.run("click FightSceneManagement.FightIntro_SetAllAutoOff", "click FightSceneManagement.CommenceFightBtn_clicked", "wait 2",
 				"click FightSceneManagement.playerpic_clicked 0");
-			Assert.True(active(scene, "InventoryCanvas"));
+			Assert.True(scene.shown("InventoryCanvas"));
 			scene.run(INV + "invstash_click 1", INV + "equip_clicked");
 			Assert.Contains("YOU CANNOT CHANGE YOUR EQUIPMENT DURING A FIGHT.", scene.text("ItemNarrativeText"));
 			scene.run(INV + "check_for_return_from_inventory");
-			Assert.True(active(scene, "FightCanvas"));
-			Assert.False(active(scene, "InventoryCanvas"));
+			Assert.True(scene.shown("FightCanvas"));
+			Assert.False(scene.shown("InventoryCanvas"));
 		}
 	}
 
@@ -147,10 +112,10 @@ public class InventoryTests
 	[Fact]
 	public void J20_a_shield_after_a_two_handed_weapon_leaves_no_empty_item_in_the_bag()
 	{
-		using (Scene scene = new_game())
+		using (Scene scene = Scene.new_game())
 		{
-			Partyclass p = party(scene);
-			Playerclass fighter = hero(scene, 0);
+			Partyclass p = scene.party();
+			Playerclass fighter = scene.hero(0);
 			ItemCreator creator = scene.get<ItemCreator>();
 			for (int i = 0; i < 2; i++)
 				p.partyinvitems.Add(creator.give_identified_item(new Lootclass(232, "random", "any", "random", "random", "random", "all", 1, 100000)));
@@ -178,16 +143,17 @@ public class InventoryTests
 	[Fact]
 	public void J21_shop_buy_refuse_sell_identify_compare_sort_page_and_specials()
 	{
-		using (Scene scene = new_game())
+		using (Scene scene = Scene.new_game())
 		{
 			InventoryScreenHandler inv = scene.get<InventoryScreenHandler>();
-			Partyclass p = party(scene);
+			Partyclass p = scene.party();
 
 			// the chest east of the start gives unidentified items
-			scene.run("tap 140 76", "click WorldInput.landscape_click", "wait 3", "click WorldInput.OpenBtn_clicked",
+			scene.walk_to(140, 76);
+			scene.run("click WorldInput.OpenBtn_clicked",
 				INV + "hide_lootintroscreen", INV + "LootTakeAllBtn_clicked", INV + "check_for_return_from_inventory");
 
-			talk_from(scene, 138, 73);
+			scene.talk_from(138, 73);
 			Assert.Equal("Olwen", scene.text("NPCNameText"));
 			scene.run("click NPCScreenHandler.shopBtn_clicked");
 			Assert.Equal("OLWEN'S STALL", scene.text("ShopOwnerText"));
@@ -235,7 +201,7 @@ public class InventoryTests
 			Assert.Equal(gold - found.price * 30 / 100, p.partygold);
 
 			// compare a shop item with the worn one of its slot
-			int worn = inv.shopitems.FindIndex(i => hero(scene, 0).playerequipmenttracker[inv.itemslot_for_itemclass[i.item_class]].Equals("filled"));
+			int worn = inv.shopitems.FindIndex(i => scene.hero(0).playerequipmenttracker[inv.itemslot_for_itemclass[i.item_class]].Equals("filled"));
 			Assert.True(worn > -1);
 			scene.run(INV + "shopslot_clicked " + (worn + 1), INV + "compare_shopitem_clicked");
 			Assert.Equal("SHOP", scene.text("CompareLeftHeader"));
@@ -262,7 +228,7 @@ public class InventoryTests
 			// specials: identify all, then sell the whole bag
 			Assert.Contains(p.partyinvitems, i => i.identified.Equals("NO"));
 			scene.run(INV + "SpecialsBtn_clicked", INV + "id_all_special_selected");
-			Assert.True(active(scene, "SpecialDoItBtn"));
+			Assert.True(scene.shown("SpecialDoItBtn"));
 			scene.run(INV + "special_execute_Btn_clicked");
 			Assert.DoesNotContain(p.partyinvitems, i => i.identified.Equals("NO"));
 			gold = p.partygold;
@@ -280,24 +246,24 @@ public class InventoryTests
 	[Fact]
 	public void J22_level_up_raise_STR_DEX_and_a_spell_read_a_spellbook_choose_a_weapon_technique()
 	{
-		using (Scene scene = new_game())
+		using (Scene scene = Scene.new_game())
 		{
 			int difficulty = scene.get<SaveLoadScript>().difficulty;
-			Playerclass fighter = hero(scene, 0), mage = hero(scene, 4);
+			Playerclass fighter = scene.hero(0), mage = scene.hero(4);
 			// 130 experience each, as Elda's rewards for quests 0 and 1 give, and her spellbook BASICS
 			// OF MAGIC MISSILE; the fighter's 1h blade at 10, as Garrick trains it
 			foreach (Playerclass h in new[] { fighter, mage }) h.gain_exp(130, difficulty);
-			party(scene).record_new_spellbook(11, 1);
+			scene.party().record_new_spellbook(11, 1);
 			fighter.raise_skilllevel_by(2, 2);
 
 			scene.run("click WorldInput.playerpic_clicked 0");
 			Assert.StartsWith("Dakkone ( Level 1+ !! )", scene.text("Char_classtext"));
-			Assert.True(active(scene, "LevelUpBtn"));
+			Assert.True(scene.shown("LevelUpBtn"));
 			scene.run(INV + "execute_levelup");
 			Assert.Equal("DAKKONE HAS ADVANCED A LEVEL!", scene.text("LevelUpHeaderText"));
 			Assert.Equal("AND A LEVEL 2 FIGHTER.", scene.text("LevelUpClasslevelText"));
 			Assert.Equal("TALENTPOINTS +2", scene.text("LevelUpTPText"));
-			Assert.True(active(scene, "LevelUpPanel"));
+			Assert.True(scene.shown("LevelUpPanel"));
 			scene.run(INV + "exit_levelupscreen");
 			Assert.StartsWith("Dakkone ( Level 2 )\nFighter ( Class Level 2 )", scene.text("Char_classtext"));
 			Assert.Equal(0, fighter.pllevelups);
@@ -311,11 +277,11 @@ public class InventoryTests
 			// the first technique of the short sword, JAB, needs 10
 			scene.run(INV + "WeaponBtn_clicked");
 			Assert.Equal("JAB", scene.text("WeaponActionNames_1"));
-			Assert.True(active(scene, "WeaponActionChoiceBtns_1"));
+			Assert.True(scene.shown("WeaponActionChoiceBtns_1"));
 			scene.run(INV + "weaponactionchoice_clicked 1");
 			Assert.Equal(1, fighter.platwillaction_actionid);
-			Assert.True(active(scene, "WeaponActionTickedImages_1"));
-			Assert.False(active(scene, "WeaponActionChoiceBtns_1"));
+			Assert.True(scene.shown("WeaponActionTickedImages_1"));
+			Assert.False(scene.shown("WeaponActionChoiceBtns_1"));
 
 			// the mage: level up, STR 9 -> 10 and DEX 10 -> 11 for 2 each
 			scene.run(INV + "playerclick_inv 4", INV + "execute_levelup", INV + "exit_levelupscreen", INV + "SpellsBtn_clicked");
@@ -332,7 +298,7 @@ public class InventoryTests
 			scene.run(INV + "spellgroup_selected 5", INV + "spellskillslot_clicked 2");
 			Assert.Equal("MAGIC MISSILE", scene.text("SpellNarrativeNameText"));
 			Assert.Equal("1 TALENT POINT RAISES\nSPELL PROFICIENCY BY 2", scene.text("RaiseSpellText"));
-			Assert.True(active(scene, "SpellBooks_0"));
+			Assert.True(scene.shown("SpellBooks_0"));
 			scene.run(INV + "RaiseSpellBtn_clicked");
 			Assert.Equal(8, mage.what_is_spell_prof(11, false));
 			Assert.Equal(tp - 5, mage.plleveluppoints);
@@ -345,17 +311,17 @@ public class InventoryTests
 	[Fact]
 	public void J23_quick_actions_chosen_for_a_fight()
 	{
-		using (Scene scene = new_game())
+		using (Scene scene = Scene.new_game())
 		{
-			List<quickaction> qas = hero(scene, 0).plquickactions;
+			List<quickaction> qas = scene.hero(0).plquickactions;
 			scene.run("click WorldInput.playerpic_clicked 0", INV + "quickactionsBtn_clicked");
-			Assert.True(active(scene, "QuickActionsPanel"));
+			Assert.True(scene.shown("QuickActionsPanel"));
 			Assert.Equal("DAKKONE'S FIGHT SKILLS AND SPELLS:\n(SELECT ONE, THEN A BUTTON ABOVE)", scene.text("QADetailsHeader"));
 			// the fighter's cooldown and daily skills, all at proficiency 3
 			Assert.Equal("SHOULDER BASH I\nCOOLDOWN", scene.text("QAChoiceTexts_0"));
 			Assert.Equal("HARDEN UP I\nCOOLDOWN", scene.text("QAChoiceTexts_1"));
 			Assert.Equal("DETERMINATION I\nDAILY", scene.text("QAChoiceTexts_2"));
-			Assert.False(active(scene, "QAChoiceBtns_3"));
+			Assert.False(scene.shown("QAChoiceBtns_3"));
 
 			// HARDEN UP from button 1 onto button 5; button 1 is free now
 			Assert.Equal("HARDEN UP I", qas[1].actionname);
@@ -376,21 +342,21 @@ public class InventoryTests
 			scene.run(INV + "change_QAChoice_playerselection 4");
 			Assert.Equal("MAGIC MISSILE I\nSPELL", scene.text("QAChoiceTexts_0"));
 			scene.run(INV + "QAchoice_clicked 0", INV + "QAslot_clicked 0");
-			Assert.Equal("spell", hero(scene, 4).plquickactions[0].actiontype);
-			Assert.Equal(11, hero(scene, 4).plquickactions[0].skillspellnumber);
+			Assert.Equal("spell", scene.hero(4).plquickactions[0].actiontype);
+			Assert.Equal(11, scene.hero(4).plquickactions[0].skillspellnumber);
 			scene.run(INV + "leave_quickactionschoice");
-			Assert.False(active(scene, "QuickActionsPanel"));
+			Assert.False(scene.shown("QuickActionsPanel"));
 		}
 	}
 
 	[Fact]
 	public void J24_train_at_Garrick_and_the_refusals_talent_points_class_maximum_gold()
 	{
-		using (Scene scene = new_game())
+		using (Scene scene = Scene.new_game())
 		{
-			Partyclass p = party(scene);
-			Playerclass fighter = hero(scene, 0);
-			talk_from(scene, 137, 75);
+			Partyclass p = scene.party();
+			Playerclass fighter = scene.hero(0);
+			scene.talk_from(137, 75);
 			Assert.Equal("Garrick", scene.text("NPCNameText"));
 			scene.run("click NPCScreenHandler.TrainBtn_clicked");
 			Assert.Equal("SKILL 1/4", scene.text("TrainedSkillCounterText"));
@@ -407,15 +373,15 @@ public class InventoryTests
 			Assert.Equal(gold - 120 - 268, p.partygold);
 			Assert.Equal("CURRENT PROFICIENCY: 7", scene.text("CurrentProficiencyText"));
 			// no talent point left
-			Assert.False(active(scene, "TrainNowBtn"));
+			Assert.False(scene.shown("TrainNowBtn"));
 			Assert.Equal("YOU CAN'T TRAIN,\nYOU LACK TALENTPOINTS.", scene.text("TrainDenyText"));
 
 			// the cleric (class maximum 5 for nimble) past her maximum
 			scene.run("click NPCScreenHandler.player_clicked_for_training 5", "click NPCScreenHandler.TrainNowBtn_clicked");
 			Assert.Equal("CLASS PRE-TRAIN MAX: 5", scene.text("ClassmaxText"));
-			Assert.True(active(scene, "TrainNowBtn"));
+			Assert.True(scene.shown("TrainNowBtn"));
 			scene.run("click NPCScreenHandler.TrainNowBtn_clicked");
-			Assert.Equal(7, hero(scene, 5).what_is_skill_prof(24, false));
+			Assert.Equal(7, scene.hero(5).what_is_skill_prof(24, false));
 			Assert.Equal("YOU CAN'T TRAIN,\nCLASS MAX REACHED.", scene.text("TrainDenyText"));
 
 			// the rogue's 1h blade (skill 4 of 4) costs sqrt(6+1) * 80 = 211 gold, more than the party has
@@ -425,34 +391,34 @@ public class InventoryTests
 			Assert.Equal("1h blade", scene.text("TrainedSkillNameText"));
 			Assert.Equal("GOLD: 200  (cost: 211)", scene.text("GoldText"));
 			Assert.Equal("YOU CAN'T TRAIN,\nYOU LACK THE GOLD.", scene.text("TrainDenyText"));
-			Assert.False(active(scene, "TrainNowBtn"));
+			Assert.False(scene.shown("TrainNowBtn"));
 			p.partygold = 211;
 			scene.run("click NPCScreenHandler.player_clicked_for_training 2", "click NPCScreenHandler.TrainNowBtn_clicked");
 			Assert.Equal(0, p.partygold);
-			Assert.Equal(6 + 3, hero(scene, 2).what_is_skill_prof(2, false));
+			Assert.Equal(6 + 3, scene.hero(2).what_is_skill_prof(2, false));
 		}
 	}
 
 	[Fact]
 	public void J25_guild_information_its_quest_and_a_class_change()
 	{
-		using (Scene scene = new_game())
+		using (Scene scene = Scene.new_game())
 		{
-			Partyclass p = party(scene);
-			talk_from(scene, 135, 73);
+			Partyclass p = scene.party();
+			scene.talk_from(135, 73);
 			Assert.Equal("Brannoc", scene.text("NPCNameText"));
 			scene.run("click NPCScreenHandler.GuildBtn_clicked");
 			Assert.Equal("GUILD OF WARRIORS", scene.text("GuildNameText"));
 			Assert.Equal("Brannoc", scene.text("GuildLeaderNameText"));
 			Assert.StartsWith("As a warrior, you will retain", scene.text("GuildInfoText"));
-			Assert.False(active(scene, "GuildClassChangeViewBtn"));
+			Assert.False(scene.shown("GuildClassChangeViewBtn"));
 
 			// the guild quest: ice demon (13) is given with drawn map 1
 			scene.run("click NPCScreenHandler.show_guild_quest");
 			Assert.Equal("open", p.what_is_queststatus(13));
-			Assert.True(active(scene, "GuildQuestGIVENLabel"));
+			Assert.True(scene.shown("GuildQuestGIVENLabel"));
 			Assert.Equal("Find and defeat an ice demon in the white forest in the icy valley <see map>.", scene.text("GuildQuestDescription"));
-			Assert.False(active(scene, "GuildClassChangeViewBtn"));
+			Assert.False(scene.shown("GuildClassChangeViewBtn"));
 
 			// the ice demon slain: the guild view rewards the quest and opens the class change
 			p.update_quest_as_fulfilled(13, false);
@@ -460,7 +426,7 @@ public class InventoryTests
 			scene.run("click NPCScreenHandler.GuildBtn_clicked");
 			Assert.Equal("rewarded", p.what_is_queststatus(13));
 			Assert.Equal(gold + 1500, p.partygold);
-			Assert.True(active(scene, "GuildClassChangeViewBtn"));
+			Assert.True(scene.shown("GuildClassChangeViewBtn"));
 
 			// fighters, barbarians and rangers may become warriors: the ranger Talberon (the reward of 800
 			// experience left him level-ups)
@@ -471,7 +437,7 @@ public class InventoryTests
 			Assert.StartsWith("THIS IS NOT REVERSABLE.  DO YOU WANT TALBERON TO CHANGE HIS CLASS FROM RANGER TO WARRIOR", scene.text("GuildChangeDetailText"));
 			int bag = p.partyinvitems.Count;
 			scene.run("click NPCScreenHandler.execute_classchange_Btn_clicked");
-			Playerclass ranger = hero(scene, 1);
+			Playerclass ranger = scene.hero(1);
 			Assert.Equal(9, ranger.plclass);
 			Assert.Equal(1, ranger.plclasslevel);
 			Assert.Equal(5, ranger.what_is_skill_prof(33, false));
@@ -481,7 +447,7 @@ public class InventoryTests
 			Itemclass insignia = p.partyinvitems[bag];
 			Assert.Equal("insignia", insignia.item_class);
 			Assert.Equal("YES", insignia.identified);
-			Assert.True(active(scene, "GuildCongratulationsPanel"));
+			Assert.True(scene.shown("GuildCongratulationsPanel"));
 		}
 	}
 }

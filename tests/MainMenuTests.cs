@@ -15,8 +15,6 @@ public class MainMenuTests
 		return host;
 	}
 
-	static bool shown(Scene scene, string name) { return scene.host.find_object(name).activeInHierarchy; }
-
 	[Fact]
 	public void J0_boot_runs_the_init_steps_to_READY_then_shows_the_main_menu()
 	{
@@ -25,8 +23,8 @@ public class MainMenuTests
 			string[] steps = { "CREATING POWERFUL ITEMS...", "SUMMONING MIGHTY MONSTERS...", "INVITING HELPFUL NPCS...", "SETTING DARING QUESTS...",
 				"CALLING HEROIC ADVENTURERS...", "LEARNING SKILLS AND SPELLS...", "ACCESSING FOREIGN LOCATIONS...", "READY !" };
 			Assert.Equal(steps, scene.text("InitText").Split('\n').Select(l => l.Trim()).Where(l => l.Length > 0).ToArray());
-			Assert.False(shown(scene, "InitLoadScreen"));
-			Assert.True(shown(scene, "MainmenuPanel"));
+			Assert.False(scene.shown("InitLoadScreen"));
+			Assert.True(scene.shown("MainmenuPanel"));
 			Assert.Equal("MusicPieces_functions_and_menues_0", scene.get<MusicMgr>().AudioPlayer_functions_and_menus.clip.name);
 			Assert.Empty(scene.host.take_errors());
 		}
@@ -35,24 +33,23 @@ public class MainMenuTests
 	[Fact]
 	public void J1_new_game_starts_in_a_free_slot_and_asks_before_overwriting_a_used_one()
 	{
-		using (Scene scene = new Scene())
+		using (Scene scene = Scene.new_game())
 		{
-			scene.start_default_game();
 			scene.run("click SceneManagement.return_from_worldview", "click MainMenuHandler.NEWGAME_MenuBtn_clicked");
 			Assert.Equal("OVERWRITE", scene.text("gameslotbuttontexts_0"));
 			Assert.Equal("Dakkone\nLevel 1 Fighter", scene.text("gameslot_player0_texts_0"));
 			Assert.Equal("START NEW", scene.text("gameslotbuttontexts_1"));
 
 			scene.run("click MainMenuHandler.gameslot_button_clicked 0");
-			Assert.True(shown(scene, "ConfirmOverwritePanel"));
-			Assert.False(shown(scene, "ConfirmDefaultPanel"));
+			Assert.True(scene.shown("ConfirmOverwritePanel"));
+			Assert.False(scene.shown("ConfirmDefaultPanel"));
 			scene.run("click MainMenuHandler.overwriteConfirmBtn_clicked");
-			Assert.True(shown(scene, "ConfirmDefaultPanel"));
+			Assert.True(scene.shown("ConfirmDefaultPanel"));
 			Assert.Equal(0, scene.get<SaveLoadScript>().tell_me_savegame_slot_selected());
 
 			scene.run("click MainMenuHandler.overwriteCancelBtn_clicked", "click MainMenuHandler.gameslot_button_clicked 1");
-			Assert.True(shown(scene, "ConfirmDefaultPanel"));
-			Assert.False(shown(scene, "ConfirmOverwritePanel"));
+			Assert.True(scene.shown("ConfirmDefaultPanel"));
+			Assert.False(scene.shown("ConfirmOverwritePanel"));
 			Assert.Equal(1, scene.get<SaveLoadScript>().tell_me_savegame_slot_selected());
 		}
 	}
@@ -110,7 +107,7 @@ public class MainMenuTests
 			create_hero(scene, "DORRAN");
 
 			scene.run("click CharCreationHandler.JourneyOnwardBtn_clicked");
-			Assert.True(shown(scene, "ConfirmCinematicsPanel"));
+			Assert.True(scene.shown("ConfirmCinematicsPanel"));
 			Gamedata game = scene.get<Gamedata>();
 			Assert.Equal(new[] { "MARLA", "ROBIN", "KAEL", "EDDA", "BRISA", "DORRAN" }, game.player_data.Select(p => p.playername).ToArray());
 			Assert.All(game.player_data, p => Assert.True(p.plhp > 0 && p.plhp == p.plhpmax && p.playerequipmenttracker[3] == "filled"));
@@ -125,7 +122,7 @@ public class MainMenuTests
 		{
 			scene.run("click MainMenuHandler.NEWGAME_MenuBtn_clicked", "click MainMenuHandler.gameslot_button_clicked 0",
 				"click MainMenuHandler.defaultPartyBtn_clicked");
-			Assert.True(shown(scene, "ConfirmCinematicsPanel"));
+			Assert.True(scene.shown("ConfirmCinematicsPanel"));
 			Gamedata game = scene.get<Gamedata>();
 			Assert.Equal(new[] { "Dakkone", "Talberon", "Jamik", "Berorm", "Bienor", "Arlais" }, game.player_data.Select(p => p.playername).ToArray());
 			Assert.Equal(new[] { 0, 2, 4, 8, 7, 6 }, game.player_data.Select(p => p.plclass).ToArray());
@@ -150,7 +147,7 @@ public class MainMenuTests
 			scene.run("click MainMenuHandler.NEWGAME_MenuBtn_clicked", "click MainMenuHandler.gameslot_button_clicked 0",
 				"click MainMenuHandler.defaultPartyBtn_clicked", "click SceneManagement.YES_cinematics_clicked");
 			Assert.StartsWith("BRACYA\n\nEvil forces are stirring.", scene.text("CinematicText"));
-			Assert.False(shown(scene, "MapCanvas"));
+			Assert.False(scene.shown("MapCanvas"));
 			scene.run("wait 18");
 			Assert.Equal("Your journey begins.", scene.text("CinematicText"));
 			scene.run("wait 6", "wait 2");
@@ -162,8 +159,8 @@ public class MainMenuTests
 			scene.run("click SceneManagement.return_from_worldview", "click MainMenuHandler.NEWGAME_MenuBtn_clicked",
 				"click MainMenuHandler.gameslot_button_clicked 1", "click MainMenuHandler.defaultPartyBtn_clicked",
 				"click SceneManagement.NO_cinematics_clicked");
-			Assert.True(shown(scene, "MapCanvas"));
-			Assert.False(shown(scene, "CinematicCanvas"));
+			Assert.True(scene.shown("MapCanvas"));
+			Assert.False(scene.shown("CinematicCanvas"));
 			Assert.True(scene.get<SaveLoadScript>().is_there_a_savegamefile(1));
 			Assert.Empty(scene.host.take_errors());
 		}
@@ -172,9 +169,8 @@ public class MainMenuTests
 	[Fact]
 	public void J5_a_saved_game_loads_from_its_slot_after_a_restart()
 	{
-		using (Scene scene = new Scene())
+		using (Scene scene = Scene.new_game())
 		{
-			scene.start_default_game();
 			SceneHost host = restart(scene);
 			host.Command("click MainMenuHandler.LOADGAME_MenuBtn_clicked");
 			Assert.Equal("LOAD GAME", host.text_of("gameslotbuttontexts_0"));
@@ -193,9 +189,8 @@ public class MainMenuTests
 	[Fact]
 	public void J6_a_slot_is_backed_up_under_a_label_and_restored_into_a_free_slot()
 	{
-		using (Scene scene = new Scene())
+		using (Scene scene = Scene.new_game())
 		{
-			scene.start_default_game();
 			scene.run("click SceneManagement.return_from_worldview", "click MainMenuHandler.LOADGAME_MenuBtn_clicked",
 				"click MainMenuHandler.backup_restore_button_clicked 0");
 			Assert.Equal("B) --- empty ---", scene.text("Backupnamelabels_1"));
@@ -239,8 +234,8 @@ public class MainMenuTests
 			Assert.True(options.NeedAPartyPanel_order.activeSelf);
 			Assert.False(options.OptionsPlusBtn.activeSelf);
 			scene.run("click SceneManagement.return_from_options");
-			Assert.True(shown(scene, "MainmenuPanel"));
-			Assert.False(shown(scene, "OptionsCanvas"));
+			Assert.True(scene.shown("MainmenuPanel"));
+			Assert.False(scene.shown("OptionsCanvas"));
 
 			SceneHost host = restart(scene);
 			SaveLoadScript settings = host.get<SaveLoadScript>();
@@ -256,7 +251,7 @@ public class MainMenuTests
 		using (Scene scene = new Scene())
 		{
 			scene.run("click SceneManagement.show_credits");
-			Assert.True(shown(scene, "CreditsCanvas"));
+			Assert.True(scene.shown("CreditsCanvas"));
 			Assert.Equal("CREDITS PAGE 1 OF 6", scene.text("Headertext"));
 			scene.run("click SceneManagement.show_mainmenu", "click SceneManagement.show_help");
 			HelpHandler help = scene.get<HelpHandler>();
@@ -283,8 +278,8 @@ public class MainMenuTests
 			scene.run("click SceneManagement.show_mainmenu");
 			scene.start_default_game();
 			scene.run("click WorldInput.CogwheelBtn_click", "click WorldInput.deactivate_optionsafety", "click SceneManagement.return_from_worldview");
-			Assert.True(shown(scene, "MainmenuPanel"));
-			Assert.False(shown(scene, "MapCanvas"));
+			Assert.True(scene.shown("MainmenuPanel"));
+			Assert.False(scene.shown("MapCanvas"));
 			Assert.Equal("MusicPieces_functions_and_menues_0", scene.get<MusicMgr>().AudioPlayer_functions_and_menus.clip.name);
 			Assert.Empty(scene.host.take_errors());
 		}

@@ -203,9 +203,8 @@ namespace ReferencerTests
 		[Fact]
 		public void Warning_label_shows_fades_and_clears()
 		{
-			using (Scene scene = new Scene())
+			using (Scene scene = Scene.new_game())
 			{
-				scene.start_default_game();
 				GameObject label = scene.get<WorldInput>().SpellChoiceWarningLabel;
 				UnityEngine.UI.Text text = label.GetComponent<UnityEngine.UI.Text>();
 				label.GetComponent<TextFade>().show_text("Not enough mana to cast this spell");

@@ -1,5 +1,6 @@
-// Test helper: a fresh scene built by the start's own code, in a data folder of its own.
+// Test helpers: a fresh scene built by the start's own code, in a data folder of its own, and the moves many tests make.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using Xunit;
 
@@ -31,9 +32,57 @@ public class Scene : IDisposable
 			"click MainMenuHandler.defaultPartyBtn_clicked", "click SceneManagement.NO_cinematics_clicked", "wait 2");
 	}
 
+	// A fresh scene with that new game started in it.
+	public static Scene new_game(int seed = 1)
+	{
+		Scene scene = new Scene(seed: seed);
+		scene.start_default_game();
+		return scene;
+	}
+
+	// A tap on a tile of the map: the party walks there.
+	public void walk_to(int x, int y)
+	{
+		run("tap " + x + " " + y, "click WorldInput.landscape_click", "wait 3");
+	}
+
+	// Walks to the tile beside an NPC and talks to him.
+	public void talk_from(int x, int y)
+	{
+		walk_to(x, y);
+		run("click WorldInput.TalkBtn_clicked");
+	}
+
+	// Walks from the start towards the roaming wolves of map 0's spawner (160,95) until their group is
+	// adjacent and the fight opens, as a player clicking ahead of the party would.
+	public void walk_into_the_wolves()
+	{
+		Partyclass p = party();
+		run("tap 147 80", "click WorldInput.landscape_click", "wait 4", "tap 152 87", "click WorldInput.landscape_click", "wait 4");
+		for (int k = 0; k < 40 && !shown("FightCanvas"); k++)
+		{
+			int dx = p.mgrposx.Count > 0 ? p.mgrposx[0] - p.posx : 3, dy = p.mgrposy.Count > 0 ? p.mgrposy[0] - p.posy : 3;
+			// far off: up to four tiles each way; close by: one step along the longer way, never onto them
+			int sx = Math.Sign(dx) * Math.Min(Math.Abs(dx), 4), sy = Math.Sign(dy) * Math.Min(Math.Abs(dy), 4);
+			if (Math.Abs(dx) <= 4 && Math.Abs(dy) <= 4) { sx = Math.Abs(dx) >= Math.Abs(dy) ? Math.Sign(dx) : 0; sy = sx == 0 ? Math.Sign(dy) : 0; }
+			run("tap " + (p.posx + sx) + " " + (p.posy + sy), "click WorldInput.landscape_click", "wait 2");
+		}
+		run("wait 1");
+		Assert.True(shown("FightCanvas"));
+	}
+
 	public T get<T>() where T : UnityEngine.Component { return host.get<T>(); }
 
 	public string text(string name) { return host.text_of(name); }
+
+	// Whether the named object shows: it and every panel that holds it are active.
+	public bool shown(string name) { return host.find_object(name).activeInHierarchy; }
+
+	public Partyclass party() { return get<Gamedata>().party_data; }
+
+	public List<Playerclass> heroes() { return get<Gamedata>().player_data; }
+
+	public Playerclass hero(int pl) { return heroes()[pl]; }
 
 	public void Dispose()
 	{

@@ -6,38 +6,31 @@ using Xunit;
 
 public class WorldActionTests
 {
-	// A click on a tile of the map (J10): the party walks there.
-	static void walk(Scene scene, int x, int y)
-	{
-		scene.run("tap " + x + " " + y, "click WorldInput.landscape_click", "wait 3");
-	}
-
 	[Fact]
 	public void J14_search_reads_the_sign_reveals_the_secret_passage_and_loots_the_find()
 	{
-		using (Scene scene = new Scene())
+		using (Scene scene = Scene.new_game())
 		{
-			scene.start_default_game();
 			Partyclass party = scene.get<WorldInput>().party;
 
 			// the sign (133,70): LOOK puts the crosshair on it, SEARCH reads it
-			walk(scene, 133, 71);
+			scene.walk_to(133, 71);
 			scene.run("click WorldInput.LookBtn_clicked", "click WorldInput.SearchBtn_clicked");
 			Assert.StartsWith("BRACYA. Olwen trades east of the square", scene.text("MessageText"));
 
 			// the secret passage (125,83) in the west wall of the house: noticed in passing, then searched
-			walk(scene, 130, 79);
-			walk(scene, 124, 79);
-			walk(scene, 124, 83);
+			scene.walk_to(130, 79);
+			scene.walk_to(124, 79);
+			scene.walk_to(124, 83);
 			Assert.Equal("You notice something and stop. Click to SEARCH", scene.text("MessageText"));
 			scene.run("click WorldInput.LookBtn_clicked", "click WorldInput.SearchBtn_clicked");
 			Assert.Equal("You discover a secret passage !", scene.text("MessageText"));
 			Assert.True(party.have_I_revealed_a_secret_here(0, 125, 83));
 
 			// the find under the stones (141,69): its gold goes to the party and the loot screen opens
-			walk(scene, 124, 78);
-			walk(scene, 135, 74);
-			walk(scene, 141, 70);
+			scene.walk_to(124, 78);
+			scene.walk_to(135, 74);
+			scene.walk_to(141, 70);
 			int gold = party.partygold;
 			scene.run("click WorldInput.LookBtn_clicked", "click WorldInput.SearchBtn_clicked");
 			Assert.True(party.have_I_looted_a_rdmfind_here(0, 141, 69));
@@ -51,29 +44,28 @@ public class WorldActionTests
 	[Fact]
 	public void J15_open_picks_the_house_door_loots_the_chest_and_a_keyed_door_wants_its_key()
 	{
-		using (Scene scene = new Scene())
+		using (Scene scene = Scene.new_game())
 		{
-			scene.start_default_game();
 			Partyclass party = scene.get<WorldInput>().party;
 
 			// the house door (131,83), door 2: the rogue picks it
-			walk(scene, 134, 78);
-			walk(scene, 132, 83);
+			scene.walk_to(134, 78);
+			scene.walk_to(132, 83);
 			scene.run("click WorldInput.OpenBtn_clicked");
 			Assert.Equal("\nDoor unlocked!\n", scene.text("MessageText"));
 			Assert.True(party.have_I_unlocked_a_door_here(0, 131, 83));
 
 			// the steel door of the store house (131,63), door 8: key 1 of map 0, not had yet
-			walk(scene, 134, 77);
-			walk(scene, 135, 70);
-			walk(scene, 132, 63);
+			scene.walk_to(134, 77);
+			scene.walk_to(135, 70);
+			scene.walk_to(132, 63);
 			scene.run("click WorldInput.OpenBtn_clicked");
 			Assert.Equal("This door requires a key.  Which you don't have yet.", scene.text("MessageText"));
 			Assert.False(party.have_I_unlocked_a_door_here(0, 131, 63));
 
 			// the chest in the open (141,77): its gold goes to the party and the loot screen opens
-			walk(scene, 135, 70);
-			walk(scene, 140, 76);
+			scene.walk_to(135, 70);
+			scene.walk_to(140, 76);
 			int gold = party.partygold;
 			scene.run("click WorldInput.OpenBtn_clicked");
 			Assert.True(party.have_I_looted_a_chest_here(0, 141, 77));
@@ -88,13 +80,11 @@ public class WorldActionTests
 	[Fact]
 	public void J16_Elda_gives_quest_0_Garrick_fulfils_it_and_her_reward_key_opens_the_steel_door()
 	{
-		using (Scene scene = new Scene())
+		using (Scene scene = Scene.new_game())
 		{
-			scene.start_default_game();
 			Partyclass party = scene.get<WorldInput>().party;
 
-			walk(scene, 137, 71);
-			scene.run("click WorldInput.TalkBtn_clicked");
+			scene.talk_from(137, 71);
 			Assert.Equal("Elda", scene.text("NPCNameText"));
 			Assert.Equal("TOPICS 1-2 of 2", scene.text("TopicCounterText"));
 			scene.run("click NPCScreenHandler.followon_question_clicked 0");   // job
@@ -104,14 +94,13 @@ public class WorldActionTests
 			Assert.Equal("GARRICK'S MESSAGE", scene.text("QuestReceived_Nametext"));
 			scene.run("click NPCScreenHandler.backBtn_clicked");
 
-			walk(scene, 137, 75);
-			scene.run("click WorldInput.TalkBtn_clicked");
+			scene.talk_from(137, 75);
 			Assert.Equal("Garrick", scene.text("NPCNameText"));
 			Assert.Equal("fulfilled", party.what_is_queststatus(0));
 			Assert.Equal("GARRICK'S MESSAGE", scene.text("QuestCompleted_Nametext"));
 			scene.run("click NPCScreenHandler.backBtn_clicked");
 
-			walk(scene, 137, 71);
+			scene.walk_to(137, 71);
 			int gold = party.partygold;
 			scene.run("click WorldInput.TalkBtn_clicked");
 			int message = scene.get<NPCScreenHandler>().QuestionBtnTexts.FindIndex(t => t.GetComponent<UnityEngine.UI.Text>().text == "message");
@@ -124,8 +113,8 @@ public class WorldActionTests
 			Assert.Equal("You delivered my message already. Thank you again.", scene.text("NPCAnswerText"));
 			scene.run("click NPCScreenHandler.backBtn_clicked");
 
-			walk(scene, 135, 68);
-			walk(scene, 132, 63);
+			scene.walk_to(135, 68);
+			scene.walk_to(132, 63);
 			scene.run("click WorldInput.OpenBtn_clicked");
 			Assert.Equal("You open the door with your key!", scene.text("MessageText"));
 			Assert.True(party.have_I_unlocked_a_door_here(0, 131, 63));
@@ -135,9 +124,8 @@ public class WorldActionTests
 	[Fact]
 	public void J17_the_mage_casts_light_for_its_mana()
 	{
-		using (Scene scene = new Scene())
+		using (Scene scene = Scene.new_game())
 		{
-			scene.start_default_game();
 			WorldInput world = scene.get<WorldInput>();
 			Playerclass mage = world.players[4];
 			int sp = mage.plsp;

@@ -14,9 +14,8 @@ public class WorldMoveTests
 	[Fact]
 	public void Entering_a_map_loads_its_level_and_map_0_holds_party_door_chest_and_NPCs()
 	{
-		using (Scene scene = new Scene())
+		using (Scene scene = Scene.new_game())
 		{
-			scene.start_default_game();
 			WorldInput world = scene.get<WorldInput>();
 			Partyclass party = world.party;
 			Assert.Equal("BRACYA", scene.text("MapNameText"));
@@ -45,9 +44,8 @@ public class WorldMoveTests
 	[Fact]
 	public void Tapping_a_tile_walks_there_and_a_wall_shows_the_red_crosshair()
 	{
-		using (Scene scene = new Scene())
+		using (Scene scene = Scene.new_game())
 		{
-			scene.start_default_game();
 			WorldInput world = scene.get<WorldInput>();
 
 			scene.run("tap 128 80", "click WorldInput.landscape_click");
@@ -70,9 +68,8 @@ public class WorldMoveTests
 	[Fact]
 	public void Direction_buttons_step_and_a_dungeon_run_walks_on_until_an_NPC_is_near()
 	{
-		using (Scene scene = new Scene())
+		using (Scene scene = Scene.new_game())
 		{
-			scene.start_default_game();
 			WorldInput world = scene.get<WorldInput>();
 
 			scene.run("click WorldInput.UpBtn_clicked true");
@@ -91,9 +88,8 @@ public class WorldMoveTests
 	[Fact]
 	public void Map_overview_zooms_out_over_the_known_map_and_zoom_toggles()
 	{
-		using (Scene scene = new Scene())
+		using (Scene scene = Scene.new_game())
 		{
-			scene.start_default_game();
 			WorldInput world = scene.get<WorldInput>();
 			Camera camera = Camera.main;
 
@@ -122,9 +118,8 @@ public class WorldMoveTests
 	[Fact]
 	public void Look_mode_describes_the_tile_under_the_crosshair()
 	{
-		using (Scene scene = new Scene())
+		using (Scene scene = Scene.new_game())
 		{
-			scene.start_default_game();
 			WorldInput world = scene.get<WorldInput>();
 
 			scene.run("click WorldInput.LookBtn_clicked");

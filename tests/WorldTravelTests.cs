@@ -5,18 +5,6 @@ using Xunit;
 
 public class WorldTravelTests
 {
-	static Scene new_game()
-	{
-		Scene scene = new Scene();
-		scene.start_default_game();
-		return scene;
-	}
-
-	static void walk_to(Scene scene, int x, int y)
-	{
-		scene.run("tap " + x + " " + y, "click WorldInput.landscape_click", "wait 3");
-	}
-
 	static bool mana_full(WorldInput w)
 	{
 		return w.players.TrueForAll(p => p.plsp == p.plspmax);
@@ -39,7 +27,7 @@ public class WorldTravelTests
 	[Fact]
 	public void J26_Rest_until_mana_is_refilled_and_break_off_a_rest()
 	{
-		using (Scene scene = new_game())
+		using (Scene scene = Scene.new_game())
 		{
 			WorldInput w = scene.get<WorldInput>();
 			cast_light(scene);
@@ -65,7 +53,7 @@ public class WorldTravelTests
 	[Fact]
 	public void J26_Each_rest_goal_ends_the_rest_where_it_says()
 	{
-		using (Scene scene = new_game())
+		using (Scene scene = Scene.new_game())
 		{
 			WorldInput w = scene.get<WorldInput>();
 			Partyclass party = w.party;
@@ -99,11 +87,11 @@ public class WorldTravelTests
 	[Fact]
 	public void J27_The_mana_fountain_refills_once_a_day()
 	{
-		using (Scene scene = new_game())
+		using (Scene scene = Scene.new_game())
 		{
 			WorldInput w = scene.get<WorldInput>();
 			cast_light(scene);
-			walk_to(scene, 133, 76);  // beside the fountain at (133,77)
+			scene.walk_to(133, 76);  // beside the fountain at (133,77)
 			Assert.True(w.UseBtn.activeSelf);
 			scene.run("click WorldInput.UseBtn_clicked");
 			Assert.Equal("YOU DRINK AND REGAIN FULL MANA!", scene.text("MessageText"));
@@ -118,17 +106,17 @@ public class WorldTravelTests
 	[Fact]
 	public void J28_Teleport_to_the_shelter_and_back()
 	{
-		using (Scene scene = new_game())
+		using (Scene scene = Scene.new_game())
 		{
 			WorldInput w = scene.get<WorldInput>();
-			walk_to(scene, 134, 66);
+			scene.walk_to(134, 66);
 			Assert.True(w.TeleportBtn.activeSelf);
 			Assert.Equal("ENTER", scene.text("TeleportBtnText"));
 			scene.run("click WorldInput.TeleportBtn_clicked", "wait 1");
 			Assert.Equal("SHELTER", scene.text("MapNameText"));
 			Assert.Equal((2, 86, 112), (w.party.currentmap, w.party.posx, w.party.posy));
 
-			walk_to(scene, 89, 110);  // the exit (89,108) lies in the dark: the last steps by the buttons
+			scene.walk_to(89, 110);  // the exit (89,108) lies in the dark: the last steps by the buttons
 			scene.run("click WorldInput.DownBtn_clicked true", "click WorldInput.DownBtn_clicked true");
 			Assert.Equal("LEAVE", scene.text("TeleportBtnText"));
 			scene.run("click WorldInput.TeleportBtn_clicked", "wait 1");
@@ -140,11 +128,11 @@ public class WorldTravelTests
 	[Fact]
 	public void J29_A_random_dungeon_is_built_left_and_found_again()
 	{
-		using (Scene scene = new_game())
+		using (Scene scene = Scene.new_game())
 		{
 			WorldInput w = scene.get<WorldInput>();
 			Partyclass party = w.party;
-			walk_to(scene, 137, 66);
+			scene.walk_to(137, 66);
 			scene.run("click WorldInput.TeleportBtn_clicked", "wait 4");
 			Assert.Equal("ORC HIDEOUT", scene.text("MapNameText"));
 			Assert.Equal(99, party.currentmap);
@@ -166,10 +154,10 @@ public class WorldTravelTests
 	[Fact]
 	public void J30_Saving_in_the_game_stores_where_the_party_stands()
 	{
-		using (Scene scene = new_game())
+		using (Scene scene = Scene.new_game())
 		{
 			WorldInput w = scene.get<WorldInput>();
-			walk_to(scene, 140, 76);
+			scene.walk_to(140, 76);
 			scene.run("click WorldInput.save_Btn_clicked");
 			Assert.False(w.SavingPopupPanel.activeSelf);
 			Assert.Equal(140, PreviewLabs.PlayerPrefs.GetInt("DoC_party0_posx"));
@@ -180,12 +168,12 @@ public class WorldTravelTests
 	[Fact]
 	public void J31_Loading_in_the_game_returns_to_the_save()
 	{
-		using (Scene scene = new_game())
+		using (Scene scene = Scene.new_game())
 		{
 			WorldInput w = scene.get<WorldInput>();
-			walk_to(scene, 140, 76);
+			scene.walk_to(140, 76);
 			scene.run("click WorldInput.save_Btn_clicked");
-			walk_to(scene, 137, 70);
+			scene.walk_to(137, 70);
 			scene.run("click WorldInput.load_Btn_clicked");
 			Assert.False(w.LoadingPopupPanel.activeSelf);
 			Assert.Equal("BRACYA", scene.text("MapNameText"));
@@ -196,11 +184,10 @@ public class WorldTravelTests
 	[Fact]
 	public void J31_A_load_after_a_map_change_brings_no_monsters_of_the_map_left()
 	{
-		using (Scene scene = new Scene(seed: 5))
+		using (Scene scene = Scene.new_game(seed: 5))
 		{
-			scene.start_default_game();
 			WorldInput w = scene.get<WorldInput>();
-			walk_to(scene, 137, 66);
+			scene.walk_to(137, 66);
 			scene.run("click WorldInput.TeleportBtn_clicked", "wait 4");  // into the orc hideout
 			Assert.NotEmpty(w.party.mgrposx);
 			scene.run("click WorldInput.TeleportBtn_clicked", "wait 1");  // LEAVE, with the autosave on BRACYA
@@ -215,7 +202,7 @@ public class WorldTravelTests
 	[Fact]
 	public void J32_The_party_log_shows_an_open_quest_and_who_gave_it()
 	{
-		using (Scene scene = new_game())
+		using (Scene scene = Scene.new_game())
 		{
 			WorldInput w = scene.get<WorldInput>();
 			scene.run("click WorldInput.LogBtn_click");
@@ -225,9 +212,8 @@ public class WorldTravelTests
 			scene.run("click WorldInput.back_from_PartyLogView");
 			Assert.False(w.PartyLogPanel.activeSelf);
 
-			walk_to(scene, 137, 71);  // beside Elda
-			scene.run("click WorldInput.TalkBtn_clicked", "click NPCScreenHandler.followon_question_clicked 0",
-				"click NPCScreenHandler.followon_question_clicked 0", "click NPCScreenHandler.backBtn_clicked");
+			scene.talk_from(137, 71);  // beside Elda
+			scene.run("click NPCScreenHandler.followon_question_clicked 0", "click NPCScreenHandler.followon_question_clicked 0", "click NPCScreenHandler.backBtn_clicked");
 			scene.run("click WorldInput.LogBtn_click");
 			Assert.True(w.PartyLogPanel.activeSelf);
 			Assert.Equal("OPEN QUESTS:  1 of 1", scene.text("OpenQuestsText"));
@@ -243,14 +229,14 @@ public class WorldTravelTests
 	// Walks onto a teleport point and takes it.
 	static void teleport_at(Scene scene, int x, int y)
 	{
-		walk_to(scene, x, y);
+		scene.walk_to(x, y);
 		scene.run("click WorldInput.TeleportBtn_clicked", "wait 1");
 	}
 
 	[Fact]
 	public void J33_The_cogwheel_menu_and_the_powers_of_Kratos_heart()
 	{
-		using (Scene scene = new_game())
+		using (Scene scene = Scene.new_game())
 		{
 			WorldInput w = scene.get<WorldInput>();
 			Partyclass party = w.party;
@@ -261,10 +247,10 @@ public class WorldTravelTests
 			scene.run("click WorldInput.backfrom_cogwheelmenu");
 			Assert.False(w.MapOptionsPanel.activeSelf);
 
-			walk_to(scene, 137, 67);  // up the road, clear of the find at (141,69) that stops a walk
+			scene.walk_to(137, 67);  // up the road, clear of the find at (141,69) that stops a walk
 			teleport_at(scene, 143, 66);
 			Assert.Equal("KRATOS' PEAK", scene.text("MapNameText"));
-			walk_to(scene, 32, 31);  // beside Kratos' chest (33,31)
+			scene.walk_to(32, 31);  // beside Kratos' chest (33,31)
 			scene.run("click WorldInput.LookBtn_clicked", "click WorldInput.SearchBtn_clicked");
 			Assert.Equal("KRATOS' HEART", scene.text("QuestReceived_Nametext"));
 			scene.run("click WorldInput.CogwheelBtn_click");
@@ -277,11 +263,10 @@ public class WorldTravelTests
 			Assert.Equal("fulfilled", party.what_is_queststatus(35));
 			teleport_at(scene, 40, 40);
 			teleport_at(scene, 149, 66);  // the druids' cove: Ysolde teaches their power and gives the guild quest of the monuments
-			walk_to(scene, 113, 186);
-			scene.run("click WorldInput.TalkBtn_clicked", "click NPCScreenHandler.GuildBtn_clicked", "click NPCScreenHandler.show_guild_quest",
-				"click NPCScreenHandler.backBtn_clicked");
+			scene.talk_from(113, 186);
+			scene.run("click NPCScreenHandler.GuildBtn_clicked", "click NPCScreenHandler.show_guild_quest", "click NPCScreenHandler.backBtn_clicked");
 			Assert.Equal("fulfilled", party.what_is_queststatus(36));
-			walk_to(scene, 112, 184);  // beside the monument (111,184)
+			scene.walk_to(112, 184);  // beside the monument (111,184)
 			scene.run("click WorldInput.LookBtn_clicked", "click WorldInput.SearchBtn_clicked");
 			Assert.Equal("fulfilled", party.what_is_queststatus(40));
 			teleport_at(scene, 113, 184);
@@ -310,15 +295,14 @@ public class WorldTravelTests
 	[Fact]
 	public void J35_Popups_for_a_new_map_a_new_quest_and_the_daily_reset()
 	{
-		using (Scene scene = new_game())
+		using (Scene scene = Scene.new_game())
 		{
 			PopupManager popups = scene.get<PopupManager>();
 			Assert.StartsWith("The mountain village of BRACYA.", scene.text("MapMoodTextField"));
 			Assert.Equal("move_out", popups.waiting_for_what_MapMood);  // in, held for a minute
 
-			walk_to(scene, 137, 71);
-			scene.run("click WorldInput.TalkBtn_clicked", "click NPCScreenHandler.followon_question_clicked 0",
-				"click NPCScreenHandler.followon_question_clicked 0", "wait 1");
+			scene.talk_from(137, 71);
+			scene.run("click NPCScreenHandler.followon_question_clicked 0", "click NPCScreenHandler.followon_question_clicked 0", "wait 1");
 			Assert.Equal("GARRICK'S MESSAGE", scene.text("QuestReceived_Nametext"));
 			Assert.Equal("move_out", popups.waiting_for_what_QReceived);
 			scene.run("click NPCScreenHandler.backBtn_clicked");
