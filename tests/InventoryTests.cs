@@ -1,4 +1,4 @@
-// Issue 15: inventory, shop, level-up, quick actions, trainer and guild (JOBS.md J20-J25), each from a
+// Inventory, shop, level-up, quick actions, trainer and guild (jobs J20-J25), each from a
 // new game with the default party on map 0, driven by the buttons the typed commands call.
 using System.Collections.Generic;
 using System.Linq;

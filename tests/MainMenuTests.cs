@@ -1,4 +1,4 @@
-// The main menu's jobs J0-J8 (JOBS.md), each run from the boot with the commands a player types.
+// The main menu's jobs J0-J8, each run from the boot with the commands a player types.
 using System;
 using System.IO;
 using System.Linq;

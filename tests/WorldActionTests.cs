@@ -1,4 +1,4 @@
-// World jobs J14-J17 (JOBS.md), run from the main menu as a player would, on map 0 (BRACYA):
+// World jobs J14-J17, run from the main menu as a player would, on map 0 (BRACYA):
 // search, open, talk (quest 0 from open to rewarded), map spells and daily skills.
 using System.Linq;
 using UnityEngine;

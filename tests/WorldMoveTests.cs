@@ -1,4 +1,4 @@
-// World jobs J9-J13 (JOBS.md): enter a map, walk by tap and by direction buttons, map overview, look.
+// World jobs J9-J13: enter a map, walk by tap and by direction buttons, map overview, look.
 using SpriteTile;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// World jobs J26-J33, J35 (JOBS.md): a new game with the default party on map 0 BRACYA, driven by the
+// World jobs J26-J33, J35: a new game with the default party on map 0 BRACYA, driven by the
 // typed commands a player gives.
 using System.Collections.Generic;
 using Xunit;
