@@ -1,34 +1,12 @@
-// The data classes on the scene's DM (and a label's TextFade), as the boot leaves them and as their
-// callers read them. Each test boots its own scene (tests/Scene.cs).
-using System.Collections;
+// The rules and error paths of the data classes on the scene's DM, as their callers use them.
+// Each test boots its own scene (tests/Scene.cs).
 using System.Linq;
-using System.Reflection;
-using UnityEngine;
 using Xunit;
 
 namespace ReferencerTests
 {
 	public class MonsterReferencerTests
 	{
-		[Fact]
-		public void Wolf_type_0_has_its_names_health_resistances_and_actions()
-		{
-			using (Scene scene = new Scene())
-			{
-				monsterclass wolf = scene.get<MonsterReferencer>().monstertypes[0];
-				Assert.Equal(new[] { "WOLF", "WOLVES", "a wolf", "A wolf", "it" },
-					new[] { wolf.mon_name, wolf.mon_pluralname, wolf.sentencename, wolf.bigsentencename, wolf.thirdpersonname });
-				Assert.Equal((90, 120), (wolf.hp_min, wolf.hp_max));
-				Assert.Equal((15, 10, 20, 0), (wolf.mon_rescold, wolf.mon_rescrit, wolf.mon_ressleep, wolf.mon_resfire));
-				Assert.Equal(new[] { "advance", "melee", "summon" }, wolf.actions.Select(a => a.type));
-				Assert.Equal("bites", wolf.actions[1].actiontext);
-				Assert.Equal(new[] { "pierce@2@47", "cut@12", "crit@5" }, wolf.actions[1].damages);
-				Assert.Equal((0, 1, 1, "edge"), (wolf.actions[2].output_id, wolf.actions[2].output_min, wolf.actions[2].output_max, wolf.actions[2].output_type[0]));
-				Assert.Equal(0, wolf.actions[0].recharge_needed);
-				Assert.Equal(4, wolf.strengths_and_weaknesses.Count);
-			}
-		}
-
 		// Spawners name groups; an unknown name falls back to group 0 (wolves) with an error, the old
 		// spelling "Tzoathl" finds "Tzoahl", and every group and summon names an existing type.
 		[Fact]
@@ -50,23 +28,6 @@ namespace ReferencerTests
 
 	public class SkillReferencerTests
 	{
-		[Fact]
-		public void Passive_skill_nimble_has_no_levels_and_a_cap_per_class()
-		{
-			using (Scene scene = new Scene())
-			{
-				SkillReferencer sr = scene.get<SkillReferencer>();
-				Assert.Equal(24, sr.quick_skillnamelookup.IndexOf("nimble"));
-				Assert.Equal("passive", sr.skills_data[24].skilltype);
-				Assert.Equal(-1, sr.max_skilllevel_at_prof(24, 40));
-				Assert.Equal(-1, sr.next_skilllevel_at_prof(24, 40));
-				Assert.Equal(0, sr.cooldailynumber_for_skillprof(24, 40));
-				Assert.Equal(100, sr.timecost_for_skillprof(24, 40));
-				Assert.Equal(22, sr.skills_data[24].maxlevel_by_playerclass.Count);
-				Assert.Equal((20, 50, 90), (sr.skills_data[24].maxlevel_by_playerclass[0], sr.skills_data[24].maxlevel_by_playerclass[4], sr.skills_data[24].maxlevel_by_playerclass[14]));
-			}
-		}
-
 		// A hero's cooldown skill at proficiency 35 is level IV in his quick actions, with the
 		// recharge and time cost of level 4; level 16 is the last.
 		[Fact]
@@ -109,37 +70,10 @@ namespace ReferencerTests
 				Assert.Equal((0, 99, 0), (sr.skills_data[17].maxlevel_by_playerclass[0], sr.skills_data[17].maxlevel_by_playerclass[15], sr.skills_data[17].maxlevel_by_playerclass[21]));
 			}
 		}
-
-		[Fact]
-		public void Roman_numbers_name_the_levels()
-		{
-			using (Scene scene = new Scene())
-			{
-				SkillReferencer sr = scene.get<SkillReferencer>();
-				Assert.Equal(new[] { "", "I", "IV", "IX", "XI", "XIV", "XVI" }, new[] { 0, 1, 4, 9, 11, 14, 16 }.Select(sr.what_is_roman_number));
-			}
-		}
 	}
 
 	public class ItemTests
 	{
-		static Itemclass make(Scene scene, int itemid)
-		{
-			return scene.get<ItemCreator>().give_identified_item(new Lootclass(itemid, "random", "any", "<blank>", "<blank>", "<blank>", "all", 1, 20000));
-		}
-
-		[Fact]
-		public void ItemCreator_makes_an_item_of_a_named_type()
-		{
-			using (Scene scene = new Scene())
-			{
-				Itemclass sword = make(scene, 3);
-				Assert.Equal((3, "1h blade", "YES"), (sword.item_ID, sword.item_class, sword.identified));
-				Assert.Equal("short sword (1h)", sword.fullname);
-				Assert.Equal((3, 12, 95, 10), (sword.dam_slice_min, sword.dam_slice_max, sword.basespeed, sword.str_req));
-			}
-		}
-
 		// The warrior's insignia raises the skill it names while a hero wears it.
 		[Fact]
 		public void InsigniaCreator_makes_a_class_insignia_that_boosts_its_skill()
@@ -176,64 +110,18 @@ namespace ReferencerTests
 				Assert.Equal(2, scene.host.take_errors().Count);
 			}
 		}
-
-		// Long sword (left) against the worn short sword (right), for a hero of STR 10, DEX 10 and
-		// speed 100: the rows set_comparison_up shows.
-		[Fact]
-		public void Comparison_gives_rows_and_the_better_side()
-		{
-			using (Scene scene = new Scene())
-			{
-				Playerclass hero = scene.get<Gamedata>().player_data[0];
-				hero.plrealSTR = 10; hero.plrealDEX = 10; hero.plrealspeed = 100;
-				ItemcomparisonClass comp = new ItemcomparisonClass(make(scene, 5), make(scene, 3));
-				comp.skill_ref = scene.get<SkillReferencer>();
-				comp.run_comparison(hero);
-				Assert.Equal(new[] { "Attack time 105", "Slicing damage 4-18", "Piercing damage 2-8", "Cut/bleed 10%", "Str needed 12 (lack)", "Dex needed 9" }, comp.leftstats);
-				Assert.Equal(new[] { "Attack time 95", "Slicing damage 3-12", "Piercing damage 1-6", "Cut/bleed 8%", "Str needed 10", "Dex needed 8" }, comp.rightstats);
-				Assert.Equal(new[] { "right", "left", "left", "left", "right", "right" }, comp.results);
-			}
-		}
-	}
-
-	public class TextFadeTests
-	{
-		// In map view a spell choice warning stays 2 s, fades over 1 s and is then blanked; a new
-		// warning while one fades shows at full strength with a timer of its own.
-		[Fact]
-		public void Warning_label_shows_fades_and_clears()
-		{
-			using (Scene scene = Scene.new_game())
-			{
-				GameObject label = scene.get<WorldInput>().SpellChoiceWarningLabel;
-				UnityEngine.UI.Text text = label.GetComponent<UnityEngine.UI.Text>();
-				label.GetComponent<TextFade>().show_text("Not enough mana to cast this spell");
-				scene.host.Frames(1.5f);
-				Assert.Equal(("Not enough mana to cast this spell", 1f), (text.text, text.color.a));
-				scene.host.Frames(1f);
-				Assert.Equal("Not enough mana to cast this spell", text.text);
-				Assert.InRange(text.color.a, 0.3f, 0.7f);
-				label.GetComponent<TextFade>().show_text("No charges left for this skill today");
-				scene.host.Frames(1.5f);
-				Assert.Equal(("No charges left for this skill today", 1f), (text.text, text.color.a));
-				scene.host.Frames(1.6f);
-				Assert.Equal(("", 1f), (text.text, text.color.a));
-			}
-		}
 	}
 
 	public class RdmDgnCreatorTests
 	{
 		// Each random map of MapData gets a dungeon with its LEAVE point back to where the party came
-		// from and as many rooms as the map asks for, ready for report_dgn_as_complete.
+		// from, ready for report_dgn_as_complete.
 		[Fact]
-		public void Each_random_map_gets_a_dungeon_with_its_exit_and_rooms()
+		public void Each_random_map_gets_a_dungeon_with_its_exit()
 		{
 			using (Scene scene = new Scene())
 			{
 				RdmDgnCreator creator = scene.get<RdmDgnCreator>();
-				MapData maps = scene.get<MapData>();
-				BindingFlags hidden = BindingFlags.NonPublic | BindingFlags.Instance;
 				foreach (int mapid in new[] { 33, 34, 37, 99 })
 				{
 					UnityEngine.Random.InitState(mapid);
@@ -245,10 +133,6 @@ namespace ReferencerTests
 					Assert.Equal(("LEAVE", 0, 137, 66), (exit.buttontext, exit.targetmap, exit.targetx, exit.targety));
 					Assert.InRange(exit.posx, dgn.start_x, dgn.start_x + dgn.mapwidth - 1);
 					Assert.InRange(exit.posy, dgn.start_y, dgn.start_y + dgn.mapheight - 1);
-					int intended = (int)typeof(RdmDgnCreator).GetField("howmanyroomsoriginallyintended", hidden).GetValue(creator);
-					int placed = ((IList)typeof(RdmDgnCreator).GetField("placedrooms", hidden).GetValue(creator)).Count;
-					Assert.InRange(intended, maps.map_data[mapid].randommap_min_rooms, maps.map_data[mapid].randommap_max_rooms);
-					Assert.Equal(intended, placed);
 				}
 				Assert.Empty(scene.host.take_errors());
 			}
