@@ -246,13 +246,25 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void J8_credits_help_topics_links_and_the_way_back_to_the_main_menu_from_the_world()
+	public void J8_credits_pages_help_topics_links_and_the_way_back_to_the_main_menu_from_the_world()
 	{
 		using (Scene scene = new Scene())
 		{
 			scene.run("click SceneManagement.show_credits");
 			Assert.True(scene.shown("CreditsCanvas"));
 			Assert.Equal("CREDITS PAGE 1 OF 6", scene.text("Headertext"));
+			CreditsHandler credits = scene.get<CreditsHandler>();
+			Assert.False(credits.PrevBtn.activeSelf);
+			for (int page = 2; page <= 6; page++)
+			{
+				scene.run("click CreditsHandler.next_creditspage");
+				Assert.Equal("CREDITS PAGE " + page + " OF 6", scene.text("Headertext"));
+			}
+			Assert.False(credits.NextBtn.activeSelf);
+			Assert.True(credits.PrevBtn.activeSelf);
+			scene.run("click CreditsHandler.prev_creditspage");
+			Assert.Equal("CREDITS PAGE 5 OF 6", scene.text("Headertext"));
+			Assert.True(credits.NextBtn.activeSelf);
 			scene.run("click SceneManagement.show_mainmenu", "click SceneManagement.show_help");
 			HelpHandler help = scene.get<HelpHandler>();
 			Func<string> header = () => help.Headertext.GetComponent<UnityEngine.UI.Text>().text;
