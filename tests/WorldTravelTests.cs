@@ -152,7 +152,7 @@ public class WorldTravelTests
 	}
 
 	[Fact]
-	public void J30_Saving_in_the_game_stores_where_the_party_stands()
+	public void J30_J31_Saving_in_the_game_then_loading_returns_to_the_save()
 	{
 		using (Scene scene = Scene.new_game())
 		{
@@ -160,20 +160,8 @@ public class WorldTravelTests
 			scene.walk_to(140, 76);
 			scene.run("click WorldInput.save_Btn_clicked");
 			Assert.False(w.SavingPopupPanel.activeSelf);
-			Assert.Equal(140, PreviewLabs.PlayerPrefs.GetInt("DoC_party0_posx"));
-			Assert.Equal(76, PreviewLabs.PlayerPrefs.GetInt("DoC_party0_posy"));
-		}
-	}
-
-	[Fact]
-	public void J31_Loading_in_the_game_returns_to_the_save()
-	{
-		using (Scene scene = Scene.new_game())
-		{
-			WorldInput w = scene.get<WorldInput>();
-			scene.walk_to(140, 76);
-			scene.run("click WorldInput.save_Btn_clicked");
 			scene.walk_to(137, 70);
+			Assert.NotEqual((140, 76), (w.party.posx, w.party.posy));
 			scene.run("click WorldInput.load_Btn_clicked");
 			Assert.False(w.LoadingPopupPanel.activeSelf);
 			Assert.Equal("BRACYA", scene.text("MapNameText"));
