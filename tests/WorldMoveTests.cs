@@ -1,4 +1,4 @@
-// World jobs J9-J13: enter a map, walk by tap and by direction buttons, map overview, look.
+// World jobs J10-J13: walk by tap and by direction buttons, map overview, look.
 using SpriteTile;
 using UnityEngine;
 using Xunit;
@@ -8,37 +8,6 @@ public class WorldMoveTests
 	static TileInfo tile(int x, int y, int layer) { return Tile.GetTile(new Int2(x, y), layer); }
 
 	static string message(Scene scene) { return scene.text("MessageText"); }
-
-	// J9 (and issue 10): the game enters map 0 on a new game; a change of map loads the other level;
-	// entering map 0 again through enter_tilemap_as_load puts everything where map 0 has it.
-	[Fact]
-	public void Entering_a_map_loads_its_level_and_map_0_holds_party_door_chest_and_NPCs()
-	{
-		using (Scene scene = Scene.new_game())
-		{
-			WorldInput world = scene.get<WorldInput>();
-			Partyclass party = world.party;
-			Assert.Equal("BRACYA", scene.text("MapNameText"));
-
-			party.currentmap = 2; party.posx = 86; party.posy = 112;
-			world.enter_tilemap_as_load(2, 86, 112, true, false);
-			scene.run("wait 1");
-			Assert.Equal("SHELTER", scene.text("MapNameText"));
-			Assert.Equal(new Int2(120, 130), Tile.GetMapSize());
-			Assert.Equal(13, tile(86, 112, 2).set);
-
-			party.currentmap = 0; party.posx = 137; party.posy = 73;
-			world.enter_tilemap_as_load(0, 137, 73, true, false);
-			scene.run("wait 1");
-			Assert.Equal("BRACYA", scene.text("MapNameText"));
-			Assert.Equal(13, tile(137, 73, 2).set);                     // the party
-			Assert.Equal(2, Tile.GetTrigger(new Int2(131, 83), 7));      // the house door
-			Assert.Equal(101, Tile.GetTrigger(new Int2(141, 77), 7));    // chest 1
-			Assert.Equal(0, Tile.GetTrigger(new Int2(139, 73), 9));      // Olwen
-			Assert.Equal(3, Tile.GetTrigger(new Int2(137, 70), 9));      // Elda
-			Assert.False(world.TalkBtn.activeSelf);                     // nobody stands next to the start
-		}
-	}
 
 	// J10: a tapped tile is walked to; a tapped wall gets the red crosshair for 1.5 s and no step.
 	[Fact]

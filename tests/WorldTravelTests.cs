@@ -1,6 +1,7 @@
-// World jobs J26-J33, J35: a new game with the default party on map 0 BRACYA, driven by the
-// typed commands a player gives.
+// World jobs J9 (entering a map), J26-J33, J35: a new game with the default party on map 0 BRACYA,
+// driven by the typed commands a player gives.
 using System.Collections.Generic;
+using SpriteTile;
 using Xunit;
 
 public class WorldTravelTests
@@ -103,8 +104,10 @@ public class WorldTravelTests
 		}
 	}
 
+	// Each map change loads the level of the map entered, the party drawn on it; back on map 0 its
+	// doors, chests and NPCs stand where map 0 has them.
 	[Fact]
-	public void J28_Teleport_to_the_shelter_and_back()
+	public void J9_J28_Teleport_to_the_shelter_and_back()
 	{
 		using (Scene scene = Scene.new_game())
 		{
@@ -115,6 +118,8 @@ public class WorldTravelTests
 			scene.run("click WorldInput.TeleportBtn_clicked", "wait 1");
 			Assert.Equal("SHELTER", scene.text("MapNameText"));
 			Assert.Equal((2, 86, 112), (w.party.currentmap, w.party.posx, w.party.posy));
+			Assert.Equal(new Int2(120, 130), Tile.GetMapSize());
+			Assert.Equal(13, Tile.GetTile(new Int2(86, 112), 2).set);    // the party
 
 			scene.walk_to(89, 110);  // the exit (89,108) lies in the dark: the last steps by the buttons
 			scene.run("click WorldInput.DownBtn_clicked true", "click WorldInput.DownBtn_clicked true");
@@ -122,6 +127,11 @@ public class WorldTravelTests
 			scene.run("click WorldInput.TeleportBtn_clicked", "wait 1");
 			Assert.Equal("BRACYA", scene.text("MapNameText"));
 			Assert.Equal((0, 134, 66), (w.party.currentmap, w.party.posx, w.party.posy));
+			Assert.Equal(13, Tile.GetTile(new Int2(134, 66), 2).set);
+			Assert.Equal(2, Tile.GetTrigger(new Int2(131, 83), 7));      // the house door
+			Assert.Equal(101, Tile.GetTrigger(new Int2(141, 77), 7));    // chest 1
+			Assert.Equal(0, Tile.GetTrigger(new Int2(139, 73), 9));      // Olwen
+			Assert.Equal(3, Tile.GetTrigger(new Int2(137, 70), 9));      // Elda
 		}
 	}
 
