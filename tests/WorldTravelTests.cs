@@ -51,8 +51,9 @@ public class WorldTravelTests
 		}
 	}
 
+	// The goals but full mana (the test above): sunrise, healed, both, 15 and 60 turns.
 	[Fact]
-	public void J26_Each_rest_goal_ends_the_rest_where_it_says()
+	public void J26_The_other_rest_goals_end_the_rest_where_they_say()
 	{
 		using (Scene scene = Scene.new_game())
 		{
@@ -66,9 +67,6 @@ public class WorldTravelTests
 			rest(scene, 1);
 			Assert.True(pl.TrueForAll(p => p.plhp == p.plhpmax));
 			Assert.False(mana_full(w));
-
-			rest(scene, 2);
-			Assert.True(mana_full(w));
 
 			pl.ForEach(p => { p.plhp = 1; p.plsp = 0; });
 			rest(scene, 3);
