@@ -1,22 +1,11 @@
-// World jobs J26-J33, J35 (JOBS.md): a new game with the default party on map 0 BRACYA, driven by the
-// typed commands a player gives.
+// World jobs J9 (entering a map), J26-J33, J35: a new game with the default party on map 0 BRACYA,
+// driven by the typed commands a player gives.
 using System.Collections.Generic;
+using SpriteTile;
 using Xunit;
 
 public class WorldTravelTests
 {
-	static Scene new_game()
-	{
-		Scene scene = new Scene();
-		scene.start_default_game();
-		return scene;
-	}
-
-	static void walk_to(Scene scene, int x, int y)
-	{
-		scene.run("tap " + x + " " + y, "click WorldInput.landscape_click", "wait 3");
-	}
-
 	static bool mana_full(WorldInput w)
 	{
 		return w.players.TrueForAll(p => p.plsp == p.plspmax);
@@ -39,7 +28,7 @@ public class WorldTravelTests
 	[Fact]
 	public void J26_Rest_until_mana_is_refilled_and_break_off_a_rest()
 	{
-		using (Scene scene = new_game())
+		using (Scene scene = Scene.new_game())
 		{
 			WorldInput w = scene.get<WorldInput>();
 			cast_light(scene);
@@ -62,10 +51,11 @@ public class WorldTravelTests
 		}
 	}
 
+	// The goals but full mana (the test above): sunrise, healed, both, 15 and 60 turns.
 	[Fact]
-	public void J26_Each_rest_goal_ends_the_rest_where_it_says()
+	public void J26_The_other_rest_goals_end_the_rest_where_they_say()
 	{
-		using (Scene scene = new_game())
+		using (Scene scene = Scene.new_game())
 		{
 			WorldInput w = scene.get<WorldInput>();
 			Partyclass party = w.party;
@@ -77,9 +67,6 @@ public class WorldTravelTests
 			rest(scene, 1);
 			Assert.True(pl.TrueForAll(p => p.plhp == p.plhpmax));
 			Assert.False(mana_full(w));
-
-			rest(scene, 2);
-			Assert.True(mana_full(w));
 
 			pl.ForEach(p => { p.plhp = 1; p.plsp = 0; });
 			rest(scene, 3);
@@ -99,11 +86,11 @@ public class WorldTravelTests
 	[Fact]
 	public void J27_The_mana_fountain_refills_once_a_day()
 	{
-		using (Scene scene = new_game())
+		using (Scene scene = Scene.new_game())
 		{
 			WorldInput w = scene.get<WorldInput>();
 			cast_light(scene);
-			walk_to(scene, 133, 76);  // beside the fountain at (133,77)
+			scene.walk_to(133, 76);  // beside the fountain at (133,77)
 			Assert.True(w.UseBtn.activeSelf);
 			scene.run("click WorldInput.UseBtn_clicked");
 			Assert.Equal("YOU DRINK AND REGAIN FULL MANA!", scene.text("MessageText"));
@@ -115,36 +102,45 @@ public class WorldTravelTests
 		}
 	}
 
+	// Each map change loads the level of the map entered, the party drawn on it; back on map 0 its
+	// doors, chests and NPCs stand where map 0 has them.
 	[Fact]
-	public void J28_Teleport_to_the_shelter_and_back()
+	public void J9_J28_Teleport_to_the_shelter_and_back()
 	{
-		using (Scene scene = new_game())
+		using (Scene scene = Scene.new_game())
 		{
 			WorldInput w = scene.get<WorldInput>();
-			walk_to(scene, 134, 66);
+			scene.walk_to(134, 66);
 			Assert.True(w.TeleportBtn.activeSelf);
 			Assert.Equal("ENTER", scene.text("TeleportBtnText"));
 			scene.run("click WorldInput.TeleportBtn_clicked", "wait 1");
 			Assert.Equal("SHELTER", scene.text("MapNameText"));
 			Assert.Equal((2, 86, 112), (w.party.currentmap, w.party.posx, w.party.posy));
+			Assert.Equal(new Int2(120, 130), Tile.GetMapSize());
+			Assert.Equal(13, Tile.GetTile(new Int2(86, 112), 2).set);    // the party
 
-			walk_to(scene, 89, 110);  // the exit (89,108) lies in the dark: the last steps by the buttons
+			scene.walk_to(89, 110);  // the exit (89,108) lies in the dark: the last steps by the buttons
 			scene.run("click WorldInput.DownBtn_clicked true", "click WorldInput.DownBtn_clicked true");
 			Assert.Equal("LEAVE", scene.text("TeleportBtnText"));
 			scene.run("click WorldInput.TeleportBtn_clicked", "wait 1");
 			Assert.Equal("BRACYA", scene.text("MapNameText"));
 			Assert.Equal((0, 134, 66), (w.party.currentmap, w.party.posx, w.party.posy));
+			Assert.Equal(13, Tile.GetTile(new Int2(134, 66), 2).set);
+			Assert.Equal(2, Tile.GetTrigger(new Int2(131, 83), 7));      // the house door
+			Assert.Equal(101, Tile.GetTrigger(new Int2(141, 77), 7));    // chest 1
+			Assert.Equal(0, Tile.GetTrigger(new Int2(139, 73), 9));      // Olwen
+			Assert.Equal(3, Tile.GetTrigger(new Int2(137, 70), 9));      // Elda
 		}
 	}
 
 	[Fact]
 	public void J29_A_random_dungeon_is_built_left_and_found_again()
 	{
-		using (Scene scene = new_game())
+		using (Scene scene = Scene.new_game())
 		{
 			WorldInput w = scene.get<WorldInput>();
 			Partyclass party = w.party;
-			walk_to(scene, 137, 66);
+			scene.walk_to(137, 66);
 			scene.run("click WorldInput.TeleportBtn_clicked", "wait 4");
 			Assert.Equal("ORC HIDEOUT", scene.text("MapNameText"));
 			Assert.Equal(99, party.currentmap);
@@ -164,28 +160,16 @@ public class WorldTravelTests
 	}
 
 	[Fact]
-	public void J30_Saving_in_the_game_stores_where_the_party_stands()
+	public void J30_J31_Saving_in_the_game_then_loading_returns_to_the_save()
 	{
-		using (Scene scene = new_game())
+		using (Scene scene = Scene.new_game())
 		{
 			WorldInput w = scene.get<WorldInput>();
-			walk_to(scene, 140, 76);
+			scene.walk_to(140, 76);
 			scene.run("click WorldInput.save_Btn_clicked");
 			Assert.False(w.SavingPopupPanel.activeSelf);
-			Assert.Equal(140, PreviewLabs.PlayerPrefs.GetInt("DoC_party0_posx"));
-			Assert.Equal(76, PreviewLabs.PlayerPrefs.GetInt("DoC_party0_posy"));
-		}
-	}
-
-	[Fact]
-	public void J31_Loading_in_the_game_returns_to_the_save()
-	{
-		using (Scene scene = new_game())
-		{
-			WorldInput w = scene.get<WorldInput>();
-			walk_to(scene, 140, 76);
-			scene.run("click WorldInput.save_Btn_clicked");
-			walk_to(scene, 137, 70);
+			scene.walk_to(137, 70);
+			Assert.NotEqual((140, 76), (w.party.posx, w.party.posy));
 			scene.run("click WorldInput.load_Btn_clicked");
 			Assert.False(w.LoadingPopupPanel.activeSelf);
 			Assert.Equal("BRACYA", scene.text("MapNameText"));
@@ -196,11 +180,10 @@ public class WorldTravelTests
 	[Fact]
 	public void J31_A_load_after_a_map_change_brings_no_monsters_of_the_map_left()
 	{
-		using (Scene scene = new Scene(seed: 5))
+		using (Scene scene = Scene.new_game(seed: 5))
 		{
-			scene.start_default_game();
 			WorldInput w = scene.get<WorldInput>();
-			walk_to(scene, 137, 66);
+			scene.walk_to(137, 66);
 			scene.run("click WorldInput.TeleportBtn_clicked", "wait 4");  // into the orc hideout
 			Assert.NotEmpty(w.party.mgrposx);
 			scene.run("click WorldInput.TeleportBtn_clicked", "wait 1");  // LEAVE, with the autosave on BRACYA
@@ -215,7 +198,7 @@ public class WorldTravelTests
 	[Fact]
 	public void J32_The_party_log_shows_an_open_quest_and_who_gave_it()
 	{
-		using (Scene scene = new_game())
+		using (Scene scene = Scene.new_game())
 		{
 			WorldInput w = scene.get<WorldInput>();
 			scene.run("click WorldInput.LogBtn_click");
@@ -225,9 +208,8 @@ public class WorldTravelTests
 			scene.run("click WorldInput.back_from_PartyLogView");
 			Assert.False(w.PartyLogPanel.activeSelf);
 
-			walk_to(scene, 137, 71);  // beside Elda
-			scene.run("click WorldInput.TalkBtn_clicked", "click NPCScreenHandler.followon_question_clicked 0",
-				"click NPCScreenHandler.followon_question_clicked 0", "click NPCScreenHandler.backBtn_clicked");
+			scene.talk_from(137, 71);  // beside Elda
+			scene.run("click NPCScreenHandler.followon_question_clicked 0", "click NPCScreenHandler.followon_question_clicked 0", "click NPCScreenHandler.backBtn_clicked");
 			scene.run("click WorldInput.LogBtn_click");
 			Assert.True(w.PartyLogPanel.activeSelf);
 			Assert.Equal("OPEN QUESTS:  1 of 1", scene.text("OpenQuestsText"));
@@ -243,14 +225,14 @@ public class WorldTravelTests
 	// Walks onto a teleport point and takes it.
 	static void teleport_at(Scene scene, int x, int y)
 	{
-		walk_to(scene, x, y);
+		scene.walk_to(x, y);
 		scene.run("click WorldInput.TeleportBtn_clicked", "wait 1");
 	}
 
 	[Fact]
 	public void J33_The_cogwheel_menu_and_the_powers_of_Kratos_heart()
 	{
-		using (Scene scene = new_game())
+		using (Scene scene = Scene.new_game())
 		{
 			WorldInput w = scene.get<WorldInput>();
 			Partyclass party = w.party;
@@ -261,10 +243,10 @@ public class WorldTravelTests
 			scene.run("click WorldInput.backfrom_cogwheelmenu");
 			Assert.False(w.MapOptionsPanel.activeSelf);
 
-			walk_to(scene, 137, 67);  // up the road, clear of the find at (141,69) that stops a walk
+			scene.walk_to(137, 67);  // up the road, clear of the find at (141,69) that stops a walk
 			teleport_at(scene, 143, 66);
 			Assert.Equal("KRATOS' PEAK", scene.text("MapNameText"));
-			walk_to(scene, 32, 31);  // beside Kratos' chest (33,31)
+			scene.walk_to(32, 31);  // beside Kratos' chest (33,31)
 			scene.run("click WorldInput.LookBtn_clicked", "click WorldInput.SearchBtn_clicked");
 			Assert.Equal("KRATOS' HEART", scene.text("QuestReceived_Nametext"));
 			scene.run("click WorldInput.CogwheelBtn_click");
@@ -277,11 +259,10 @@ public class WorldTravelTests
 			Assert.Equal("fulfilled", party.what_is_queststatus(35));
 			teleport_at(scene, 40, 40);
 			teleport_at(scene, 149, 66);  // the druids' cove: Ysolde teaches their power and gives the guild quest of the monuments
-			walk_to(scene, 113, 186);
-			scene.run("click WorldInput.TalkBtn_clicked", "click NPCScreenHandler.GuildBtn_clicked", "click NPCScreenHandler.show_guild_quest",
-				"click NPCScreenHandler.backBtn_clicked");
+			scene.talk_from(113, 186);
+			scene.run("click NPCScreenHandler.GuildBtn_clicked", "click NPCScreenHandler.show_guild_quest", "click NPCScreenHandler.backBtn_clicked");
 			Assert.Equal("fulfilled", party.what_is_queststatus(36));
-			walk_to(scene, 112, 184);  // beside the monument (111,184)
+			scene.walk_to(112, 184);  // beside the monument (111,184)
 			scene.run("click WorldInput.LookBtn_clicked", "click WorldInput.SearchBtn_clicked");
 			Assert.Equal("fulfilled", party.what_is_queststatus(40));
 			teleport_at(scene, 113, 184);
@@ -310,15 +291,14 @@ public class WorldTravelTests
 	[Fact]
 	public void J35_Popups_for_a_new_map_a_new_quest_and_the_daily_reset()
 	{
-		using (Scene scene = new_game())
+		using (Scene scene = Scene.new_game())
 		{
 			PopupManager popups = scene.get<PopupManager>();
 			Assert.StartsWith("The mountain village of BRACYA.", scene.text("MapMoodTextField"));
 			Assert.Equal("move_out", popups.waiting_for_what_MapMood);  // in, held for a minute
 
-			walk_to(scene, 137, 71);
-			scene.run("click WorldInput.TalkBtn_clicked", "click NPCScreenHandler.followon_question_clicked 0",
-				"click NPCScreenHandler.followon_question_clicked 0", "wait 1");
+			scene.talk_from(137, 71);
+			scene.run("click NPCScreenHandler.followon_question_clicked 0", "click NPCScreenHandler.followon_question_clicked 0", "wait 1");
 			Assert.Equal("GARRICK'S MESSAGE", scene.text("QuestReceived_Nametext"));
 			Assert.Equal("move_out", popups.waiting_for_what_QReceived);
 			scene.run("click NPCScreenHandler.backBtn_clicked");
