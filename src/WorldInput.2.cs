@@ -499,6 +499,11 @@ public void back_from_PartyLogView()
 										}
 								update_hpspdisplay(); 
 							}	
+							else if( specs.effect.Equals("health refill") )
+							{
+								for( int i=0;i<6;i++){ if(players[i].plhp>0) players[i].plhp = players[i].plhpmax; }
+								update_hpspdisplay();
+							}
 							else
 							{
 								Debug.LogWarning("unknown outcome for USE effect: " + specs.effect);
@@ -666,19 +671,14 @@ void show_mapmode_buttons(){
 	
 	public void more_zoomout_mapmode()
 	{
-		// The result is always divided by 100 after the Max, so a target below 5000 is raised to
-		// 5000 and then divided to 50; every zoom-out click sets the target to at least 50.
-		// Example: a target of 22 gives Max(5000, 24.2) = 5000, then 50.
-		mapmode_targetcamsize = Mathf.Max(5000f, (mapmode_targetcamsize * 1.1f) )/100f;
+		mapmode_targetcamsize = Mathf.Min(50f, (mapmode_targetcamsize * 1.1f) );
 		
 		mapmode_stage = "reach_zoomtarget"; set_next_mapmode_timeinterval();
 	}
 
 	public void more_zoomin_mapmode()
 	{
-		// The Min is taken before dividing by 100, so the target can never exceed 0.3. Example: a
-		// target of 22 gives Min(30, 19.8) = 19.8, then 0.198.
-		mapmode_targetcamsize = Mathf.Min(30f, (mapmode_targetcamsize * 0.9f) )/100f;
+		mapmode_targetcamsize = Mathf.Max(what_is_zoomedout_camsize(), (mapmode_targetcamsize * 0.9f) );
 		
 		mapmode_stage = "reach_zoomtarget"; set_next_mapmode_timeinterval();
 		

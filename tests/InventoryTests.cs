@@ -17,7 +17,7 @@ public class InventoryTests
 			InventoryScreenHandler inv = scene.get<InventoryScreenHandler>();
 			Partyclass p = scene.party();
 
-			// issue 3: hero 0 of the scene's party, stats view
+			// hero 0 of the scene's party, stats view
 			inv.change_player_and_initiate_stats_view(0, false, false, true, false);
 			Assert.Equal("Dakkone ( Level 1 )\nFighter ( Class Level 1 )\nNext Level: 100 more XP", scene.text("Char_classtext"));
 			Assert.Equal("111 / 111", scene.text("Char_hptext"));

@@ -76,7 +76,7 @@ public class WorldActionTests
 		}
 	}
 
-	// Also issue 6: quest 0 goes open -> fulfilled -> rewarded through the party's own quest code.
+	// Quest 0 goes open -> fulfilled -> rewarded through the party's own quest code.
 	[Fact]
 	public void J16_Elda_gives_quest_0_Garrick_fulfils_it_and_her_reward_key_opens_the_steel_door()
 	{

@@ -52,10 +52,10 @@ public class WorldMoveTests
 		}
 	}
 
-	// J12: the map button zooms out over the map knowledge (fog, known teleport, party mark);
-	// leaving returns to the party view; the zoom button toggles 9 and 5.
+	// J12: the map button zooms out over the map knowledge (fog, known teleport, party mark), its
+	// zoom buttons zoom by a tenth; leaving returns to the party view; the zoom button toggles 9 and 5.
 	[Fact]
-	public void Map_overview_zooms_out_over_the_known_map_and_zoom_toggles()
+	public void Map_overview_zooms_out_over_the_known_map_its_buttons_zoom_and_scroll_and_zoom_toggles()
 	{
 		using (Scene scene = Scene.new_game())
 		{
@@ -69,6 +69,17 @@ public class WorldMoveTests
 			Assert.Equal(new TileInfo(11, 280), tile(137, 73, 13));    // the party
 			Assert.Equal(new TileInfo(11, 281), tile(137, 66, 13));    // the known ORC HIDEOUT entrance
 			Assert.Equal(new TileInfo(13, 1), tile(200, 200, 13));     // unknown land
+
+			// zooming in narrows the view by a tenth, so a scroll still moves it; zooming out widens it by a tenth
+			scene.run("click WorldInput.more_zoomin_mapmode");
+			Assert.Equal(19.8f, camera.orthographicSize, 3);
+			float y = camera.transform.position.y;
+			scene.run("click WorldInput.UpBtn_clicked true");
+			Assert.True(camera.transform.position.y > y);
+			scene.run("click WorldInput.more_zoomout_mapmode");
+			Assert.Equal(21.78f, camera.orthographicSize, 3);
+			scene.run("click WorldInput.more_zoomout_mapmode");
+			Assert.Equal(23.958f, camera.orthographicSize, 3);
 
 			scene.run("click WorldInput.Leave_mapmode_Btn_clicked", "wait 2");
 			Assert.Equal(9f, camera.orthographicSize);

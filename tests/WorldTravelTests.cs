@@ -104,6 +104,30 @@ public class WorldTravelTests
 
 	// Each map change loads the level of the map entered, the party drawn on it; back on map 0 its
 	// doors, chests and NPCs stand where map 0 has them.
+	// The SHELTER's health fountain heals the living heroes, not the fallen, once a day.
+	[Fact]
+	public void J27_The_health_fountain_heals_the_living_once_a_day()
+	{
+		using (Scene scene = Scene.new_game())
+		{
+			WorldInput w = scene.get<WorldInput>();
+			scene.walk_to(134, 66);
+			scene.run("click WorldInput.TeleportBtn_clicked", "wait 1");
+			scene.walk_to(90, 114);
+			for (int i = 0; i < 5; i++) scene.run("click WorldInput.RightBtn_clicked true");  // below the fountain at (95,115)
+			w.players[1].plhp = 1;
+			w.players[2].plhp = 0;
+			scene.run("click WorldInput.UseBtn_clicked");
+			Assert.Equal("YOU DRINK AND REGAIN FULL HEALTH!", scene.text("MessageText"));
+			Assert.Equal(w.players[1].plhpmax, w.players[1].plhp);
+			Assert.Equal(0, w.players[2].plhp);
+			w.players[1].plhp = 1;
+			scene.run("click WorldInput.UseBtn_clicked");
+			Assert.StartsWith("IT SEEMS TEMPORARILY DEPLETED.", scene.text("MessageText"));
+			Assert.Equal(1, w.players[1].plhp);
+		}
+	}
+
 	[Fact]
 	public void J9_J28_Teleport_to_the_shelter_and_back()
 	{
