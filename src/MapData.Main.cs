@@ -51,6 +51,13 @@ public partial class MapData : MonoBehaviour {
 		set_mapCHAOSRIFT_data(20, true);                         // 20: the chaos rift
 		set_mapMONUMENTS_data(21, "ICY VALLEY", "Frost crunches under your boots. The valley is silent, only the wind moves between the white trees.", true, 2
 			, 126, 177, 12, 41, 38, 102, 11, 50);               // ICY VALLEY - FOREST, ICY VALLEY (ISOLATED)
+		// the ice demons of the white forest, south of its monument
+		map_data[21].monsterspawners.Add(new MonsterSpawnerClass("icy valley ice demons", 126, 195, "ice demon"
+			, 100, 50, 15, 10
+			, 1, 2, 30
+			, 2, 2, 25, 25
+			, 300, 3, 500, 3
+			));
 		set_mapPLAIN_data(22);
 		set_map23_CASTLE_data();                                 // 23
 		for (int i = 24; i < 27; i++) {
@@ -64,12 +71,12 @@ public partial class MapData : MonoBehaviour {
 		set_mapPLAIN_data(31);
 		set_mapMONUMENTS_data(32, "DRUID'S COVE", "Old stones stand in a ring by the water. The air hums faintly, as if the land itself was listening.", true, 5
 			, 111, 184, 12, 40);                                 // DRUID'S COVE, entered from BRACYA at (149,66) onto (113,184)
-		set_mapM_multi_gnomes_data(33, false);                   // 33: VASTNESS, sold in dialogue
-		set_mapEmberOrcs_data(34, false);                        // 34: LAIR, sold in dialogue
+		set_mapM_multi_gnomes_data(33, false);                   // 33: VASTNESS, sold by Hybwar (map 0, NPC 4)
+		set_mapEmberOrcs_data(34, false);                        // 34: LAIR, sold by Hybwar
 		set_mapPLAIN_data(35);
 		set_mapMONUMENTS_data(36, "MOUNTAIN PATH", "A narrow path winds along the mountainside. Far up ahead you think you see the smoke of dragons.", true, 0
 			, 127, 147, 12, 42, 80, 221, 11, 49);               // MOUNTAIN PATH (SOUTH), PATH TO DRAGONS
-		set_mapM_multi_trolls_data(37);                          // 37: DEPTH, sold in dialogue
+		set_mapM_multi_trolls_data(37);                          // 37: DEPTH, sold by Hybwar
 		set_mapMONUMENTS_data(38, "VALLEY NORTH", "The northern valley opens wide before you, green hills under a pale sky.", true, 0
 			, 226, 112, 12, 43, 71, 208, 11, 44);               // VALLEY NORTH (EAST), VALLEY NORTH (NORTHWEST)
 		set_mapPLAIN_data(39);
@@ -192,10 +199,11 @@ public partial class MapData : MonoBehaviour {
 
 	/// <summary>
 	/// The start: the village of BRACYA. Around the start (137,73) it holds one of everything the
-	/// world acts on: four NPCs, a door, a locked door, two chests, a random find, a secret passage,
+	/// world acts on: five NPCs, a door, a locked door, two chests, a random find, a secret passage,
 	/// a mana fountain, a sign, a light source, a wolf spawner, and the ways to the shelter, the orc
-	/// hideout, the chasm, Kratos' peak, the first chaos rift and the druids' cove; the chaos rift lies
-	/// far out at (228,234). Two monuments lie far out at (48,41) and (162,214).
+	/// hideout, the chasm, Kratos' peak, the first chaos rift, the druids' cove, the other maps of the
+	/// monuments and, beside Hybwar, the three tunnel systems he sells; the chaos rift lies far out at
+	/// (228,234). Two monuments lie far out at (48,41) and (162,214).
 	/// </summary>
 	private void set_map0_BRACYA_data() {
 		int mapid = 0;
@@ -222,6 +230,17 @@ public partial class MapData : MonoBehaviour {
 		map.teleportpoints.Add(new TeleportpointClass(146, 66, true, "ENTER", 40, 40, 27));
 		map.teleportpoints.Add(new TeleportpointClass(149, 66, true, "ENTER", 113, 184, 32));
 		map.teleportpoints.Add(new TeleportpointClass(228, 234, true, "ENTER", 40, 40, 20));
+		// east of the square, the maps of the monuments, each arriving on the way back beside its (first) monument
+		map.teleportpoints.Add(new TeleportpointClass(147, 72, true, "ENTER", 128, 177, 21));
+		map.teleportpoints.Add(new TeleportpointClass(147, 73, true, "ENTER", 141, 196, 30));
+		map.teleportpoints.Add(new TeleportpointClass(147, 74, true, "ENTER", 129, 147, 36));
+		map.teleportpoints.Add(new TeleportpointClass(147, 75, true, "ENTER", 228, 112, 38));
+		map.teleportpoints.Add(new TeleportpointClass(147, 76, true, "ENTER", 146, 122, 41));
+		map.teleportpoints.Add(new TeleportpointClass(147, 77, true, "ENTER", 102, 114, 43));
+		// beside Hybwar (137,82): the tunnel systems he sells (random, built on entry as the orc hideout)
+		map.teleportpoints.Add(new TeleportpointClass(135, 84, true, "ENTER", -1, -1, 33));
+		map.teleportpoints.Add(new TeleportpointClass(137, 84, true, "ENTER", -1, -1, 34));
+		map.teleportpoints.Add(new TeleportpointClass(139, 84, true, "ENTER", -1, -1, 37));
 
 		// the brazier by the chest
 		map.lightsources.Add(new LightsourceClass(141, 80, 150));
@@ -354,7 +373,7 @@ public partial class MapData : MonoBehaviour {
 	/// (11 or 12) and quest (39 + monument number) per monument, as worldInput.4.cs
 	/// SearchBtn_clicked reads and numbers them for this map; the quest opens when the map is
 	/// entered, and invoking the monument fulfils it. Next to each monument, two tiles east, a way
-	/// leads back to BRACYA. These maps have no look text for 11 or 12: a text there would replace
+	/// leads back to BRACYA; the way in from BRACYA arrives on the first of them. These maps have no look text for 11 or 12: a text there would replace
 	/// the monument.
 	/// </summary>
 	private void set_mapMONUMENTS_data(int mapid, string displayname, string walkmessage, bool outdoor, int music, params int[] monumentdata) {

@@ -109,6 +109,7 @@ public partial class NPCReferencer : MonoBehaviour {
 		add_NPC(0, 1, set_trainer_Garrick());
 		add_NPC(0, 2, set_guildmaster_Brannoc());
 		add_NPC(0, 3, set_chronicler_Elda());
+		add_NPC(0, 4, set_tunnelfinder_Hybwar());
 	}
 
 	NPCclass set_trader_Olwen() {
@@ -232,6 +233,23 @@ public partial class NPCReferencer : MonoBehaviour {
 		return npc;
 	}
 
+	// He sells the tunnel systems whose entrances are beside him (map 33, 34, 37): each topic's special
+	// impact takes the gold, fulfils quest 56, 57 or 58 and has a new system built on the next entry.
+	NPCclass set_tunnelfinder_Hybwar() {
+		NPCclass npc = new_NPC("Hybwar", "a dusty dwarf with a lantern, leaning on a pickaxe by three dark gates", 5, 1);
+		npc.topics.Add(new NPCclass.topic("hellonew", 0, true, "Hybwar is the name. I find tunnel systems, and for a fee I open their gates for you."));
+		npc.topics.Add(new NPCclass.topic("hello", 0, true, "Looking for tunnels again?"));
+		NPCclass.topic t = new NPCclass.topic("job", 0, false, "I sell the way into three kinds of tunnels: a VASTNESS of gnome tunnels for 5000 gold, an ember orc LAIR for 8000 and the troll DEPTH for 15000. Their gates are next to me.");
+		t.add_three_followons("VASTNESS", 0, "LAIR", 0, "DEPTH", 0);
+		npc.topics.Add(t);
+		foreach (string tunnels in new string[] { "VASTNESS", "LAIR", "DEPTH" }) {
+			npc.topics.Add(new NPCclass.topic(tunnels, 0, false, "The " + tunnels + "? A fine choice."));
+			new_quest_impact(npc, tunnels, string.Empty).special_impact.Add(tunnels);
+		}
+		npc.dontknow_topic_text = "Hybwar knows tunnels, not ";
+		npc.dontknow_person_text = "Hybwar never dug with anyone called ";
+		return npc;
+	}
 
 	//------------------------------------------------------------------------------------------------
 	// map 32: DRUID'S COVE
