@@ -399,50 +399,64 @@ public class InventoryTests
 		}
 	}
 
+	// Invokes the monument west of where the party stands (the way back of its map) and takes that way back
+	// to the start of map 0.
+	static void invoke_the_monument_beside(Scene scene, int x, int y)
+	{
+		scene.walk_to(x - 1, y);
+		scene.run("click WorldInput.LookBtn_clicked", "click WorldInput.SearchBtn_clicked");
+		scene.teleport_at(x, y);
+	}
+
 	[Fact]
-	public void J25_guild_information_its_quest_and_a_class_change()
+	public void J25_six_monuments_invoked_Ysolde_rewards_her_guild_quest_and_a_druid_becomes_a_geomancer()
 	{
 		using (Scene scene = Scene.new_game())
 		{
 			Partyclass p = scene.party();
-			scene.talk_from(135, 73);
-			Assert.Equal("Brannoc", scene.text("NPCNameText"));
+			scene.walk_to(137, 67);
+			scene.teleport_at(149, 66);  // the druids' cove
+			scene.talk_from(113, 186);
+			Assert.Equal("Ysolde", scene.text("NPCNameText"));
 			scene.run("click NPCScreenHandler.GuildBtn_clicked");
-			Assert.Equal("GUILD OF WARRIORS", scene.text("GuildNameText"));
-			Assert.Equal("Brannoc", scene.text("GuildLeaderNameText"));
-			Assert.StartsWith("As a warrior, you will retain", scene.text("GuildInfoText"));
-			Assert.False(scene.shown("GuildClassChangeViewBtn"));
-
-			// the guild quest: ice demon (13) is given with drawn map 1
+			Assert.Equal("GUILD OF GEOMANCERS", scene.text("GuildNameText"));
+			Assert.StartsWith("As a geomancer, you have access", scene.text("GuildInfoText"));
 			scene.run("click NPCScreenHandler.show_guild_quest");
-			Assert.Equal("open", p.what_is_queststatus(13));
+			Assert.Equal("open", p.what_is_queststatus(39));
 			Assert.True(scene.shown("GuildQuestGIVENLabel"));
-			Assert.Equal("Find and defeat an ice demon in the white forest in the icy valley <see map>.", scene.text("GuildQuestDescription"));
 			Assert.False(scene.shown("GuildClassChangeViewBtn"));
+			scene.run("click NPCScreenHandler.backBtn_clicked");
 
-			// the ice demon slain: the guild view rewards the quest and opens the class change
-			p.update_quest_as_fulfilled(13, false);
+			// the cove's monument, then those of maps 30, 36, 38, 41 and 43, entered east of the square of map 0
+			invoke_the_monument_beside(scene, 113, 184);
+			foreach ((int entrance_y, int x, int y) in new[] { (73, 141, 196), (74, 129, 147), (75, 228, 112), (76, 146, 122), (77, 102, 114) })
+			{
+				scene.teleport_at(147, entrance_y);
+				invoke_the_monument_beside(scene, x, y);
+			}
+			Assert.All(new[] { 40, 47, 42, 43, 48, 51 }, q => Assert.Equal("fulfilled", p.what_is_queststatus(q)));
+			Assert.Equal("fulfilled", p.what_is_queststatus(39));
+
+			// Ysolde's guild view rewards the quest and opens the class change for the druid Berorm
+			scene.walk_to(137, 67);
+			scene.teleport_at(149, 66);
+			scene.talk_from(113, 186);
 			int gold = p.partygold;
 			scene.run("click NPCScreenHandler.GuildBtn_clicked");
-			Assert.Equal("rewarded", p.what_is_queststatus(13));
-			Assert.Equal(gold + 1500, p.partygold);
+			Assert.Equal("rewarded", p.what_is_queststatus(39));
+			Assert.Equal(gold + 3000, p.partygold);
 			Assert.True(scene.shown("GuildClassChangeViewBtn"));
-
-			// fighters, barbarians and rangers may become warriors: the ranger Talberon (the reward of 800
-			// experience left him level-ups)
 			scene.run("click NPCScreenHandler.show_guild_classchange");
-			Assert.Equal("THE FOLLOWING CHARACTER CAN BECOME A WARRIOR:", scene.text("GuildChangerIntroText"));
-			Assert.StartsWith("THIS IS NOT REVERSABLE.  DO YOU WANT DAKKONE TO CHANGE HIS CLASS FROM FIGHTER TO WARRIOR", scene.text("GuildChangeDetailText"));
-			scene.run("click NPCScreenHandler.next_eligible_guildplayer");
-			Assert.StartsWith("THIS IS NOT REVERSABLE.  DO YOU WANT TALBERON TO CHANGE HIS CLASS FROM RANGER TO WARRIOR", scene.text("GuildChangeDetailText"));
+			Assert.Equal("THE FOLLOWING CHARACTER CAN BECOME A GEOMANCER:", scene.text("GuildChangerIntroText"));
+			Assert.StartsWith("THIS IS NOT REVERSABLE.  DO YOU WANT BERORM TO CHANGE HIS CLASS FROM DRUID TO GEOMANCER", scene.text("GuildChangeDetailText"));
 			int bag = p.partyinvitems.Count;
 			scene.run("click NPCScreenHandler.execute_classchange_Btn_clicked");
-			Playerclass ranger = scene.hero(1);
-			Assert.Equal(9, ranger.plclass);
-			Assert.Equal(1, ranger.plclasslevel);
-			Assert.Equal(5, ranger.what_is_skill_prof(33, false));
-			Assert.Equal("Talberon ( level 1+ !! )\nWarrior ( class level 1 )", scene.text("GuildNewMemberStatsText"));
-			Assert.StartsWith("CONGRATULATIONS, TALBERON IS NOW A WARRIOR!", scene.text("GuildNewMemberMessage"));
+			Playerclass druid = scene.hero(3);
+			Assert.Equal(17, druid.plclass);
+			Assert.Equal(1, druid.plclasslevel);
+			Assert.Equal(5, druid.what_is_skill_prof(21, false));
+			Assert.Equal("Berorm ( level 1+ !! )\nGeomancer ( class level 1 )", scene.text("GuildNewMemberStatsText"));
+			Assert.StartsWith("CONGRATULATIONS, BERORM IS NOW A GEOMANCER!", scene.text("GuildNewMemberMessage"));
 			Assert.Equal(bag + 1, p.partyinvitems.Count);
 			Itemclass insignia = p.partyinvitems[bag];
 			Assert.Equal("insignia", insignia.item_class);

@@ -46,6 +46,13 @@ public class Scene : IDisposable
 		run("tap " + x + " " + y, "click WorldInput.landscape_click", "wait 3");
 	}
 
+	// Walks onto a teleport point and takes it.
+	public void teleport_at(int x, int y)
+	{
+		walk_to(x, y);
+		run("click WorldInput.TeleportBtn_clicked", "wait 1");
+	}
+
 	// Walks to the tile beside an NPC and talks to him.
 	public void talk_from(int x, int y)
 	{

@@ -76,9 +76,10 @@ public class WorldActionTests
 		}
 	}
 
-	// Also issue 6: quest 0 goes open -> fulfilled -> rewarded through the party's own quest code.
+	// Also issue 6: quest 0 goes open -> fulfilled -> rewarded through the party's own quest code. Then map
+	// access: a tunnel system bought from Hybwar and entered by its gate beside him.
 	[Fact]
-	public void J16_Elda_gives_quest_0_Garrick_fulfils_it_and_her_reward_key_opens_the_steel_door()
+	public void J16_Elda_gives_quest_0_Garrick_fulfils_it_her_reward_key_opens_the_steel_door_and_Hybwar_sells_the_VASTNESS()
 	{
 		using (Scene scene = Scene.new_game())
 		{
@@ -118,6 +119,24 @@ public class WorldActionTests
 			scene.run("click WorldInput.OpenBtn_clicked");
 			Assert.Equal("You open the door with your key!", scene.text("MessageText"));
 			Assert.True(party.have_I_unlocked_a_door_here(0, 131, 63));
+
+			// map access: Hybwar (137,82) sells the VASTNESS, whose entrance (135,84) is beside him
+			scene.walk_to(135, 68);
+			scene.walk_to(136, 75);
+			scene.talk_from(137, 81);
+			Assert.Equal("Hybwar", scene.text("NPCNameText"));
+			scene.run("click NPCScreenHandler.followon_question_clicked 0");   // job
+			Assert.Equal("VASTNESS", scene.text("FollowonBtnTexts_0"));
+			party.partygold = 5000;
+			scene.run("click NPCScreenHandler.followon_question_clicked 0");   // VASTNESS
+			Assert.Equal(0, party.partygold);
+			Assert.Equal("fulfilled", party.what_is_queststatus(56));
+			Assert.EndsWith("Entrance is next to Hybwar as you would expect.", scene.text("NPCAnswerText"));
+			scene.run("click NPCScreenHandler.backBtn_clicked");
+			scene.teleport_at(135, 84);
+			Assert.Equal((33, "GNOME LABYRINTH"), (party.currentmap, scene.text("MapNameText")));
+			scene.run("click WorldInput.TeleportBtn_clicked", "wait 1");   // its way back
+			Assert.Equal((0, 135, 84), (party.currentmap, party.posx, party.posy));
 		}
 	}
 

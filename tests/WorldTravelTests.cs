@@ -224,13 +224,6 @@ public class WorldTravelTests
 		}
 	}
 
-	// Walks onto a teleport point and takes it.
-	static void teleport_at(Scene scene, int x, int y)
-	{
-		scene.walk_to(x, y);
-		scene.run("click WorldInput.TeleportBtn_clicked", "wait 1");
-	}
-
 	[Fact]
 	public void J33_The_cogwheel_menu_and_the_powers_of_Kratos_heart()
 	{
@@ -246,7 +239,7 @@ public class WorldTravelTests
 			Assert.False(w.MapOptionsPanel.activeSelf);
 
 			scene.walk_to(137, 67);  // up the road, clear of the find at (141,69) that stops a walk
-			teleport_at(scene, 143, 66);
+			scene.teleport_at(143, 66);
 			Assert.Equal("KRATOS' PEAK", scene.text("MapNameText"));
 			scene.walk_to(32, 31);  // beside Kratos' chest (33,31)
 			scene.run("click WorldInput.LookBtn_clicked", "click WorldInput.SearchBtn_clicked");
@@ -254,21 +247,21 @@ public class WorldTravelTests
 			scene.run("click WorldInput.CogwheelBtn_click");
 			Assert.Equal("YOU DON'T KNOW HOW TO USE KRATOS' HEART YET. FIND SOMEONE TO TEACH YOU.", scene.text("WarpText"));
 			scene.run("click WorldInput.backfrom_cogwheelmenu");
-			teleport_at(scene, 30, 30);
+			scene.teleport_at(30, 30);
 			Assert.Equal((0, 143, 66), (party.currentmap, party.posx, party.posy));
 
-			teleport_at(scene, 146, 66);  // the first chaos rift: Zalaan's power
+			scene.teleport_at(146, 66);  // the first chaos rift: Zalaan's power
 			Assert.Equal("fulfilled", party.what_is_queststatus(35));
-			teleport_at(scene, 40, 40);
-			teleport_at(scene, 149, 66);  // the druids' cove: Ysolde teaches their power and gives the guild quest of the monuments
+			scene.teleport_at(40, 40);
+			scene.teleport_at(149, 66);  // the druids' cove: Ysolde teaches their power and gives the guild quest of the monuments
 			scene.talk_from(113, 186);
 			scene.run("click NPCScreenHandler.GuildBtn_clicked", "click NPCScreenHandler.show_guild_quest", "click NPCScreenHandler.backBtn_clicked");
 			Assert.Equal("fulfilled", party.what_is_queststatus(36));
 			scene.walk_to(112, 184);  // beside the monument (111,184)
 			scene.run("click WorldInput.LookBtn_clicked", "click WorldInput.SearchBtn_clicked");
 			Assert.Equal("fulfilled", party.what_is_queststatus(40));
-			teleport_at(scene, 113, 184);
-			teleport_at(scene, 134, 66);  // the shelter: Parnosz' power
+			scene.teleport_at(113, 184);
+			scene.teleport_at(134, 66);  // the shelter: Parnosz' power
 			Assert.Equal("fulfilled", party.what_is_queststatus(34));
 			Assert.Equal("rewarded", party.what_is_queststatus(32));
 
