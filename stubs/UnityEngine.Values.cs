@@ -105,13 +105,14 @@ namespace UnityEngine
 
 	public static class Debug
 	{
+		// An error goes to whoever listens (the start prints it); to standard error only when nobody does.
 		public static event Action<string> error_logged;
 		public static void Log(object o) { Console.Error.WriteLine(o); }
 		public static void LogWarning(object o) { Console.Error.WriteLine("WARNING: " + o); }
 		public static void LogError(object o)
 		{
-			Console.Error.WriteLine("ERROR: " + o);
-			error_logged?.Invoke(o == null ? "null" : o.ToString());
+			if (error_logged == null) Console.Error.WriteLine("ERROR: " + o);
+			else error_logged(o == null ? "null" : o.ToString());
 		}
 	}
 
