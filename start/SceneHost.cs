@@ -44,8 +44,8 @@ public class SceneHost
 		{ "line_of_sight_script", "MapCanvas" }, { "LogViewManager", "MapCanvas" },
 	};
 
-	// Panels of a screen and the objects the scene holds inside them, so that hiding a panel hides them
-	// (JOBS.md 2.3: "all panels live under MainmenuCanvas"; the other objects stay on their canvas).
+	// Panels of a screen and the objects the scene holds inside them, so that hiding a panel hides them: a
+	// panel holds what the code fills or shows along with it. Objects not named here stay on their canvas.
 	static readonly Dictionary<string, string> panel_of = parse_panels(
 		"MainMenuHandler.PickGameslotPanel=GameslotPlusBtn,GameslotMinusBtn,gameslotbuttons,gameslotbuttontexts,gameslotlocationtexts," +
 		"gameslot_player0_pics,gameslot_player1_pics,gameslot_player2_pics,gameslot_player3_pics,gameslot_player4_pics,gameslot_player5_pics," +
@@ -77,7 +77,110 @@ public class SceneHost
 		"OptionsHandler.HoldingPanel_for_partypos=Partypos_tiles " +
 		"FightSceneManagement.FightIntroPanel=MontypePanels,MontypePanelPics,MontypePanelCount,MontypePanelNames,MontypePanelKnowledgeText," +
 		"FightIntroWarningTextGreen,FightIntroWarningTextNeutral,FightIntroWarningTextRed,FightIntroWarningTextGreen_HIGH," +
-		"FightIntroWarningTextNeutral_HIGH,FightIntroWarningTextRed_HIGH");
+		"FightIntroWarningTextNeutral_HIGH,FightIntroWarningTextRed_HIGH,AllOffEnableBtn,AllOnEnableBtn,SameAsEnableBtn " +
+		"FightSceneManagement.QuickActionsPanel=QuickActionButtons,QuickActionImages,QuickActionLeveloverlays,QuickActionRechargeoverlays " +
+		"FightSceneManagement.SelectOrAbortPanel=ChooseTargetTypeText " +
+		"FightSceneManagement.FightLogPopPanel=FightLogScrolltext,FightLogPlusBtn,FightLogMinusBtn,FightLogPagesText " +
+		"FightSceneManagement.FightHelpPanel=FightHelpHeaderText,FightHelpQAImages,FightHelpQANames,FightHelpQAShortDescriptions " +
+		"FightSceneManagement.FightResultPanel=FightResultsGraphicsPanel,FightResultContentPanel,FightStatsPanel,FightResult_LeaveFightNoItemsBtn," +
+		"FightResult_LeaveFightGetLootBtn,FightResult_JustTakeEnableBtn,FightResult_JustTakeDisableBtn,FightResult_LeaveFight_items_btn_text " +
+		"FightSceneManagement.FightResultContentPanel=FightResultTopText,FightResultLootText,FightResult_playerpics,FightResult_exptext,FightResult_leveltext," +
+		"FightResult_gainedleveltext,FightResult_gainedspellskilltext,FightResult_bookheader,FightResult_bookPlusBtn,FightResult_bookMinusBtn," +
+		"FightResult_bookpic,FightResult_booktitle " +
+		"FightSceneManagement.FightStatsPanel=PlayerStatsImages,PlayerStatsHitTries,PlayerStatsHitSuccess,PlayerStatsAvgDam,PlayerStatsDirectKills," +
+		"PlayerStatsSpellsCast,PlayerStatsSkillsUsed,PlayerStatsTotalDam,PlayerStatsDamTaken,SpellSkillGainTextLeft,SpellSkillGainTextRight " +
+		"FightSceneManagement.AutoTacticsPanel=AutoTacticsGraphicsPanel,AutoTactics_playerhighlights,AutoTactics_playerimages,auto_attackchoiceBtn," +
+		"auto_attackchoiceTick,auto_passivechoiceBtn,auto_passivechoiceTick,auto_manafunnelchoiceBtn,auto_manafunnelchoiceTick,auto_manafunnelchoiceRedcross," +
+		"auto_magicattackchoiceBtn,auto_magicattackchoiceTick,auto_magicattackchoiceRedcross,auto_magicattackSpellImage,auto_magicattackSpellLevelImage," +
+		"auto_magicattackSpellPlusBtn,auto_magicattackSpellNameText,auto_magicthresholdText,auto_magicthresholdPlusBtn,auto_magicthresholdMinusBtn," +
+		"auto_cooldownchoiceBtn,auto_cooldownchoiceTick,auto_sprintchoiceBtn,auto_sprintchoiceTick,auto_healchoiceBtn,auto_healchoiceTick," +
+		"auto_healchoiceRedcross,auto_OwnHPchoiceBtn,auto_OwnHPchoiceTick,auto_AnyHPchoiceBtn,auto_AnyHPchoiceTick,auto_HPText " +
+		"NPCScreenHandler.DialogueLeftPanel=NPCNameText,NPCImage,NPCSmileyImage,NPCAnswerText,FollowonTopicsPanel,TrainBtn,ShopBtn,GuildBtn " +
+		"NPCScreenHandler.FollowonTopicsPanel=FollowonBtns " +
+		"NPCScreenHandler.DialogueRightPanel=CategoryBtns,QuestionBtns,TopicCounterText,TopicsPlusBtn,TopicsMinusBtn " +
+		"NPCScreenHandler.TrainLeftPanel=TrainerNameText,TrainerImage,TrainerSmileyImage,TrainedSkillNameText,TrainedSkillImages,TrainedSkillUpBtn," +
+		"TrainedSkillDownBtn,TrainedSkillCounterText,TrainedSkillDescriptionText " +
+		"NPCScreenHandler.TrainRightPanel=playerpics,playeroverlaypics,TalentpointText,TalentpointGreentick,TalentpointRedcross,CurrentProficiencyText," +
+		"ClassmaxText,ClassmaxGreentick,ClassmaxRedcross,TrainermaxText,TrainerGreentick,TrainerRedcross,GoldText,GoldGreentick,GoldRedcross," +
+		"TrainImpactText,TrainNowBtn,TrainDenyText " +
+		"NPCScreenHandler.GuildLeftPanel=GuildNameText,GuildLeaderPic,GuildLeaderNameText " +
+		"NPCScreenHandler.GuildRightPanel=GuildInfoViewBtn,GuildInfoText,GuildClassChangeViewBtn,GuildClassChangePanel,GuildEntryViewBtn,GuildQuestPanel," +
+		"GuildCongratulationsPanel " +
+		"NPCScreenHandler.GuildClassChangePanel=GuildChangeDetailText,GuildChangerImage,GuildChangerIntroText,GuildChangerPlusBtn,GuildChangerMinusBtn," +
+		"GuildChangeExecuteBtn " +
+		"NPCScreenHandler.GuildQuestPanel=GuildQuestDescription,GuildQuestImage,GuildQuestOUTSTANDINGLabel,GuildQuestGIVENLabel,GuildQuestDONELabel " +
+		"NPCScreenHandler.GuildCongratulationsPanel=GuildNewMemberImage,GuildNewMemberStatsText,GuildNewMemberMessage " +
+		"WorldInput.MapOptionsPanel=OptionSafetyPanel,WarpText,WarpPanel " +
+		"WorldInput.WarpPanel=WarpChoice_A_Btn,WarpChoice_B_Btn,WarpChoice_C_Btn,PowerSourceText,PowerAPanel,PowerBPanel,PowerCPanel,WarpExitBtn " +
+		"WorldInput.PowerAPanel=PowerAMarkLocationText,PowerAMarkLocationText2,PowerAWarpBtn " +
+		"WorldInput.PowerCPanel=MonumentLocationText,MonumentCounterText,MonumentPlusBtn,MonumentMinusBtn,MonumentWarpBtn " +
+		"WorldInput.RestingPanel=RestingProgressPanel,RestingChoicePanel " +
+		"WorldInput.RestingProgressPanel=RestingProgressLabel,RestingGoalLabel " +
+		"WorldInput.RestingChoicePanel=RestNowBtn,RestChoiceBtns,RestChoiceTickmarks,RestChoiceRedCrosses,RestChoiceTexts " +
+		"WorldInput.MultiChoicePanel=MultiChoiceBtns,MultiChoiceImages,MultiChoiceInterActHeader " +
+		"WorldInput.ChooseMapSpellPanel=ChooseMapSpellPlayerpics,ChooseMapSpellPlayerdeathoverlay,ChooseMapSpellPlayerdeathoverlay2,ChooseMapSpellPlusBtns," +
+		"ChooseMapSpellMinusBtns,Player0_mapspellBtns,Player0_mapspellPics,Player0_mapspellLevel,Player0_mapspellCharges,Player1_mapspellBtns," +
+		"Player1_mapspellPics,Player1_mapspellLevel,Player1_mapspellCharges,Player2_mapspellBtns,Player2_mapspellPics,Player2_mapspellLevel," +
+		"Player2_mapspellCharges,Player3_mapspellBtns,Player3_mapspellPics,Player3_mapspellLevel,Player3_mapspellCharges,Player4_mapspellBtns," +
+		"Player4_mapspellPics,Player4_mapspellLevel,Player4_mapspellCharges,Player5_mapspellBtns,Player5_mapspellPics,Player5_mapspellLevel," +
+		"Player5_mapspellCharges,ChooseMapSpellTargetPanel " +
+		"WorldInput.ChooseMapSpellTargetPanel=ChoosableMapSpellTargetPlayerPic,ChoosableMapSpellTargetPlayerdeathoverlay," +
+		"ChoosableMapSpellTargetPlayerdeathoverlay2,ChoosableMapSpellTargetPlayerText " +
+		"WorldInput.FightPopupPanel=FightLabels " +
+		"LogViewManager.PartyLogPanel=QuestsBtn,NPCsBtn,MobsBtn,MapsBtn,QuestsPanel,NPCsPanel,MobsPanel,MapsPanel " +
+		"LogViewManager.QuestsPanel=OpenQuestsText,OpenQuestsPlusBtn,OpenQuestsMinusBtn,OpenQuestsOwnerImage,OpenQuestFromText,OpenQuestTaskText," +
+		"CompleteQuestsText,CompleteQuestsPlusBtn,CompleteQuestsMinusBtn,CompleteQuestsOwnerImage,CompleteQuestFromText,CompleteQuestTaskText," +
+		"CompleteQuestRewardText " +
+		"LogViewManager.NPCsPanel=MapsWithNPCsText,MapsWithNPCsNameText,MapsWithNPCsPlusBtn,MapsWithNPCsMinusBtn,NPCsText,NPCsNameText,NPCsPlusBtn," +
+		"NPCsMinusBtn,NPCImage,NPCTradingInfoText,NPCTrainerInfoText,NPCGuildInfoText " +
+		"LogViewManager.MobsPanel=MonstersText,MonstersPlusBtn,MonstersMinusBtn,MonstersBigPlusBtn,MonstersBigMinusBtn,MonsterImage,MonsterNameText," +
+		"MonsterKillsText,MonsterUndeadText,MonsterBleedText,MonsterHPText,MonsterStrengthText,MonsterWeknessText " +
+		"LogViewManager.MapsPanel=MapsText,MapsPlusBtn,MapsMinusBtn,MapOriginImage,MapPurposeText,MapFromNameText,MapImage " +
+		"InventoryScreenHandler.InvModeSelectPanel=StatsBtn,AbilitiesBtn,ShopBtn,LootBtn " +
+		"InventoryScreenHandler.AbilitiesModeSelectPanel=SkillsBtn,WeaponBtn,SpellsBtn " +
+		"InventoryScreenHandler.InvStatsModePanel=StatsModeSelectPanel,CharDetailsPanel,AttackDetailsPanel,ResistDetailsPanel " +
+		"InventoryScreenHandler.StatsModeSelectPanel=CharBtn,AttackBtn,ResistancesBtn " +
+		"InventoryScreenHandler.InventorySelectPanel=InvViewBtn,StashViewBtn " +
+		"InventoryScreenHandler.InventoryChangePanel=PartyItemsPlusBtn,PartyItemsMinusBtn,PartyItemsText " +
+		"InventoryScreenHandler.ItemButtonPanel=EquipBtn,RemoveBtn,ToStashBtn,ToInvBtn,SeeClassBtn,CompareBtn,ItemPossibleText " +
+		"InventoryScreenHandler.ItemNarrativePanel=ItemNarrativeText " +
+		"InventoryScreenHandler.EquipmentPanel=equipmentslot_pics,equipmentslot_blankpics,equipmentslot_frames " +
+		"InventoryScreenHandler.CharDetailsPanel=Char_classtext,Char_hptext,Char_sptext,Char_strtext,Char_dextext,Char_speedtext,Char_evadetext," +
+		"Char_ACslicetext,Char_ACpiercetext,Char_ACforcetext,Char_goldtext,FeatText,LevelUpBtn " +
+		"InventoryScreenHandler.AttackDetailsPanel=AccuracyText,AttacktimeText,CriticalText,SliceText,PierceText,ForceText,FireText,ColdText,ElecText," +
+		"PoisonText,MagicText,DrainText,StoneText,ParalyseText,StunText,BleedText,UndeadText,LifeStealText,BonusHPText,BonusSPText,BonusSpeedText " +
+		"InventoryScreenHandler.ResistDetailsPanel=ResElecText,ResFireText,ResColdText,ResPoisonText,ResMagicText,ResDrainText,ResStoneText,ResCritText," +
+		"ResSleepText,ResParaText " +
+		"InventoryScreenHandler.LevelUpPanel=LevelUpHeaderText,LevelUpLevelText,LevelUpClasslevelText,LevelUpHPText,LevelUpSPText,LevelUpTPText," +
+		"LevelUpExtraImage,LevelUpExtraText,LevelUpHelpText " +
+		"InventoryScreenHandler.TalentpointPanel=TPOwnerImage,TPOwnerText,RaiseSTRBtn,RaiseSTRText,RaiseDEXBtn,RaiseDEXText " +
+		"InventoryScreenHandler.SpellGroupSelectPanel=SpellGroupBtns,SpellGroupNameText " +
+		"InventoryScreenHandler.SkillGroupSelectPanel=SkillGroupBtns,SkillGroupNameText " +
+		"InventoryScreenHandler.SpellsSkillsPanel=SpellSkillslot_image,SpellSkillslot_text " +
+		"InventoryScreenHandler.SpellNarrativePanel=SpellNarrativeImage,SpellNarrativeNameText,SpellNarrativeBodyText,SpellNarrativeCostText " +
+		"InventoryScreenHandler.RaiseSpellInfoPanel=RaiseSpellImage,RaiseSpellText,RaiseSpellBtn,RaiseSpellCurrentText,RaiseSpellCurrentLabel,SpellBooks " +
+		"InventoryScreenHandler.SkillNarrativePanel=SkillNarrativeImage,SkillNarrativeNameText,SkillNarrativeBodyText,SkillNarrativeChargingText " +
+		"InventoryScreenHandler.RaiseSkillInfoPanel=RaiseSkillImage,RaiseSkillLabel,RaiseSkillCurrentText,RaiseSkillCurrentLabel,SkillTrainerLabel," +
+		"TrainerImage,TrainerText,TrainerPlusBtn,TrainerMinusBtn " +
+		"InventoryScreenHandler.WeaponDetailPanel=WeaponImage,WeaponText,WeaponSkillTypeText,WeaponSkillText,WeaponActionOutlookText " +
+		"InventoryScreenHandler.WeaponActionChoicePanel=WeaponActionPanels,WeaponActionNames,WeaponActionTexts,WeaponActionTickedImages," +
+		"WeaponActionRedcrossImages,WeaponActionChoiceBtns " +
+		"InventoryScreenHandler.ComparisonPanel=CompareLeftHeader,CompareLeftitemImage,CompareLeftitemText,CompareRightitemImage,CompareRightitemText," +
+		"CompareResultPanels,CompareLeftTexts,CompareRightTexts,CompareLeftPlusses,CompareRightPlusses,CompareEquals " +
+		"InventoryScreenHandler.ShopHeaderPanel=ShopOwnerImage,ShopOwnerText,ShopGoldText,ShopItemImage,ShopPriceText,ShopIdentifyPriceText," +
+		"ShopIdentifyCannotText,ShopItemPossibleText,ShopSeeClassBtn,BuyBtn,SellBtn,CompareShopBtn " +
+		"InventoryScreenHandler.ShopContentPanel=shopslot_pics,shopslot_frames " +
+		"InventoryScreenHandler.ShopChangePanel=ShopItemsPlusBtn,ShopItemsMinusBtn,ShopItemspageText " +
+		"InventoryScreenHandler.ShopSpecialsPanel=SpecialShopOwnerImage,SpecialPartygoldText,SpecialPleaseselectText,SellStashChoiceBtn," +
+		"SellStashSelectedImage,SellInvChoiceBtn,SellInvSelectedImage,IdAllChoiceBtn,IdAllSelectedImage,SellCursedChoiceBtn,SellCursedSelectedImage," +
+		"SellBlandChoiceBtn,SellBlandSelectedImage,SpecialDoItBtn,SpecialOutcomeText " +
+		"InventoryScreenHandler.LootChangePanel=LootItemsPlusBtn,LootItemsMinusBtn,LootItemspageText,LootSeeClassBtn,LootItemPossibleText " +
+		"InventoryScreenHandler.LootContentPanel=lootslot_pics,lootslot_frames " +
+		"InventoryScreenHandler.LootActionPanel=LootTakeAllBtn,LootToInvBtn,LootToStashBtn,CompareLootBtn " +
+		"InventoryScreenHandler.LootIntroPanel=LootItemsfoundText,LootGoldfoundText,LootNoSpellbooksText,Loot_bookheader,Loot_booktitle,Loot_bookpic," +
+		"Loot_bookPlusBtn,Loot_bookMinusBtn " +
+		"InventoryScreenHandler.QuickActionsPanel=QADetailsHeader,QABtnImages,QAplayerpics,QAplayeroverlaypics,QAChoiceBtns,QAChoiceImages,QAChoiceTexts," +
+		"QAChoicesPlusBtn,QAChoicesMinusBtn");
 
 	static Dictionary<string, string> parse_panels(string spec)
 	{
