@@ -180,7 +180,12 @@ public class SceneHost
 		"InventoryScreenHandler.LootIntroPanel=LootItemsfoundText,LootGoldfoundText,LootNoSpellbooksText,Loot_bookheader,Loot_booktitle,Loot_bookpic," +
 		"Loot_bookPlusBtn,Loot_bookMinusBtn " +
 		"InventoryScreenHandler.QuickActionsPanel=QADetailsHeader,QABtnImages,QAplayerpics,QAplayeroverlaypics,QAChoiceBtns,QAChoiceImages,QAChoiceTexts," +
-		"QAChoicesPlusBtn,QAChoicesMinusBtn");
+		"QAChoicesPlusBtn,QAChoicesMinusBtn " +
+		"PopupManager.QuestReceivedPanel=QuestReceived_Nametext PopupManager.DailyResetPanel=DailyResetText " +
+		"PopupManager.QuestCompletedPanel=QuestCompleted_Nametext PopupManager.QuestRewardPanel=QuestReward_Nametext,QuestReward_Bountytext " +
+		"PopupManager.PlayerStatsRecapPanel=CandidateNameTextField,CandidateHPText,CandidateSPText,CandidateSTRText,CandidateDEXText," +
+		"CandidateFeatHeaderText,CandidateFeatDetailText " +
+		"PopupManager.MapMoodPanel=MapMoodTextField PopupManager.ClassAllowedPanel=ClassAllowedYesText,ClassAllowedNoText,ClassAllowedItemnameText");
 
 	static Dictionary<string, string> parse_panels(string spec)
 	{
@@ -614,15 +619,36 @@ public class SceneHost
 		}
 	}
 
-	// Every active non-empty Text, by object name; what is staged under the scene's invisible
-	// HiddenFosterParent is not shown.
+	// The objects on screen: active, not staged under the scene's invisible HiddenFosterParent, not on a
+	// covered canvas, and not slid out of view.
+	IEnumerable<GameObject> seen_objects()
+	{
+		made.TryGetValue("HiddenFosterParent", out GameObject hidden);
+		List<GameObject> covered = covered_canvases();
+		return all_objects(true, hidden).Where(go => !covered.Any(c => is_under(go, c)) && in_view(go));
+	}
+
+	// The code slides a popup out of view by its anchors (PopupManager): an object whose box, its
+	// anchors taken through those of its parents as fractions of the screen, lies wholly off the
+	// screen is not seen.
+	static bool in_view(GameObject go)
+	{
+		float x0 = 0f, y0 = 0f, x1 = 1f, y1 = 1f;
+		for (Transform t = go.transform; t != null; t = t.parent)
+		{
+			RectTransform r = (RectTransform)t;
+			float w = r.anchorMax.x - r.anchorMin.x, h = r.anchorMax.y - r.anchorMin.y;
+			x0 = r.anchorMin.x + x0 * w; x1 = r.anchorMin.x + x1 * w;
+			y0 = r.anchorMin.y + y0 * h; y1 = r.anchorMin.y + y1 * h;
+		}
+		return x1 > 0f && x0 < 1f && y1 > 0f && y0 < 1f;
+	}
+
+	// Every non-empty Text on screen, by object name.
 	public Dictionary<string, string> texts()
 	{
 		Dictionary<string, string> result = new Dictionary<string, string>();
-		made.TryGetValue("HiddenFosterParent", out GameObject hidden);
-		List<GameObject> covered = covered_canvases();
-		foreach (GameObject go in all_objects(true, hidden))
-			if (!covered.Any(c => is_under(go, c)))
+		foreach (GameObject go in seen_objects())
 			foreach (Component c in go.GetComponents())
 			{
 				// An input field shows what is typed in it.
@@ -677,11 +703,9 @@ public class SceneHost
 		foreach (GameObject go in all_objects(true))
 			foreach (AudioSource a in go.GetComponents().OfType<AudioSource>())
 				if (a.isPlaying) output.WriteLine("playing: " + go.name + " " + (a.clip == null ? "-" : a.clip.name) + " volume " + a.volume);
-		// The menu screens' questions, ticks and buttons carry the scene's own labels and no text: their names are shown.
-		string[] menus = { "MainmenuCanvas", "CharGenCanvas", "OptionsCanvas" };
-		List<GameObject> covered = covered_canvases();
-		string shown = string.Join(", ", all_objects(true).Where(g => g.activeInHierarchy && menus.Any(m => is_under(g, canvases[m])) && !covered.Any(c => is_under(g, c))
-			&& !list_holders.Contains(g) && System.Text.RegularExpressions.Regex.IsMatch(g.name, "(Panel|Ticked|Btns?|Btns?_[0-9]+)$")).Select(g => g.name));
+		// Panels, ticks and buttons carry the scene's own labels and no text: their names are shown.
+		string shown = string.Join(", ", seen_objects().Where(g => !list_holders.Contains(g)
+			&& System.Text.RegularExpressions.Regex.IsMatch(g.name, "(Panel|Ticked|Btns?|Btns?_[0-9]+|Buttons_[0-9]+)$")).Select(g => g.name));
 		if (shown.Length > 0) output.WriteLine("shown: " + shown);
 		last_texts = texts();
 		print_map();
