@@ -1,4 +1,4 @@
-// The host's part of the game: builds the scene that the Unity scene file would hold (JOBS.md Part 2),
+// The host's part of the game: builds the scene that the Unity scene file would hold,
 // fills the public fields as the scene would, runs frames and carries out typed commands.
 using System;
 using System.Collections;
@@ -15,7 +15,7 @@ public class SceneHost
 {
 	public const float frame_time = 1f / 30f;
 
-	// Root objects and their components, in the order of JOBS.md 2.1. A class that is not in the
+	// Root objects and their components, in the scene's order. A class that is not in the
 	// build yet is left out.
 	static readonly string[][] roots =
 	{
@@ -34,7 +34,7 @@ public class SceneHost
 		{ "WorldMgr", "WorldMgr" }, { "WorldViewMgr", "WorldMgr" }, { "TheCamera", "TheCamera" },
 	};
 
-	// The canvas each screen's objects live under (JOBS.md 2.2-2.3).
+	// The canvas each screen's objects live under.
 	static readonly Dictionary<string, string> canvas_of = new Dictionary<string, string>
 	{
 		{ "SceneManagement", "MainmenuCanvas" }, { "MainMenuHandler", "MainmenuCanvas" }, { "PopupManager", "PopupCanvas" },
@@ -205,7 +205,7 @@ public class SceneHost
 		{ "InitLoadScreen", null }, { "InitText", "InitLoadScreen" }, { "HiddenFosterParent", null }, { "PreLoadFontsTextField", "HiddenFosterParent" },
 	};
 
-	// Element counts of the scene's lists (JOBS.md 2.4); "*" stands for any component.
+	// Element counts of the scene's lists; "*" stands for any component.
 	static readonly Dictionary<string, int> list_counts = parse_counts(
 		"MainMenuHandler.gameslotbuttons=3 gameslotbuttontexts=3 gameslotlocationtexts=3 Backupnamelabels=4 BackupSlotRestoreBtns=4 " +
 		"gameslot_player0_pics=3 gameslot_player1_pics=3 gameslot_player2_pics=3 gameslot_player3_pics=3 gameslot_player4_pics=3 gameslot_player5_pics=3 " +
@@ -238,7 +238,7 @@ public class SceneHost
 		"shopslot_pics=8 shopslot_frames=8 SpellGroupBtns=11 SkillGroupBtns=5 QAChoiceBtns=8 QAChoiceImages=8 QAChoiceTexts=8 " +
 		"MusicMgr.Sounds=40 MusicPieces_functions_and_menues=4 MusicPieces_ambience=12 MissSounds=2 PhysHitSounds=2 Soundplayers=8");
 
-	// Components the scene puts on the elements of a list (JOBS.md 2.2, 2.4).
+	// Components the scene puts on the elements of a list.
 	static readonly Dictionary<string, string> element_components = new Dictionary<string, string>
 	{
 		{ "FightTextObjects", "FightTextBehaviour" }, { "overlaytexts", "FightTextBehaviour" }, { "FightProjectileObjects", "FightProjectileBehaviour" },
@@ -259,7 +259,7 @@ public class SceneHost
 		{ "LoadingText_LoadingPopupPanel", "LoadingPopupPanel" }, { "ProcessingText_LoadingPopupPanel", "LoadingPopupPanel" },
 	};
 
-	// Components the scene puts on single objects (JOBS.md 2.2).
+	// Components the scene puts on single objects.
 	static readonly Dictionary<string, string> object_components = new Dictionary<string, string>
 	{
 		{ "SpellChoiceWarningLabel", "TextFade" }, { "SpellChoiceTargetWarningLabel", "TextFade" }, { "SpellBookNameLabel", "TextFade" },
@@ -270,7 +270,7 @@ public class SceneHost
 	// The music players loop, as the scene sets them.
 	static readonly string[] looping_players = { "AudioPlayer_mapambience", "AudioPlayer_functions_and_menus" };
 
-	// Value settings (JOBS.md Part 3), for a headless host.
+	// The scene's value settings, for a headless host.
 	static readonly Dictionary<string, object> value_settings = new Dictionary<string, object>
 	{
 		{ "SceneManagement.Initstepdelay", 0f }, { "FightSceneManagement.arena_min_width", 18 }, { "FightSceneManagement.arena_min_height", 12 },
