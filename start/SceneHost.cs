@@ -1,4 +1,4 @@
-// The host's part of the game: builds the scene that the Unity scene file would hold (JOBS.md Part 2),
+// The host's part of the game: builds the scene that the Unity scene file would hold,
 // fills the public fields as the scene would, runs frames and carries out typed commands.
 using System;
 using System.Collections;
@@ -15,7 +15,7 @@ public class SceneHost
 {
 	public const float frame_time = 1f / 30f;
 
-	// Root objects and their components, in the order of JOBS.md 2.1. A class that is not in the
+	// Root objects and their components, in the scene's order. A class that is not in the
 	// build yet is left out.
 	static readonly string[][] roots =
 	{
@@ -34,7 +34,7 @@ public class SceneHost
 		{ "WorldMgr", "WorldMgr" }, { "WorldViewMgr", "WorldMgr" }, { "TheCamera", "TheCamera" },
 	};
 
-	// The canvas each screen's objects live under (JOBS.md 2.2-2.3).
+	// The canvas each screen's objects live under.
 	static readonly Dictionary<string, string> canvas_of = new Dictionary<string, string>
 	{
 		{ "SceneManagement", "MainmenuCanvas" }, { "MainMenuHandler", "MainmenuCanvas" }, { "PopupManager", "PopupCanvas" },
@@ -44,8 +44,8 @@ public class SceneHost
 		{ "line_of_sight_script", "MapCanvas" }, { "LogViewManager", "MapCanvas" },
 	};
 
-	// Panels of a screen and the objects the scene holds inside them, so that hiding a panel hides them
-	// (JOBS.md 2.3: "all panels live under MainmenuCanvas"; the other objects stay on their canvas).
+	// Panels of a screen and the objects the scene holds inside them, so that hiding a panel hides them: a
+	// panel holds what the code fills or shows along with it. Objects not named here stay on their canvas.
 	static readonly Dictionary<string, string> panel_of = parse_panels(
 		"MainMenuHandler.PickGameslotPanel=GameslotPlusBtn,GameslotMinusBtn,gameslotbuttons,gameslotbuttontexts,gameslotlocationtexts," +
 		"gameslot_player0_pics,gameslot_player1_pics,gameslot_player2_pics,gameslot_player3_pics,gameslot_player4_pics,gameslot_player5_pics," +
@@ -77,7 +77,115 @@ public class SceneHost
 		"OptionsHandler.HoldingPanel_for_partypos=Partypos_tiles " +
 		"FightSceneManagement.FightIntroPanel=MontypePanels,MontypePanelPics,MontypePanelCount,MontypePanelNames,MontypePanelKnowledgeText," +
 		"FightIntroWarningTextGreen,FightIntroWarningTextNeutral,FightIntroWarningTextRed,FightIntroWarningTextGreen_HIGH," +
-		"FightIntroWarningTextNeutral_HIGH,FightIntroWarningTextRed_HIGH");
+		"FightIntroWarningTextNeutral_HIGH,FightIntroWarningTextRed_HIGH,AllOffEnableBtn,AllOnEnableBtn,SameAsEnableBtn " +
+		"FightSceneManagement.QuickActionsPanel=QuickActionButtons,QuickActionImages,QuickActionLeveloverlays,QuickActionRechargeoverlays " +
+		"FightSceneManagement.SelectOrAbortPanel=ChooseTargetTypeText " +
+		"FightSceneManagement.FightLogPopPanel=FightLogScrolltext,FightLogPlusBtn,FightLogMinusBtn,FightLogPagesText " +
+		"FightSceneManagement.FightHelpPanel=FightHelpHeaderText,FightHelpQAImages,FightHelpQANames,FightHelpQAShortDescriptions " +
+		"FightSceneManagement.FightResultPanel=FightResultsGraphicsPanel,FightResultContentPanel,FightStatsPanel,FightResult_LeaveFightNoItemsBtn," +
+		"FightResult_LeaveFightGetLootBtn,FightResult_JustTakeEnableBtn,FightResult_JustTakeDisableBtn,FightResult_LeaveFight_items_btn_text " +
+		"FightSceneManagement.FightResultContentPanel=FightResultTopText,FightResultLootText,FightResult_playerpics,FightResult_exptext,FightResult_leveltext," +
+		"FightResult_gainedleveltext,FightResult_gainedspellskilltext,FightResult_bookheader,FightResult_bookPlusBtn,FightResult_bookMinusBtn," +
+		"FightResult_bookpic,FightResult_booktitle " +
+		"FightSceneManagement.FightStatsPanel=PlayerStatsImages,PlayerStatsHitTries,PlayerStatsHitSuccess,PlayerStatsAvgDam,PlayerStatsDirectKills," +
+		"PlayerStatsSpellsCast,PlayerStatsSkillsUsed,PlayerStatsTotalDam,PlayerStatsDamTaken,SpellSkillGainTextLeft,SpellSkillGainTextRight " +
+		"FightSceneManagement.AutoTacticsPanel=AutoTacticsGraphicsPanel,AutoTactics_playerhighlights,AutoTactics_playerimages,auto_attackchoiceBtn," +
+		"auto_attackchoiceTick,auto_passivechoiceBtn,auto_passivechoiceTick,auto_manafunnelchoiceBtn,auto_manafunnelchoiceTick,auto_manafunnelchoiceRedcross," +
+		"auto_magicattackchoiceBtn,auto_magicattackchoiceTick,auto_magicattackchoiceRedcross,auto_magicattackSpellImage,auto_magicattackSpellLevelImage," +
+		"auto_magicattackSpellPlusBtn,auto_magicattackSpellNameText,auto_magicthresholdText,auto_magicthresholdPlusBtn,auto_magicthresholdMinusBtn," +
+		"auto_cooldownchoiceBtn,auto_cooldownchoiceTick,auto_sprintchoiceBtn,auto_sprintchoiceTick,auto_healchoiceBtn,auto_healchoiceTick," +
+		"auto_healchoiceRedcross,auto_OwnHPchoiceBtn,auto_OwnHPchoiceTick,auto_AnyHPchoiceBtn,auto_AnyHPchoiceTick,auto_HPText " +
+		"NPCScreenHandler.DialogueLeftPanel=NPCNameText,NPCImage,NPCSmileyImage,NPCAnswerText,FollowonTopicsPanel,TrainBtn,ShopBtn,GuildBtn " +
+		"NPCScreenHandler.FollowonTopicsPanel=FollowonBtns " +
+		"NPCScreenHandler.DialogueRightPanel=CategoryBtns,QuestionBtns,TopicCounterText,TopicsPlusBtn,TopicsMinusBtn " +
+		"NPCScreenHandler.TrainLeftPanel=TrainerNameText,TrainerImage,TrainerSmileyImage,TrainedSkillNameText,TrainedSkillImages,TrainedSkillUpBtn," +
+		"TrainedSkillDownBtn,TrainedSkillCounterText,TrainedSkillDescriptionText " +
+		"NPCScreenHandler.TrainRightPanel=playerpics,playeroverlaypics,TalentpointText,TalentpointGreentick,TalentpointRedcross,CurrentProficiencyText," +
+		"ClassmaxText,ClassmaxGreentick,ClassmaxRedcross,TrainermaxText,TrainerGreentick,TrainerRedcross,GoldText,GoldGreentick,GoldRedcross," +
+		"TrainImpactText,TrainNowBtn,TrainDenyText " +
+		"NPCScreenHandler.GuildLeftPanel=GuildNameText,GuildLeaderPic,GuildLeaderNameText " +
+		"NPCScreenHandler.GuildRightPanel=GuildInfoViewBtn,GuildInfoText,GuildClassChangeViewBtn,GuildClassChangePanel,GuildEntryViewBtn,GuildQuestPanel," +
+		"GuildCongratulationsPanel " +
+		"NPCScreenHandler.GuildClassChangePanel=GuildChangeDetailText,GuildChangerImage,GuildChangerIntroText,GuildChangerPlusBtn,GuildChangerMinusBtn," +
+		"GuildChangeExecuteBtn " +
+		"NPCScreenHandler.GuildQuestPanel=GuildQuestDescription,GuildQuestImage,GuildQuestOUTSTANDINGLabel,GuildQuestGIVENLabel,GuildQuestDONELabel " +
+		"NPCScreenHandler.GuildCongratulationsPanel=GuildNewMemberImage,GuildNewMemberStatsText,GuildNewMemberMessage " +
+		"WorldInput.MapOptionsPanel=OptionSafetyPanel,WarpText,WarpPanel " +
+		"WorldInput.WarpPanel=WarpChoice_A_Btn,WarpChoice_B_Btn,WarpChoice_C_Btn,PowerSourceText,PowerAPanel,PowerBPanel,PowerCPanel,WarpExitBtn " +
+		"WorldInput.PowerAPanel=PowerAMarkLocationText,PowerAMarkLocationText2,PowerAWarpBtn " +
+		"WorldInput.PowerCPanel=MonumentLocationText,MonumentCounterText,MonumentPlusBtn,MonumentMinusBtn,MonumentWarpBtn " +
+		"WorldInput.RestingPanel=RestingProgressPanel,RestingChoicePanel " +
+		"WorldInput.RestingProgressPanel=RestingProgressLabel,RestingGoalLabel " +
+		"WorldInput.RestingChoicePanel=RestNowBtn,RestChoiceBtns,RestChoiceTickmarks,RestChoiceRedCrosses,RestChoiceTexts " +
+		"WorldInput.MultiChoicePanel=MultiChoiceBtns,MultiChoiceImages,MultiChoiceInterActHeader " +
+		"WorldInput.ChooseMapSpellPanel=ChooseMapSpellPlayerpics,ChooseMapSpellPlayerdeathoverlay,ChooseMapSpellPlayerdeathoverlay2,ChooseMapSpellPlusBtns," +
+		"ChooseMapSpellMinusBtns,Player0_mapspellBtns,Player0_mapspellPics,Player0_mapspellLevel,Player0_mapspellCharges,Player1_mapspellBtns," +
+		"Player1_mapspellPics,Player1_mapspellLevel,Player1_mapspellCharges,Player2_mapspellBtns,Player2_mapspellPics,Player2_mapspellLevel," +
+		"Player2_mapspellCharges,Player3_mapspellBtns,Player3_mapspellPics,Player3_mapspellLevel,Player3_mapspellCharges,Player4_mapspellBtns," +
+		"Player4_mapspellPics,Player4_mapspellLevel,Player4_mapspellCharges,Player5_mapspellBtns,Player5_mapspellPics,Player5_mapspellLevel," +
+		"Player5_mapspellCharges,ChooseMapSpellTargetPanel " +
+		"WorldInput.ChooseMapSpellTargetPanel=ChoosableMapSpellTargetPlayerPic,ChoosableMapSpellTargetPlayerdeathoverlay," +
+		"ChoosableMapSpellTargetPlayerdeathoverlay2,ChoosableMapSpellTargetPlayerText " +
+		"WorldInput.FightPopupPanel=FightLabels " +
+		"LogViewManager.PartyLogPanel=QuestsBtn,NPCsBtn,MobsBtn,MapsBtn,QuestsPanel,NPCsPanel,MobsPanel,MapsPanel " +
+		"LogViewManager.QuestsPanel=OpenQuestsText,OpenQuestsPlusBtn,OpenQuestsMinusBtn,OpenQuestsOwnerImage,OpenQuestFromText,OpenQuestTaskText," +
+		"CompleteQuestsText,CompleteQuestsPlusBtn,CompleteQuestsMinusBtn,CompleteQuestsOwnerImage,CompleteQuestFromText,CompleteQuestTaskText," +
+		"CompleteQuestRewardText " +
+		"LogViewManager.NPCsPanel=MapsWithNPCsText,MapsWithNPCsNameText,MapsWithNPCsPlusBtn,MapsWithNPCsMinusBtn,NPCsText,NPCsNameText,NPCsPlusBtn," +
+		"NPCsMinusBtn,NPCImage,NPCTradingInfoText,NPCTrainerInfoText,NPCGuildInfoText " +
+		"LogViewManager.MobsPanel=MonstersText,MonstersPlusBtn,MonstersMinusBtn,MonstersBigPlusBtn,MonstersBigMinusBtn,MonsterImage,MonsterNameText," +
+		"MonsterKillsText,MonsterUndeadText,MonsterBleedText,MonsterHPText,MonsterStrengthText,MonsterWeknessText " +
+		"LogViewManager.MapsPanel=MapsText,MapsPlusBtn,MapsMinusBtn,MapOriginImage,MapPurposeText,MapFromNameText,MapImage " +
+		"InventoryScreenHandler.InvModeSelectPanel=StatsBtn,AbilitiesBtn,ShopBtn,LootBtn " +
+		"InventoryScreenHandler.AbilitiesModeSelectPanel=SkillsBtn,WeaponBtn,SpellsBtn " +
+		"InventoryScreenHandler.InvStatsModePanel=StatsModeSelectPanel,CharDetailsPanel,AttackDetailsPanel,ResistDetailsPanel " +
+		"InventoryScreenHandler.StatsModeSelectPanel=CharBtn,AttackBtn,ResistancesBtn " +
+		"InventoryScreenHandler.InventorySelectPanel=InvViewBtn,StashViewBtn " +
+		"InventoryScreenHandler.InventoryChangePanel=PartyItemsPlusBtn,PartyItemsMinusBtn,PartyItemsText " +
+		"InventoryScreenHandler.ItemButtonPanel=EquipBtn,RemoveBtn,ToStashBtn,ToInvBtn,SeeClassBtn,CompareBtn,ItemPossibleText " +
+		"InventoryScreenHandler.ItemNarrativePanel=ItemNarrativeText " +
+		"InventoryScreenHandler.EquipmentPanel=equipmentslot_pics,equipmentslot_blankpics,equipmentslot_frames " +
+		"InventoryScreenHandler.CharDetailsPanel=Char_classtext,Char_hptext,Char_sptext,Char_strtext,Char_dextext,Char_speedtext,Char_evadetext," +
+		"Char_ACslicetext,Char_ACpiercetext,Char_ACforcetext,Char_goldtext,FeatText,LevelUpBtn " +
+		"InventoryScreenHandler.AttackDetailsPanel=AccuracyText,AttacktimeText,CriticalText,SliceText,PierceText,ForceText,FireText,ColdText,ElecText," +
+		"PoisonText,MagicText,DrainText,StoneText,ParalyseText,StunText,BleedText,UndeadText,LifeStealText,BonusHPText,BonusSPText,BonusSpeedText " +
+		"InventoryScreenHandler.ResistDetailsPanel=ResElecText,ResFireText,ResColdText,ResPoisonText,ResMagicText,ResDrainText,ResStoneText,ResCritText," +
+		"ResSleepText,ResParaText " +
+		"InventoryScreenHandler.LevelUpPanel=LevelUpHeaderText,LevelUpLevelText,LevelUpClasslevelText,LevelUpHPText,LevelUpSPText,LevelUpTPText," +
+		"LevelUpExtraImage,LevelUpExtraText,LevelUpHelpText " +
+		"InventoryScreenHandler.TalentpointPanel=TPOwnerImage,TPOwnerText,RaiseSTRBtn,RaiseSTRText,RaiseDEXBtn,RaiseDEXText " +
+		"InventoryScreenHandler.SpellGroupSelectPanel=SpellGroupBtns,SpellGroupNameText " +
+		"InventoryScreenHandler.SkillGroupSelectPanel=SkillGroupBtns,SkillGroupNameText " +
+		"InventoryScreenHandler.SpellsSkillsPanel=SpellSkillslot_image,SpellSkillslot_text " +
+		"InventoryScreenHandler.SpellNarrativePanel=SpellNarrativeImage,SpellNarrativeNameText,SpellNarrativeBodyText,SpellNarrativeCostText " +
+		"InventoryScreenHandler.RaiseSpellInfoPanel=RaiseSpellImage,RaiseSpellText,RaiseSpellBtn,RaiseSpellCurrentText,RaiseSpellCurrentLabel,SpellBooks " +
+		"InventoryScreenHandler.SkillNarrativePanel=SkillNarrativeImage,SkillNarrativeNameText,SkillNarrativeBodyText,SkillNarrativeChargingText " +
+		"InventoryScreenHandler.RaiseSkillInfoPanel=RaiseSkillImage,RaiseSkillLabel,RaiseSkillCurrentText,RaiseSkillCurrentLabel,SkillTrainerLabel," +
+		"TrainerImage,TrainerText,TrainerPlusBtn,TrainerMinusBtn " +
+		"InventoryScreenHandler.WeaponDetailPanel=WeaponImage,WeaponText,WeaponSkillTypeText,WeaponSkillText,WeaponActionOutlookText " +
+		"InventoryScreenHandler.WeaponActionChoicePanel=WeaponActionPanels,WeaponActionNames,WeaponActionTexts,WeaponActionTickedImages," +
+		"WeaponActionRedcrossImages,WeaponActionChoiceBtns " +
+		"InventoryScreenHandler.ComparisonPanel=CompareLeftHeader,CompareLeftitemImage,CompareLeftitemText,CompareRightitemImage,CompareRightitemText," +
+		"CompareResultPanels,CompareLeftTexts,CompareRightTexts,CompareLeftPlusses,CompareRightPlusses,CompareEquals " +
+		"InventoryScreenHandler.ShopHeaderPanel=ShopOwnerImage,ShopOwnerText,ShopGoldText,ShopItemImage,ShopPriceText,ShopIdentifyPriceText," +
+		"ShopIdentifyCannotText,ShopItemPossibleText,ShopSeeClassBtn,BuyBtn,SellBtn,CompareShopBtn " +
+		"InventoryScreenHandler.ShopContentPanel=shopslot_pics,shopslot_frames " +
+		"InventoryScreenHandler.ShopChangePanel=ShopItemsPlusBtn,ShopItemsMinusBtn,ShopItemspageText " +
+		"InventoryScreenHandler.ShopSpecialsPanel=SpecialShopOwnerImage,SpecialPartygoldText,SpecialPleaseselectText,SellStashChoiceBtn," +
+		"SellStashSelectedImage,SellInvChoiceBtn,SellInvSelectedImage,IdAllChoiceBtn,IdAllSelectedImage,SellCursedChoiceBtn,SellCursedSelectedImage," +
+		"SellBlandChoiceBtn,SellBlandSelectedImage,SpecialDoItBtn,SpecialOutcomeText " +
+		"InventoryScreenHandler.LootChangePanel=LootItemsPlusBtn,LootItemsMinusBtn,LootItemspageText,LootSeeClassBtn,LootItemPossibleText " +
+		"InventoryScreenHandler.LootContentPanel=lootslot_pics,lootslot_frames " +
+		"InventoryScreenHandler.LootActionPanel=LootTakeAllBtn,LootToInvBtn,LootToStashBtn,CompareLootBtn " +
+		"InventoryScreenHandler.LootIntroPanel=LootItemsfoundText,LootGoldfoundText,LootNoSpellbooksText,Loot_bookheader,Loot_booktitle,Loot_bookpic," +
+		"Loot_bookPlusBtn,Loot_bookMinusBtn " +
+		"InventoryScreenHandler.QuickActionsPanel=QADetailsHeader,QABtnImages,QAplayerpics,QAplayeroverlaypics,QAChoiceBtns,QAChoiceImages,QAChoiceTexts," +
+		"QAChoicesPlusBtn,QAChoicesMinusBtn " +
+		"PopupManager.QuestReceivedPanel=QuestReceived_Nametext PopupManager.DailyResetPanel=DailyResetText " +
+		"PopupManager.QuestCompletedPanel=QuestCompleted_Nametext PopupManager.QuestRewardPanel=QuestReward_Nametext,QuestReward_Bountytext " +
+		"PopupManager.PlayerStatsRecapPanel=CandidateNameTextField,CandidateHPText,CandidateSPText,CandidateSTRText,CandidateDEXText," +
+		"CandidateFeatHeaderText,CandidateFeatDetailText " +
+		"PopupManager.MapMoodPanel=MapMoodTextField PopupManager.ClassAllowedPanel=ClassAllowedYesText,ClassAllowedNoText,ClassAllowedItemnameText");
 
 	static Dictionary<string, string> parse_panels(string spec)
 	{
@@ -97,7 +205,7 @@ public class SceneHost
 		{ "InitLoadScreen", null }, { "InitText", "InitLoadScreen" }, { "HiddenFosterParent", null }, { "PreLoadFontsTextField", "HiddenFosterParent" },
 	};
 
-	// Element counts of the scene's lists (JOBS.md 2.4); "*" stands for any component.
+	// Element counts of the scene's lists; "*" stands for any component.
 	static readonly Dictionary<string, int> list_counts = parse_counts(
 		"MainMenuHandler.gameslotbuttons=3 gameslotbuttontexts=3 gameslotlocationtexts=3 Backupnamelabels=4 BackupSlotRestoreBtns=4 " +
 		"gameslot_player0_pics=3 gameslot_player1_pics=3 gameslot_player2_pics=3 gameslot_player3_pics=3 gameslot_player4_pics=3 gameslot_player5_pics=3 " +
@@ -130,7 +238,7 @@ public class SceneHost
 		"shopslot_pics=8 shopslot_frames=8 SpellGroupBtns=11 SkillGroupBtns=5 QAChoiceBtns=8 QAChoiceImages=8 QAChoiceTexts=8 " +
 		"MusicMgr.Sounds=40 MusicPieces_functions_and_menues=4 MusicPieces_ambience=12 MissSounds=2 PhysHitSounds=2 Soundplayers=8");
 
-	// Components the scene puts on the elements of a list (JOBS.md 2.2, 2.4).
+	// Components the scene puts on the elements of a list.
 	static readonly Dictionary<string, string> element_components = new Dictionary<string, string>
 	{
 		{ "FightTextObjects", "FightTextBehaviour" }, { "overlaytexts", "FightTextBehaviour" }, { "FightProjectileObjects", "FightProjectileBehaviour" },
@@ -151,7 +259,7 @@ public class SceneHost
 		{ "LoadingText_LoadingPopupPanel", "LoadingPopupPanel" }, { "ProcessingText_LoadingPopupPanel", "LoadingPopupPanel" },
 	};
 
-	// Components the scene puts on single objects (JOBS.md 2.2).
+	// Components the scene puts on single objects.
 	static readonly Dictionary<string, string> object_components = new Dictionary<string, string>
 	{
 		{ "SpellChoiceWarningLabel", "TextFade" }, { "SpellChoiceTargetWarningLabel", "TextFade" }, { "SpellBookNameLabel", "TextFade" },
@@ -162,7 +270,7 @@ public class SceneHost
 	// The music players loop, as the scene sets them.
 	static readonly string[] looping_players = { "AudioPlayer_mapambience", "AudioPlayer_functions_and_menus" };
 
-	// Value settings (JOBS.md Part 3), for a headless host.
+	// The scene's value settings, for a headless host.
 	static readonly Dictionary<string, object> value_settings = new Dictionary<string, object>
 	{
 		{ "SceneManagement.Initstepdelay", 0f }, { "FightSceneManagement.arena_min_width", 18 }, { "FightSceneManagement.arena_min_height", 12 },
@@ -511,15 +619,36 @@ public class SceneHost
 		}
 	}
 
-	// Every active non-empty Text, by object name; what is staged under the scene's invisible
-	// HiddenFosterParent is not shown.
+	// The objects on screen: active, not staged under the scene's invisible HiddenFosterParent, not on a
+	// covered canvas, and not slid out of view.
+	IEnumerable<GameObject> seen_objects()
+	{
+		made.TryGetValue("HiddenFosterParent", out GameObject hidden);
+		List<GameObject> covered = covered_canvases();
+		return all_objects(true, hidden).Where(go => !covered.Any(c => is_under(go, c)) && in_view(go));
+	}
+
+	// The code slides a popup out of view by its anchors (PopupManager): an object whose box, its
+	// anchors taken through those of its parents as fractions of the screen, lies wholly off the
+	// screen is not seen.
+	static bool in_view(GameObject go)
+	{
+		float x0 = 0f, y0 = 0f, x1 = 1f, y1 = 1f;
+		for (Transform t = go.transform; t != null; t = t.parent)
+		{
+			RectTransform r = (RectTransform)t;
+			float w = r.anchorMax.x - r.anchorMin.x, h = r.anchorMax.y - r.anchorMin.y;
+			x0 = r.anchorMin.x + x0 * w; x1 = r.anchorMin.x + x1 * w;
+			y0 = r.anchorMin.y + y0 * h; y1 = r.anchorMin.y + y1 * h;
+		}
+		return x1 > 0f && x0 < 1f && y1 > 0f && y0 < 1f;
+	}
+
+	// Every non-empty Text on screen, by object name.
 	public Dictionary<string, string> texts()
 	{
 		Dictionary<string, string> result = new Dictionary<string, string>();
-		made.TryGetValue("HiddenFosterParent", out GameObject hidden);
-		List<GameObject> covered = covered_canvases();
-		foreach (GameObject go in all_objects(true, hidden))
-			if (!covered.Any(c => is_under(go, c)))
+		foreach (GameObject go in seen_objects())
 			foreach (Component c in go.GetComponents())
 			{
 				// An input field shows what is typed in it.
@@ -574,11 +703,9 @@ public class SceneHost
 		foreach (GameObject go in all_objects(true))
 			foreach (AudioSource a in go.GetComponents().OfType<AudioSource>())
 				if (a.isPlaying) output.WriteLine("playing: " + go.name + " " + (a.clip == null ? "-" : a.clip.name) + " volume " + a.volume);
-		// The menu screens' questions, ticks and buttons carry the scene's own labels and no text: their names are shown.
-		string[] menus = { "MainmenuCanvas", "CharGenCanvas", "OptionsCanvas" };
-		List<GameObject> covered = covered_canvases();
-		string shown = string.Join(", ", all_objects(true).Where(g => g.activeInHierarchy && menus.Any(m => is_under(g, canvases[m])) && !covered.Any(c => is_under(g, c))
-			&& !list_holders.Contains(g) && System.Text.RegularExpressions.Regex.IsMatch(g.name, "(Panel|Ticked|Btns?|Btns?_[0-9]+)$")).Select(g => g.name));
+		// Panels, ticks and buttons carry the scene's own labels and no text: their names are shown.
+		string shown = string.Join(", ", seen_objects().Where(g => !list_holders.Contains(g)
+			&& System.Text.RegularExpressions.Regex.IsMatch(g.name, "(Panel|Ticked|Btns?|Btns?_[0-9]+|Buttons_[0-9]+)$")).Select(g => g.name));
 		if (shown.Length > 0) output.WriteLine("shown: " + shown);
 		last_texts = texts();
 		print_map();
