@@ -123,9 +123,9 @@ public class SceneHost
 		"Player1_mapspellPics,Player1_mapspellLevel,Player1_mapspellCharges,Player2_mapspellBtns,Player2_mapspellPics,Player2_mapspellLevel," +
 		"Player2_mapspellCharges,Player3_mapspellBtns,Player3_mapspellPics,Player3_mapspellLevel,Player3_mapspellCharges,Player4_mapspellBtns," +
 		"Player4_mapspellPics,Player4_mapspellLevel,Player4_mapspellCharges,Player5_mapspellBtns,Player5_mapspellPics,Player5_mapspellLevel," +
-		"Player5_mapspellCharges,ChooseMapSpellTargetPanel " +
+		"Player5_mapspellCharges,ChooseMapSpellTargetPanel,SpellChoiceWarningLabel " +
 		"WorldInput.ChooseMapSpellTargetPanel=ChoosableMapSpellTargetPlayerPic,ChoosableMapSpellTargetPlayerdeathoverlay," +
-		"ChoosableMapSpellTargetPlayerdeathoverlay2,ChoosableMapSpellTargetPlayerText " +
+		"ChoosableMapSpellTargetPlayerdeathoverlay2,ChoosableMapSpellTargetPlayerText,SpellChoiceTargetWarningLabel " +
 		"WorldInput.FightPopupPanel=FightLabels " +
 		"LogViewManager.PartyLogPanel=QuestsBtn,NPCsBtn,MobsBtn,MapsBtn,QuestsPanel,NPCsPanel,MobsPanel,MapsPanel " +
 		"LogViewManager.QuestsPanel=OpenQuestsText,OpenQuestsPlusBtn,OpenQuestsMinusBtn,OpenQuestsOwnerImage,OpenQuestFromText,OpenQuestTaskText," +
