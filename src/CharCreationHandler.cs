@@ -1355,6 +1355,7 @@ public partial class CharCreationHandler : MonoBehaviour{
 		}
 		else{
 			//no? just accept it all
+			feat_selected = 0;
 			HeaderText.GetComponent<UnityEngine.UI.Text>().text = "Join the party if you wish now";
 			AcceptBtn.SetActive(true);
 		}
