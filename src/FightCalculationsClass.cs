@@ -340,9 +340,9 @@ public class FightCalculationsClass {
 				for (pc=0; pc<places_to_check.Count; pc++) {
 					spot = places_to_check[pc];
 					if (pc == myplace) {
-						Debug.Log("PICKED spot " + spot.x + "," + spot.y + " with chance of " + chance_rating[pc]);
+						Debug.Log("PICKED spot " + spot.x + "," + spot.y + " with chance of " + (pc < chance_rating.Count ? chance_rating[pc] : 0));
 					} else {
-						Debug.Log("discarded spot " + spot.x + "," + spot.y + " with chance of " + chance_rating[pc]);
+						Debug.Log("discarded spot " + spot.x + "," + spot.y + " with chance of " + (pc < chance_rating.Count ? chance_rating[pc] : 0));
 					}
 				}
 			}
@@ -561,10 +561,6 @@ public class FightCalculationsClass {
 		for (l=0; l<real_items_found; l++) {
 			int listplace = 0;
 			lootlook = all_monsters[mid].mc.loot[0];	//cannot be referenced w/o something.
-			// Above difficulty 5, maxgold rises 15% per level. Example: difficulty 7 gives 130%.
-			if (difficulty > 5) {
-				lootlook.maxgold = lootlook.maxgold * (100 + (15 * (difficulty - 5))) / 100;
-			}
 			if (all_monsters[mid].mc.loot.Count < 2) {	//WE DON'T WANT TO NEED TO ROLL INDEX.
 				//do not require any tilt roll
 			} else {
@@ -584,7 +580,13 @@ public class FightCalculationsClass {
 			if (lootlook.itemclass.Equals("insignia")) {
 				continue;
 			}
+			int basemaxgold = lootlook.maxgold;
+			// Above difficulty 5, maxgold rises 15% per level. Example: difficulty 7 gives 130%.
+			if (difficulty > 5) {
+				lootlook.maxgold = lootlook.maxgold * (100 + (15 * (difficulty - 5))) / 100;
+			}
 			Itemclass itemfound = item_ref.give_item(lootlook);
+			lootlook.maxgold = basemaxgold;
 			// Identification is decided once, at the time of the find.
 			if (party.try_to_identify_itemfind(itemfound, difficulty)) {
 				itemfound.identified = "YES";
