@@ -30,8 +30,8 @@ public class FightProjectileBehaviour : MonoBehaviour
      /// </summary>
      public void move_from_to (Vector3 startV, Vector3 endV, string appearance, float speed, bool rotate)
      {
-          startPos = new Vector3(startV.x,startV.y,this.transform.position.z);
-          endPos = new Vector3(endV.x,endV.y,this.transform.position.z);
+          startPos = new Vector3(startV.x,startV.y,this.transform.localPosition.z);
+          endPos = new Vector3(endV.x,endV.y,this.transform.localPosition.z);
           currentLerpTime = 0.0f;
           lerpTime = speed;
 
