@@ -229,16 +229,15 @@ public class FightQuickActionClass {
 				int pt = f_scene.calculator.fight_playerdata[i].poisonticker;
 				if (pt > 0){
 					// Poison and stun are first reduced by a flat amount and then scaled by the
-					// distance share. A share above 100 therefore raises what is left rather than
-					// lowering it.
+					// distance share, capped at 100 so that what is left is never raised.
 					pt = Mathf.Max(pt - (6 + (5 * qlevel)),0);
-					pt = pt * distpercentage/100;
+					pt = pt * Mathf.Min(distpercentage, 100)/100;
 					f_scene.calculator.fight_playerdata[i].poisonticker = 0 + pt;
 				}
 				int st = f_scene.calculator.fight_playerdata[i].stunticker;
 				if (st > 0){
 					st = Mathf.Max(st - (16 + (7 * qlevel)),0);
-					st = st * distpercentage/100;
+					st = st * Mathf.Min(distpercentage, 100)/100;
 					f_scene.calculator.fight_playerdata[i].stunticker = 0 + st;
 				}
 				f_scene.update_playerdisplay(i);
@@ -481,7 +480,7 @@ public class FightQuickActionClass {
 		for (i = f_scene.calculator.active_monsters_and_their_ID.Count-1; i>-1;i--){
 			mid = f_scene.calculator.active_monsters_and_their_ID[i];
 			if (f_scene.calculator.distance_pl_to_mon(pl,mid) == 1){
-				repulse_and_forcedamage_to_mon(pl, mid, level);
+				if (repulse_and_forcedamage_to_mon(pl, mid, level)){end_combat = true;}
 			}
 		}//end for i
 		string skill_message = this.players [pl].playername + " channels his might and pushes against all adjacent enemies!";
@@ -637,7 +636,7 @@ public class FightQuickActionClass {
 		newfightspell.timeleft = 450 + (skilllevel*25)/pieces;
 		newfightspell.timeleft = newfightspell.timeleft * 100 / (70+ 10 * f_scene.calculator.difficulty);
 		newfightspell.physdamageimpact_percent = -10 - skilllevel*2;
-		newfightspell.accuracyimpact_absolute = -12 + skilllevel * Mathf.Max(1, 4 - f_scene.calculator.difficulty/2);
+		newfightspell.accuracyimpact_absolute = -12 - skilllevel * Mathf.Max(1, 4 - f_scene.calculator.difficulty/2);
 		newfightspell.crithitimpact_absolute = -2 - (skilllevel/2)*1;
 		newfightspell.evadeimpact_absolute = -12 - skilllevel * (4 - f_scene.calculator.difficulty/2);
 		newfightspell.speedimpact_absolute = -5 - skilllevel * (4 - f_scene.calculator.difficulty/2);
