@@ -475,11 +475,14 @@ public partial class FightSceneManagement : ManagersThatResizeStuff
 					break;
 					
 					case 21: //holy smite
+					abortbutton_showing=false;
 					if(calculator.no_fightspell_with_this_spellid_already(pl,thespellnumber)){
 						QA_script.execute_holysmite_spell(pl,thespelllevel);
 						update_fightspelldisplay();
 						fightturn();
 					}else{
+						players[pl].plsp=players[pl].plsp+thespellsmana;
+						calculator.fight_playerdata[pl].playertimer = calculator.fight_playerdata[pl].playertimer-calculator.what_is_spell_timecost(pl,thespellnumber);
 						show_message_short_retainer("There is already a Holy Smite effect active for "+players[pl].playername+".");
 					}
 					break;
