@@ -275,6 +275,7 @@ public partial class FightSceneManagement : ManagersThatResizeStuff {
 							string msg = players[playeraborting].playername + " splashes " +  calculator.all_monsters [mpointedtile.targetid].mc.sentencename + " with some holy plasma.";
 							show_message_short_retainer (msg);
 							Music_mgr.play_spell_sound ("splash");
+							calculator.record_spelluse_and_record_potential_gain(playeraborting, aborting_skillspellnumber);
 
 						}	else if (aborting_skillspellnumber == 42) { //meteor
 							//PARAMETER
