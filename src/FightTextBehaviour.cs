@@ -91,8 +91,8 @@ public class FightTextBehaviour : MonoBehaviour
 
     void set_new_pos(float x, float y)
     {
-        // Uses the world z, unlike force_specific_Unitylocalpos, which keeps the local z.
-        transform.localPosition = new Vector3(x, y, transform.position.z);
+        // Keeps the local z, like force_specific_Unitylocalpos.
+        transform.localPosition = new Vector3(x, y, transform.localPosition.z);
     }
 
     void tremble()
