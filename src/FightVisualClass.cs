@@ -1013,12 +1013,13 @@ public class FightVisualClass
 		} else {
 			f_scene.auto_magicattackchoiceTick.SetActive (false);
 			// When magic attack is not the current tactic, the button is offered only if at least
-			// one of the six spells is known. The preview then shows only spell 12, 15 or 11.
+			// one of the six spells is known. The preview prefers spell 12, 15 or 11.
 			if (players [player].what_is_spell_prof (11, true) + players [player].what_is_spell_prof (12, true) + players [player].what_is_spell_prof (15, true) + players [player].what_is_spell_prof (19, true) + players [player].what_is_spell_prof (34, true) + players [player].what_is_spell_prof (42, true) > 0) {
 				f_scene.auto_magicattackchoiceRedcross.SetActive (false);
 				f_scene.auto_magicattackchoiceBtn.SetActive (true);
 				// Spell 12 or 15 is previewed only if its proficiency is strictly higher than both
-				// of the other two. On a tie the preview falls back to spell 11.
+				// of the other two. On a tie the preview falls back to spell 11, or, if spell 11 is
+				// unknown, to the first other known attack spell.
 				if (players [player].what_is_spell_prof (12, true) > players [player].what_is_spell_prof (11, true) && players [player].what_is_spell_prof (12, true) > players [player].what_is_spell_prof (15, true)) {
 					show_attackspell (12, "LIGHTN/\nSTRIKE");
 					f_scene.auto_magicattackSpellPlusBtn.SetActive (players [player].what_is_spell_prof (11, true) + players [player].what_is_spell_prof (15, true) > 0);
@@ -1031,6 +1032,22 @@ public class FightVisualClass
 					show_attackspell (11, "MAGIC\nMISSILE");
 					f_scene.auto_magicattackSpellPlusBtn.SetActive (players [player].what_is_spell_prof (12, true) + players [player].what_is_spell_prof (15, true) > 0);
 					spellid_magicattack_chosen = 11;
+				} else if (players [player].what_is_spell_prof (12, true) > 0) {
+					show_attackspell (12, "LIGHTN/\nSTRIKE");
+					f_scene.auto_magicattackSpellPlusBtn.SetActive (players [player].what_is_spell_prof (11, true) + players [player].what_is_spell_prof (15, true) > 0);
+					spellid_magicattack_chosen = 12;
+				} else if (players [player].what_is_spell_prof (19, true) > 0) {
+					show_attackspell (19, "IGNITE\n");
+					f_scene.auto_magicattackSpellPlusBtn.SetActive (false);
+					spellid_magicattack_chosen = 19;
+				} else if (players [player].what_is_spell_prof (34, true) > 0) {
+					show_attackspell (34, "MAGIC\nRUPTURE");
+					f_scene.auto_magicattackSpellPlusBtn.SetActive (false);
+					spellid_magicattack_chosen = 34;
+				} else if (players [player].what_is_spell_prof (42, true) > 0) {
+					show_attackspell (42, "METEOR\n");
+					f_scene.auto_magicattackSpellPlusBtn.SetActive (false);
+					spellid_magicattack_chosen = 42;
 				} else {
 					Debug.LogWarning ("no real valid SIMPLE attack spell with spell prof > 0 !");
 				}
