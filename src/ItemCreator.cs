@@ -425,6 +425,7 @@ public class ItemCreator : MonoBehaviour {
                 // Accuracy changes only for items with an attack time, which are weapons.
                 if (the_basespeed > 0) the_hit_boost = the_hit_boost - 35 + Random.Range(0, 10);
                 // Keeps 20% of the value, using integer division: 7*(100-80)/100 = 1.
+                the_dam_slice_min = the_dam_slice_min * (100 - 80) / 100;
                 the_dam_pierce_min = the_dam_pierce_min * (100 - 80) / 100;
                 the_dam_bludg_min = the_dam_bludg_min * (100 - 80) / 100;
                 the_dam_slice_max = the_dam_slice_max * (100 - 50) / 100;
@@ -1425,10 +1426,10 @@ public class ItemCreator : MonoBehaviour {
                 the_res_crit = the_res_crit + 41 + Random.Range(0, 16);
                 break;
             case 66: // odd
-                // (0..50 + 50)/100 is always 0 or 1, so after the 1..5 clamp both elements are 1.
-                // The tie rule then makes the pair 1 and 4.
-                first_element = (Random.Range(0, 51) + 50) / 100;
-                second_element = (Random.Range(0, 51) + 50) / 100;
+                // Each element is rolled from 1..5 and then clamped to 1..5.
+                // A tie is resolved by the rule below.
+                first_element = Random.Range(1, 6);
+                second_element = Random.Range(1, 6);
                 first_element = Mathf.Max(1, first_element);
                 second_element = Mathf.Max(1, second_element);
                 first_element = Mathf.Min(5, first_element);
@@ -1486,8 +1487,8 @@ public class ItemCreator : MonoBehaviour {
                 }
                 break;
             case 67: // conflicted
-                first_element = (Random.Range(0, 51) + 50) / 100;
-                second_element = (Random.Range(0, 51) + 50) / 100;
+                first_element = Random.Range(1, 6);
+                second_element = Random.Range(1, 6);
                 first_element = Mathf.Max(1, first_element);
                 second_element = Mathf.Max(1, second_element);
                 first_element = Mathf.Min(5, first_element);
@@ -1543,8 +1544,8 @@ public class ItemCreator : MonoBehaviour {
                 }
                 break;
             case 68: // bizarre
-                first_element = (Random.Range(0, 51) + 50) / 100;
-                second_element = (Random.Range(0, 51) + 50) / 100;
+                first_element = Random.Range(1, 6);
+                second_element = Random.Range(1, 6);
                 first_element = Mathf.Max(1, first_element);
                 second_element = Mathf.Max(1, second_element);
                 first_element = Mathf.Min(5, first_element);
@@ -1600,8 +1601,8 @@ public class ItemCreator : MonoBehaviour {
                 }
                 break;
             case 69: // chaotic
-                first_element = (Random.Range(0, 51) + 50) / 100;
-                second_element = (Random.Range(0, 51) + 50) / 100;
+                first_element = Random.Range(1, 6);
+                second_element = Random.Range(1, 6);
                 first_element = Mathf.Max(1, first_element);
                 second_element = Mathf.Max(1, second_element);
                 first_element = Mathf.Min(5, first_element);
@@ -3089,9 +3090,9 @@ public class ItemCreator : MonoBehaviour {
                 // 160, so from then on minmana never rejects.
                 mana_drop = Mathf.Max(0, 100 - Mathf.Max(0, (itero - (item_roll_max_max / 5))));
                 // Rejects combinations too cheap in mana for the base item. The left side is
-                // minmana times mana_drop. The right side is 100 times the prefix cost plus the
-                // suffix cost.
-                if ((base_item.minmana * mana_drop) > (100 * prefix_data[the_rolled_preid].manacost + suffix_data[the_rolled_sufid].manacost)) {
+                // minmana times mana_drop. The right side is 100 times the sum of the prefix and
+                // suffix costs.
+                if ((base_item.minmana * mana_drop) > (100 * (prefix_data[the_rolled_preid].manacost + suffix_data[the_rolled_sufid].manacost))) {
                     itemaccepted = false;
                 }
                 else {

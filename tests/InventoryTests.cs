@@ -143,7 +143,7 @@ public class InventoryTests
 	[Fact]
 	public void J21_shop_buy_refuse_sell_identify_compare_sort_page_and_specials()
 	{
-		using (Scene scene = Scene.new_game())
+		using (Scene scene = Scene.new_game(seed: 5))
 		{
 			InventoryScreenHandler inv = scene.get<InventoryScreenHandler>();
 			Partyclass p = scene.party();

@@ -203,7 +203,7 @@ public class WorldTravelTests
 	[Fact]
 	public void J31_A_load_after_a_map_change_brings_no_monsters_of_the_map_left()
 	{
-		using (Scene scene = Scene.new_game(seed: 5))
+		using (Scene scene = Scene.new_game(seed: 4))
 		{
 			WorldInput w = scene.get<WorldInput>();
 			scene.walk_to(137, 66);
