@@ -519,11 +519,11 @@ public class Playerclass {
         int returngood = 0;
         if (this.plspelllevels.Count > spellid) {
             returngood = this.plspelllevels [spellid];
-            // The tracker string alone decides whether slot 6 counts. Unlike the skill version,
-            // there is no null check on boosts.
+            // The tracker string alone decides whether slot 6 counts. Null boosts are skipped
+            // without being replaced.
             if (this.playerequipmenttracker [6].Equals ("filled") & include_insignia == include) {
                 List<Itemclass.insignia_boosts> tmpboosts = this.playerequipment [6].boosts;
-                for (int i = 0; i < tmpboosts.Count; i++) {
+                for (int i = 0; tmpboosts != null && i < tmpboosts.Count; i++) {
                     if (tmpboosts [i].boost_type.Equals ("spell") && tmpboosts [i].boost_ID == spellid) {
                         returngood += tmpboosts [i].boost_impact;
                     }
