@@ -26,6 +26,7 @@ public class SceneManagement : MonoBehaviour {
 	private GameObject remember_previous_parent_arenaitems;
 	private List<GameObject> remember_previous_parent_playertexts;
 	private GameObject remember_previous_parent_invitems;
+	private List<Color> remember_previous_colors_invitems;
 	private GameObject remember_previous_parent_shopitems;
 	private GameObject remember_previous_parent_lootitems;
 
@@ -796,8 +797,10 @@ public class SceneManagement : MonoBehaviour {
 	
 						// Assumes the panel has at least 16 children; GetChild throws for a
 						// missing index.
+						remember_previous_colors_invitems = new List<Color>();
 						for (int cx = 0; cx < 16; cx = cx + 1)
 						{
+							remember_previous_colors_invitems.Add(tmp2.InventoryBigContentPanel.transform.GetChild(cx).gameObject.GetComponent<Image>().color);
 							tmp2.InventoryBigContentPanel.transform.GetChild(cx).gameObject.GetComponent<Image>().color = Color.red;
 						}
 					}
@@ -853,7 +856,7 @@ public class SceneManagement : MonoBehaviour {
 						InventoryScreenHandler tmp2 = GetComponent<InventoryScreenHandler>();
 						for (int cx = 0; cx < 16; cx = cx + 1)
 						{
-							tmp2.InventoryBigContentPanel.transform.GetChild(cx).gameObject.GetComponent<Image>().color = Color.red;
+							tmp2.InventoryBigContentPanel.transform.GetChild(cx).gameObject.GetComponent<Image>().color = remember_previous_colors_invitems[cx];
 						}
 		
 						tmp2.InventoryBigContentPanel.transform.SetParent(remember_previous_parent_invitems.transform);
