@@ -504,7 +504,7 @@ public class TileParameters : MonoBehaviour
         }
 
         //WILDERNESS TILESET 3
-        for (int f = 0; f < 65; f++)
+        for (int f = 0; f < 66; f++)
         {
             tile_data[3][f].walkable = true;
         }
