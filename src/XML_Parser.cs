@@ -356,7 +356,7 @@ public class XML_Parser : MonoBehaviour {
 		}
 		if (!procedure_worked_fine)
 		{
-			// specific_error is only ever set here, never cleared. It stays true for the caller
+			// This method sets specific_error but does not clear it. It stays true for the caller
 			// until something resets it.
 			specific_error  = true;
 		}
@@ -403,14 +403,18 @@ public class XML_Parser : MonoBehaviour {
 
 							// Map data that is exactly "FALSE" marks a level that was never
 							// entered, so no dictionary entry is made for it.
+							bool earlier_error = specific_error;
+							bool key_parsed = false;
 							if (static_3rd_stringparts[1].Equals("FALSE")) //do not save the non-entered levels
 							{
 								continue;
 							}else
 							{
+								specific_error = false;
 								//get the number key for the dictionary
 								if (int.TryParse(static_3rd_stringparts[0], out helperresult))
 								{
+									key_parsed = true;
 									//add the string
 									result[helperresult] = read_rdm_level_from_string(static_3rd_stringparts[1]);
 									Debug.Log("written rdmdgn data into dictionary key: " + helperresult);
@@ -421,14 +425,18 @@ public class XML_Parser : MonoBehaviour {
 								}
 							}
 
-							// specific_error stays set once raised, so every map read after the
-							// first failure is stored as null under its key. Here helperresult is
-							// the last key that was parsed successfully.
+							// specific_error is checked per map, so only a map that failed is
+							// stored as null, and only under its own parsed key. Any earlier error
+							// stays raised for the caller.
 							if (specific_error)
 							{
-								result[helperresult] = null;
+								if (key_parsed)
+								{
+									result[helperresult] = null;
+								}
 								Debug.LogWarning("could not read rdm dgn data for dgn " + static_3rd_stringparts[1]);
 							}
+							specific_error = specific_error | earlier_error;
 						}
 					}
 				}else
@@ -494,13 +502,13 @@ public class XML_Parser : MonoBehaviour {
 							// covers the lone "~" written for a shop with no stock.
 							if (static_2nd_stringparts[i + 1].Length >= 2)
 							{
-								static_3rd_stringparts = static_2nd_stringparts[i + 1].Split('|');
+								string[] shop_item_parts = static_2nd_stringparts[i + 1].Split('|');
 								// Each item ends with '|', so the last part after the split is the
 								// closing "~" and is skipped.
-								for (int i2 = 0; i2 < static_3rd_stringparts.Length - 1; i2++)
+								for (int i2 = 0; i2 < shop_item_parts.Length - 1; i2++)
 								{
 									result[static_2nd_stringparts[i]].Add(new Itemclass());
-									turn_string_to_itemdata(static_3rd_stringparts[i2], result[static_2nd_stringparts[i]][result[static_2nd_stringparts[i]].Count -1]);
+									turn_string_to_itemdata(shop_item_parts[i2], result[static_2nd_stringparts[i]][result[static_2nd_stringparts[i]].Count -1]);
 								}
 							}
 							//read the int for the shopkeydata last visit
