@@ -157,6 +157,34 @@ public class FightTests
 		}
 	}
 
+	[Fact]
+	public void A_refused_holy_smite_costs_nothing_and_a_healing_aura_lowers_the_casters_poison()
+	{
+		using (Scene s = Scene.new_game())
+		{
+			start_fight(s, "wolves");
+			FightSceneManagement f = fight(s);
+			int pl = f.playeracting;
+			Playerclass hero = s.heroes()[pl];
+			hero.plsp = 100;
+			for (int q = 0; q < 2; q++)
+			{
+				hero.plquickactions[q].actiontype = "spell";
+				hero.plquickactions[q].skillspellnumber = q == 0 ? 21 : 47;
+				hero.plquickactions[q].skillspelllevel = 1;
+			}
+			f.calculator.active_fightspells.Add(f.QA_script.specify_fightspell_from_holysmite_spell(pl, 1));
+			int timer = f.calculator.fight_playerdata[pl].playertimer;
+			s.run("click FightSceneManagement.act_on_quickactionclick 0");
+			Assert.Equal("There is already a Holy Smite effect active for " + hero.playername + ".", f.messagetext);
+			Assert.Equal((100, timer), (hero.plsp, f.calculator.fight_playerdata[pl].playertimer));
+
+			f.calculator.fight_playerdata[pl].poisonticker = 100;
+			s.run("click FightSceneManagement.act_on_quickactionclick 1");
+			Assert.InRange(f.calculator.fight_playerdata[pl].poisonticker, 0, 99);
+		}
+	}
+
 	// The acting hero steps towards the nearest monster; he waits where the step is blocked.
 	static void approach(Scene s)
 	{
@@ -258,6 +286,22 @@ public class FightTests
 			Assert.True(s.shown("InventoryCanvas"));
 			Assert.Equal(found, s.get<InventoryScreenHandler>().lootitems.Count);
 			Assert.Equal(gold + earned, s.party().partygold);
+		}
+	}
+
+	[Fact]
+	public void A_victory_above_difficulty_5_leaves_the_monsters_loot_ceilings_as_they_were()
+	{
+		using (Scene s = Scene.new_game())
+		{
+			s.get<SaveLoadScript>().difficulty = 7;
+			start_fight(s, "boss rat", "undead wizard");
+			FightSceneManagement f = fight(s);
+			List<Lootclass> loot = f.calculator.active_monsters_and_their_ID.SelectMany(m => f.calculator.all_monsters[m].mc.loot).Distinct().ToList();
+			List<int> ceilings = loot.Select(l => l.maxgold).ToList();
+			kill_all_monsters(s);
+			Assert.NotEmpty(f.loot_earned);
+			Assert.Equal(ceilings, loot.Select(l => l.maxgold).ToList());
 		}
 	}
 

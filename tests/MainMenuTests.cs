@@ -1,5 +1,6 @@
 // The main menu's jobs J0-J8, each run from the boot with the commands a player types.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Xunit;
@@ -26,6 +27,9 @@ public class MainMenuTests
 			Assert.False(scene.shown("InitLoadScreen"));
 			Assert.True(scene.shown("MainmenuPanel"));
 			Assert.Equal("MusicPieces_functions_and_menues_0", scene.get<MusicMgr>().AudioPlayer_functions_and_menus.clip.name);
+			// the inventory slots, tinted red while the boot stages them, get their colour back
+			UnityEngine.Transform slots = scene.get<InventoryScreenHandler>().InventoryBigContentPanel.transform;
+			Assert.All(Enumerable.Range(0, 16), i => Assert.NotEqual(UnityEngine.Color.red, slots.GetChild(i).gameObject.GetComponent<UnityEngine.UI.Image>().color));
 			Assert.Empty(scene.host.take_errors());
 		}
 	}
@@ -209,6 +213,26 @@ public class MainMenuTests
 			Assert.Equal("Location: BRACYA", scene.text("gameslotlocationtexts_1"));
 			Assert.Equal("Dakkone\nLevel 1 Fighter", scene.text("gameslot_player0_texts_1"));
 			Assert.Empty(scene.host.take_errors());
+		}
+	}
+
+	[Fact]
+	public void J6_a_restored_backup_keeps_a_stall_that_sells_an_insignia()
+	{
+		using (Scene scene = Scene.new_game())
+		{
+			scene.talk_from(138, 73);
+			scene.run("click NPCScreenHandler.shopBtn_clicked");
+			List<Itemclass> stall = scene.party().shopitems["1000_0"];
+			stall.Insert(0, scene.get<InsigniaCreator>().create_insignia(new Insignialootclass("warrior", 0, new Insignialootclass.boost_wish(100, "skill", 27, 7, 9)), false));
+			List<string> names = stall.Select(i => i.fullname).ToList();
+			scene.run("click InventoryScreenHandler.check_for_return_from_inventory", "click WorldInput.save_Btn_clicked", "click SceneManagement.return_from_worldview",
+				"click MainMenuHandler.LOADGAME_MenuBtn_clicked", "click MainMenuHandler.backup_restore_button_clicked 0", "click MainMenuHandler.backup_now_clicked 1",
+				"type BackupnameField CAVE", "click MainMenuHandler.backupname_changed", "click MainMenuHandler.confirmed_backuprestore_action",
+				"click MainMenuHandler.backup_restore_button_clicked 1", "click MainMenuHandler.restore_now_clicked 1", "click MainMenuHandler.confirmed_backuprestore_action",
+				"click MainMenuHandler.gameslot_button_clicked 1", "wait 3");
+			Assert.Equal("BRACYA", scene.text("MapNameText"));
+			Assert.Equal(names, scene.party().shopitems["1000_0"].Select(i => i.fullname).ToList());
 		}
 	}
 
