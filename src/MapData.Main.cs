@@ -360,7 +360,7 @@ public partial class MapData : MonoBehaviour {
 
 	/// <summary>
 	/// An outdoor map with one or two of the druids' monuments. monumentdata holds x, y, look index
-	/// (11 or 12) and quest (39 + monument number) per monument, as worldInput.4.cs
+	/// (11 or 12) and quest (39 + monument number) per monument, as WorldInput.SearchLookAndOpen.cs
 	/// SearchBtn_clicked reads and numbers them for this map; the quest opens when the map is
 	/// entered, and invoking the monument fulfils it. Next to each monument, two tiles east, a way
 	/// leads back to BRACYA; the way in from BRACYA arrives on the first of them. These maps have no look text for 11 or 12: a text there would replace
@@ -428,7 +428,7 @@ public partial class MapData : MonoBehaviour {
 
 	/// <summary>
 	/// Kratos' mountain, entered from BRACYA at (143,66): his cracked chest is the random find 12 at
-	/// (33,31), which gives his heart instead of loot (worldInput.4.cs SearchBtn_clicked).
+	/// (33,31), which gives his heart instead of loot (WorldInput.SearchLookAndOpen.cs SearchBtn_clicked).
 	/// </summary>
 	private void set_map59_KRATOS_data() {
 		int mapid = 59;

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Set-up and the builder helpers that initiate_montypes_date (MonsterReferencer.2.cs) uses to fill
+/// Set-up and the builder helpers that initiate_montypes_date (MonsterReferencer.MonsterTypes.cs) uses to fill
 /// one monsterclass per creature. Every helper takes its values in the order the calls pass them
 /// and writes them to the monsterclass / monsteraction fields the fight and log code read.
 /// </summary>

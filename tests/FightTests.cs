@@ -312,7 +312,7 @@ public class FightTests
 		{
 			InventoryScreenHandler inv = s.get<InventoryScreenHandler>();
 			ItemCreator creator = s.get<ItemCreator>();
-			// what a chest hands over (worldInput.4.cs): items, gold and two spellbooks (spell, book type)
+			// what a chest hands over (WorldInput.SearchLookAndOpen.cs): items, gold and two spellbooks (spell, book type)
 			inv.lootitems = Enumerable.Range(0, 13).Select(i => creator.give_item(new Lootclass(i % 2 == 0 ? 3 : 181, "random", "any", "random", "random", "random", "all", 10, 500))).ToList();
 			inv.loot_spellbooks = new List<Int2> { new Int2(11, 1), new Int2(2, 2) };
 			inv.lootgoldgain = 55;
