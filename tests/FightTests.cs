@@ -1,4 +1,4 @@
-// Fights (J19), loot (J18) and the fight of fate with the epilogue (J34), driven by the typed
+// Fights, loot and the fight of fate with the epilogue, driven by the typed
 // commands and the public button methods. Fights that walking cannot reach quickly are set up with
 // SceneManagement.go_to_fightscene, as the world does; a won fight is forced through the game's own
 // damage call (FightCalculationsClass.monster_takes_damage_kill_advised).

@@ -1,4 +1,4 @@
-// Inventory, shop, level-up, quick actions, trainer and guild (jobs J20-J25), each from a
+// Inventory, shop, level-up, quick actions, trainer and guild, each from a
 // new game with the default party on map 0, driven by the buttons the typed commands call.
 using System.Collections.Generic;
 using System.Linq;
@@ -10,7 +10,7 @@ public class InventoryTests
 	const string INV = "click InventoryScreenHandler.";
 
 	[Fact]
-	public void J20_inventory_equip_refuse_stash_sort_compare_stats_and_back_to_world_and_fight()
+	public void Inventory_equip_refuse_stash_sort_compare_stats_and_back_to_world_and_fight()
 	{
 		using (Scene scene = Scene.new_game())
 		{
@@ -110,7 +110,7 @@ public class InventoryTests
 	// A shield pushes a two-handed weapon out of the hands, and a removed weapon leaves them free:
 	// a later shield must not push the empty weapon slot into the bag as an item.
 	[Fact]
-	public void J20_a_shield_after_a_two_handed_weapon_leaves_no_empty_item_in_the_bag()
+	public void A_shield_after_a_two_handed_weapon_leaves_no_empty_item_in_the_bag()
 	{
 		using (Scene scene = Scene.new_game())
 		{
@@ -141,7 +141,7 @@ public class InventoryTests
 	}
 
 	[Fact]
-	public void J21_shop_buy_refuse_sell_identify_compare_sort_page_and_specials()
+	public void Shop_buy_refuse_sell_identify_compare_sort_page_and_specials()
 	{
 		using (Scene scene = Scene.new_game(seed: 5))
 		{
@@ -244,7 +244,7 @@ public class InventoryTests
 	}
 
 	[Fact]
-	public void J22_level_up_raise_STR_DEX_and_a_spell_read_a_spellbook_choose_a_weapon_technique()
+	public void Level_up_raise_STR_DEX_and_a_spell_read_a_spellbook_choose_a_weapon_technique()
 	{
 		using (Scene scene = Scene.new_game())
 		{
@@ -309,7 +309,7 @@ public class InventoryTests
 	}
 
 	[Fact]
-	public void J23_quick_actions_chosen_for_a_fight()
+	public void Quick_actions_chosen_for_a_fight()
 	{
 		using (Scene scene = Scene.new_game())
 		{
@@ -350,7 +350,7 @@ public class InventoryTests
 	}
 
 	[Fact]
-	public void J24_train_at_Garrick_and_the_refusals_talent_points_class_maximum_gold()
+	public void Train_at_Garrick_and_the_refusals_talent_points_class_maximum_gold()
 	{
 		using (Scene scene = Scene.new_game())
 		{
@@ -409,7 +409,7 @@ public class InventoryTests
 	}
 
 	[Fact]
-	public void J25_six_monuments_invoked_Ysolde_rewards_her_guild_quest_and_a_druid_becomes_a_geomancer()
+	public void Six_monuments_invoked_Ysolde_rewards_her_guild_quest_and_a_druid_becomes_a_geomancer()
 	{
 		using (Scene scene = Scene.new_game())
 		{

@@ -1,4 +1,4 @@
-// The main menu's jobs J0-J8, each run from the boot with the commands a player types.
+// The main menu's jobs, each run from the boot with the commands a player types.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -17,7 +17,7 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void J0_boot_runs_the_init_steps_to_READY_then_shows_the_main_menu()
+	public void Boot_runs_the_init_steps_to_READY_then_shows_the_main_menu()
 	{
 		using (Scene scene = new Scene())
 		{
@@ -35,7 +35,7 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void J1_new_game_starts_in_a_free_slot_and_asks_before_overwriting_a_used_one()
+	public void New_game_starts_in_a_free_slot_and_asks_before_overwriting_a_used_one()
 	{
 		using (Scene scene = Scene.new_game())
 		{
@@ -70,7 +70,7 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void J2_character_creation_refuses_short_and_duplicate_names_sorts_deletes_and_journeys_onward()
+	public void Character_creation_refuses_short_and_duplicate_names_sorts_deletes_and_journeys_onward()
 	{
 		using (Scene scene = new Scene())
 		{
@@ -120,7 +120,7 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void J3_default_party_has_six_heroes_with_classes_gear_and_figures_then_asks_for_the_prologue()
+	public void Default_party_has_six_heroes_with_classes_gear_and_figures_then_asks_for_the_prologue()
 	{
 		using (Scene scene = new Scene())
 		{
@@ -144,7 +144,7 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void J4_prologue_yes_shows_its_pages_then_the_world_start_and_no_goes_straight_into_the_world()
+	public void Prologue_yes_shows_its_pages_then_the_world_start_and_no_goes_straight_into_the_world()
 	{
 		using (Scene scene = new Scene())
 		{
@@ -171,7 +171,7 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void J5_a_saved_game_loads_from_its_slot_after_a_restart()
+	public void A_saved_game_loads_from_its_slot_after_a_restart()
 	{
 		using (Scene scene = Scene.new_game())
 		{
@@ -191,7 +191,7 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void J6_a_slot_is_backed_up_under_a_label_and_restored_into_a_free_slot()
+	public void A_slot_is_backed_up_under_a_label_and_restored_into_a_free_slot()
 	{
 		using (Scene scene = Scene.new_game())
 		{
@@ -217,7 +217,7 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void J6_a_restored_backup_keeps_a_stall_that_sells_an_insignia()
+	public void A_restored_backup_keeps_a_stall_that_sells_an_insignia()
 	{
 		using (Scene scene = Scene.new_game())
 		{
@@ -237,7 +237,7 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void J7_options_pages_slider_and_toggle_are_kept_over_a_restart()
+	public void Options_pages_slider_and_toggle_are_kept_over_a_restart()
 	{
 		using (Scene scene = new Scene())
 		{
@@ -270,7 +270,7 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void J8_credits_pages_help_topics_links_and_the_way_back_to_the_main_menu_from_the_world()
+	public void Credits_pages_help_topics_links_and_the_way_back_to_the_main_menu_from_the_world()
 	{
 		using (Scene scene = new Scene())
 		{

@@ -1,4 +1,4 @@
-// World jobs J14-J17, run from the main menu as a player would, on map 0 (BRACYA):
+// World jobs, run from the main menu as a player would, on map 0 (BRACYA):
 // search, open, talk (quest 0 from open to rewarded), map spells and daily skills.
 using System.Linq;
 using UnityEngine;
@@ -7,7 +7,7 @@ using Xunit;
 public class WorldActionTests
 {
 	[Fact]
-	public void J14_search_reads_the_sign_reveals_the_secret_passage_and_loots_the_find()
+	public void Search_reads_the_sign_reveals_the_secret_passage_and_loots_the_find()
 	{
 		using (Scene scene = Scene.new_game())
 		{
@@ -42,7 +42,7 @@ public class WorldActionTests
 	}
 
 	[Fact]
-	public void J15_open_picks_the_house_door_loots_the_chest_and_a_keyed_door_wants_its_key()
+	public void Open_picks_the_house_door_loots_the_chest_and_a_keyed_door_wants_its_key()
 	{
 		using (Scene scene = Scene.new_game())
 		{
@@ -79,7 +79,7 @@ public class WorldActionTests
 	// Quest 0 goes open -> fulfilled -> rewarded through the party's own quest code. Then map
 	// access: a tunnel system bought from Hybwar and entered by its gate beside him.
 	[Fact]
-	public void J16_Elda_gives_quest_0_Garrick_fulfils_it_her_reward_key_opens_the_steel_door_and_Hybwar_sells_the_VASTNESS()
+	public void Elda_gives_quest_0_Garrick_fulfils_it_her_reward_key_opens_the_steel_door_and_Hybwar_sells_the_VASTNESS()
 	{
 		using (Scene scene = Scene.new_game())
 		{
@@ -141,7 +141,7 @@ public class WorldActionTests
 	}
 
 	[Fact]
-	public void J17_the_mage_casts_light_for_its_mana()
+	public void The_mage_casts_light_for_its_mana()
 	{
 		using (Scene scene = Scene.new_game())
 		{
@@ -179,7 +179,7 @@ public class WorldActionTests
 	}
 
 	[Fact]
-	public void J17_healing_hands_heals_a_target_until_its_daily_charges_are_spent()
+	public void Healing_hands_heals_a_target_until_its_daily_charges_are_spent()
 	{
 		using (Scene scene = new Scene())
 		{

@@ -1,4 +1,4 @@
-// World jobs J10-J13: walk by tap and by direction buttons, map overview, look.
+// World jobs: walk by tap and by direction buttons, map overview, look.
 using SpriteTile;
 using UnityEngine;
 using Xunit;
@@ -9,7 +9,7 @@ public class WorldMoveTests
 
 	static string message(Scene scene) { return scene.text("MessageText"); }
 
-	// J10: a tapped tile is walked to; a tapped wall gets the red crosshair for 1.5 s and no step.
+	// A tapped tile is walked to; a tapped wall gets the red crosshair for 1.5 s and no step.
 	[Fact]
 	public void Tapping_a_tile_walks_there_and_a_wall_shows_the_red_crosshair()
 	{
@@ -32,7 +32,7 @@ public class WorldMoveTests
 		}
 	}
 
-	// J11: the first direction press of a game steps one tile; with the dungeon run switched on
+	// The first direction press of a game steps one tile; with the dungeon run switched on
 	// (option + button) one press keeps walking until an NPC is next to the party.
 	[Fact]
 	public void Direction_buttons_step_and_a_dungeon_run_walks_on_until_an_NPC_is_near()
@@ -52,7 +52,7 @@ public class WorldMoveTests
 		}
 	}
 
-	// J12: the map button zooms out over the map knowledge (fog, known teleport, party mark), its
+	// The map button zooms out over the map knowledge (fog, known teleport, party mark), its
 	// zoom buttons zoom by a tenth; leaving returns to the party view; the zoom button toggles 9 and 5.
 	[Fact]
 	public void Map_overview_zooms_out_over_the_known_map_its_buttons_zoom_and_scroll_and_zoom_toggles()
@@ -94,7 +94,7 @@ public class WorldMoveTests
 		}
 	}
 
-	// J13: the LOOK crosshair, moved by taps and direction buttons, describes what it points at.
+	// The LOOK crosshair, moved by taps and direction buttons, describes what it points at.
 	[Fact]
 	public void Look_mode_describes_the_tile_under_the_crosshair()
 	{

@@ -1,4 +1,5 @@
-// World jobs J9 (entering a map), J26-J33, J35: a new game with the default party on map 0 BRACYA,
+// World jobs (entering a map, rest, fountains, teleports, dungeons, save and load, the party log,
+// the cogwheel menu, popups): a new game with the default party on map 0 BRACYA,
 // driven by the typed commands a player gives.
 using System.Collections.Generic;
 using SpriteTile;
@@ -26,7 +27,7 @@ public class WorldTravelTests
 	}
 
 	[Fact]
-	public void J26_Rest_until_mana_is_refilled_and_break_off_a_rest()
+	public void Rest_until_mana_is_refilled_and_break_off_a_rest()
 	{
 		using (Scene scene = Scene.new_game())
 		{
@@ -53,7 +54,7 @@ public class WorldTravelTests
 
 	// The goals but full mana (the test above): sunrise, healed, both, 15 and 60 turns.
 	[Fact]
-	public void J26_The_other_rest_goals_end_the_rest_where_they_say()
+	public void The_other_rest_goals_end_the_rest_where_they_say()
 	{
 		using (Scene scene = Scene.new_game())
 		{
@@ -84,7 +85,7 @@ public class WorldTravelTests
 	}
 
 	[Fact]
-	public void J27_The_mana_fountain_refills_once_a_day()
+	public void The_mana_fountain_refills_once_a_day()
 	{
 		using (Scene scene = Scene.new_game())
 		{
@@ -104,7 +105,7 @@ public class WorldTravelTests
 
 	// The SHELTER's health fountain heals the living heroes, not the fallen, once a day.
 	[Fact]
-	public void J27_The_health_fountain_heals_the_living_once_a_day()
+	public void The_health_fountain_heals_the_living_once_a_day()
 	{
 		using (Scene scene = Scene.new_game())
 		{
@@ -128,7 +129,7 @@ public class WorldTravelTests
 	// Each map change loads the level of the map entered, the party drawn on it; back on map 0 its
 	// doors, chests and NPCs stand where map 0 has them.
 	[Fact]
-	public void J9_J28_Teleport_to_the_shelter_and_back()
+	public void Teleport_to_the_shelter_and_back()
 	{
 		using (Scene scene = Scene.new_game())
 		{
@@ -157,7 +158,7 @@ public class WorldTravelTests
 	}
 
 	[Fact]
-	public void J29_A_random_dungeon_is_built_left_and_found_again()
+	public void A_random_dungeon_is_built_left_and_found_again()
 	{
 		using (Scene scene = Scene.new_game())
 		{
@@ -183,7 +184,7 @@ public class WorldTravelTests
 	}
 
 	[Fact]
-	public void J30_J31_Saving_in_the_game_then_loading_returns_to_the_save()
+	public void Saving_in_the_game_then_loading_returns_to_the_save()
 	{
 		using (Scene scene = Scene.new_game())
 		{
@@ -201,7 +202,7 @@ public class WorldTravelTests
 	}
 
 	[Fact]
-	public void J31_A_load_after_a_map_change_brings_no_monsters_of_the_map_left()
+	public void A_load_after_a_map_change_brings_no_monsters_of_the_map_left()
 	{
 		using (Scene scene = Scene.new_game(seed: 4))
 		{
@@ -219,7 +220,7 @@ public class WorldTravelTests
 	}
 
 	[Fact]
-	public void J32_The_party_log_shows_an_open_quest_and_who_gave_it()
+	public void The_party_log_shows_an_open_quest_and_who_gave_it()
 	{
 		using (Scene scene = Scene.new_game())
 		{
@@ -246,7 +247,7 @@ public class WorldTravelTests
 	}
 
 	[Fact]
-	public void J33_The_cogwheel_menu_and_the_powers_of_Kratos_heart()
+	public void The_cogwheel_menu_and_the_powers_of_Kratos_heart()
 	{
 		using (Scene scene = Scene.new_game())
 		{
@@ -305,7 +306,7 @@ public class WorldTravelTests
 	}
 
 	[Fact]
-	public void J35_Popups_for_a_new_map_a_new_quest_and_the_daily_reset()
+	public void Popups_for_a_new_map_a_new_quest_and_the_daily_reset()
 	{
 		using (Scene scene = Scene.new_game())
 		{
