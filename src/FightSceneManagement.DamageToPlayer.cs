@@ -16,8 +16,8 @@ public partial class FightSceneManagement : ManagersThatResizeStuff {
 								string damagemessageend;
 								// target_id indexes players and fight_playerdata; actor_id indexes
 								// all_monsters and is matched against a fightspell's targetID.
-								int i = (int)(0 + damp.target_id);      //target is a player
-								int j = (int)(0 + damp.actor_id);       //actor is a monster
+								int i = 0 + damp.target_id;      //target is a player
+								int j = 0 + damp.actor_id;       //actor is a monster
 								bool playerispoisoned = false;
 								bool playerisfrozen = false;
 								string stunmessage = string.Empty;
@@ -29,9 +29,9 @@ public partial class FightSceneManagement : ManagersThatResizeStuff {
 								int damagetoplayer;
 								int electricalresist;
 								float thisplayerAC;
-								int critchance = (int)(0 + damp.crit_chance);
+								int critchance = 0 + damp.crit_chance;
 
-								int stun_chance = (int)(0 + damp.stun_chance); ;
+								int stun_chance = 0 + damp.stun_chance; ;
 								// Random.Range(0, 100) on ints returns 0..99, so a chance of 100
 								// or more always passes and 0 or less never does.
 								if (UnityEngine.Random.Range(0, 100) < stun_chance) {
@@ -52,7 +52,7 @@ public partial class FightSceneManagement : ManagersThatResizeStuff {
 																// speed 50 gives 10000 / 50 = 200. Max(1, ...) keeps
 																// a speed of 0 or below from dividing by zero.
 																int initialstuntime = 10000 / Mathf.Max(1, totalspeed);
-																int stunpower = (int)(0 + damp.stun_strength); ;
+																int stunpower = 0 + damp.stun_strength; ;
 																int difficulty_stun = 100;
 																// Higher difficulty raises stun power in steps:
 																// above 4 gives 115, above 5 gives 130, above 6
@@ -78,8 +78,8 @@ public partial class FightSceneManagement : ManagersThatResizeStuff {
 
 												}
 								}
-								int paralyse_chance = (int)(0 + damp.paralyse_chance);
-								int paralyse_strength = (int)(0 + damp.paralyse_strength);
+								int paralyse_chance = 0 + damp.paralyse_chance;
+								int paralyse_strength = 0 + damp.paralyse_strength;
 								if (paralyse_strength > 0) {
 												int respara = calculator.respara_forplayer_afterfightspells(i);
 												int paraattempt = paralyse_chance * (100 - respara) / 100;
@@ -123,8 +123,8 @@ public partial class FightSceneManagement : ManagersThatResizeStuff {
 								float thisplayerACcomppp = (float)(calculator.calc_ACboost_for_player_from_fightspells(i));
 
 								bool creatures_commenting_to_fight_happen_now = false;
-								int damage_slice_max = (int)(0 + damp.dam_slice_max);
-								int damage_slice_min = (int)(0 + damp.dam_slice_min);
+								int damage_slice_max = 0 + damp.dam_slice_max;
+								int damage_slice_min = 0 + damp.dam_slice_min;
 								if (damage_slice_max > 0) {
 												creatures_commenting_to_fight_happen_now = true;
 												thisplayerAC = players[i].plAC_slice + thisplayerACcomppp;
@@ -151,8 +151,8 @@ public partial class FightSceneManagement : ManagersThatResizeStuff {
 												damagetoplayer = Mathf.Max(0, (int)((float)(damagetotry - (0.1f * thisplayerAC)) * Mathf.Pow(0.95f, thisplayerAC / 10f)));
 												totaldamage += damagetoplayer;
 								}
-								int damage_pierce_max = (int)(0 + damp.dam_pierce_max);
-								int damage_pierce_min = (int)(0 + damp.dam_pierce_min);
+								int damage_pierce_max = 0 + damp.dam_pierce_max;
+								int damage_pierce_min = 0 + damp.dam_pierce_min;
 								if (damage_pierce_max > 0) {
 												creatures_commenting_to_fight_happen_now = true;
 												thisplayerAC = players[i].plAC_pierce + thisplayerACcomppp;
@@ -171,7 +171,7 @@ public partial class FightSceneManagement : ManagersThatResizeStuff {
 												totaldamage += damagetoplayer;
 								}
 								int bleeddivisor = 25;
-								int cut_chance = (int)(0 + damp.cut_chance);
+								int cut_chance = 0 + damp.cut_chance;
 								if (cut_chance > 0) {
 												if (UnityEngine.Random.Range(0, 100) < cut_chance) {
 																// Bleed uses the slice and pierce total so far, one
@@ -181,8 +181,8 @@ public partial class FightSceneManagement : ManagersThatResizeStuff {
 																calculator.fight_playerdata[i].bleedeffect = Mathf.Max(1, totaldamage / bleeddivisor) + calculator.fight_playerdata[i].bleedeffect;
 												}
 								}
-								int damage_bludg_max = (int)(0 + damp.dam_bludg_max);
-								int damage_bludg_min = (int)(0 + damp.dam_bludg_min);
+								int damage_bludg_max = 0 + damp.dam_bludg_max;
+								int damage_bludg_min = 0 + damp.dam_bludg_min;
 								if (damage_bludg_max > 0) {
 												creatures_commenting_to_fight_happen_now = true;
 												thisplayerAC = players[i].plAC_bludg + thisplayerACcomppp;
@@ -209,8 +209,8 @@ public partial class FightSceneManagement : ManagersThatResizeStuff {
 								bool sound_wanted_elemental = damp.sound_wanted_for_elemental_hit;
 								bool sound_wanted_physical = damp.sound_wanted_for_physical_hit;
 
-								int damage_elec_max = (int)(0 + damp.dam_elec_max);
-								int damage_elec_min = (int)(0 + damp.dam_elec_min);
+								int damage_elec_max = 0 + damp.dam_elec_max;
+								int damage_elec_min = 0 + damp.dam_elec_min;
 								if (damage_elec_max > 0) {
 												// Any elemental type clears this flag, so the
 												// physical hit sound plays only when no elemental
@@ -232,8 +232,8 @@ public partial class FightSceneManagement : ManagersThatResizeStuff {
 																Music_mgr.play_lightning_sound();
 												}
 								}
-								int damage_fire_max = (int)(0 + damp.dam_fire_max);
-								int damage_fire_min = (int)(0 + damp.dam_fire_min);
+								int damage_fire_max = 0 + damp.dam_fire_max;
+								int damage_fire_min = 0 + damp.dam_fire_min;
 								if (damage_fire_max > 0) {
 												creatures_commenting_to_fight_happen_now = false;
 												damagetotry = UnityEngine.Random.Range(damage_fire_min, damage_fire_max + 1);
@@ -254,8 +254,8 @@ public partial class FightSceneManagement : ManagersThatResizeStuff {
 																Music_mgr.play_fight_sound("fire");
 												}
 								}
-								int damage_drain_max = (int)(0 + damp.dam_drain_max);
-								int damage_drain_min = (int)(0 + damp.dam_drain_min);
+								int damage_drain_max = 0 + damp.dam_drain_max;
+								int damage_drain_min = 0 + damp.dam_drain_min;
 								if (damage_drain_max > 0) {
 												creatures_commenting_to_fight_happen_now = false;
 												damagetotry = UnityEngine.Random.Range(damage_drain_min, damage_drain_max + 1);
@@ -269,9 +269,9 @@ public partial class FightSceneManagement : ManagersThatResizeStuff {
 
 												if (sound_wanted_elemental) { }
 								}
-								int damage_cold_max = (int)(0 + damp.dam_cold_max);
-								int damage_cold_min = (int)(0 + damp.dam_cold_min);
-								int cold_freeze_qual = (int)(0 + damp.cold_freeze);
+								int damage_cold_max = 0 + damp.dam_cold_max;
+								int damage_cold_min = 0 + damp.dam_cold_min;
+								int cold_freeze_qual = 0 + damp.cold_freeze;
 								if (damage_cold_max > 0) {
 												creatures_commenting_to_fight_happen_now = false;
 												damagetotry = UnityEngine.Random.Range(damage_cold_min, damage_cold_max + 1);
@@ -294,8 +294,8 @@ public partial class FightSceneManagement : ManagersThatResizeStuff {
 																Music_mgr.play_fight_sound("freeze");
 												}
 								}
-								int damage_magic_max = (int)(0 + damp.dam_magic_max);
-								int damage_magic_min = (int)(0 + damp.dam_magic_min);
+								int damage_magic_max = 0 + damp.dam_magic_max;
+								int damage_magic_min = 0 + damp.dam_magic_min;
 								if (damage_magic_max > 0) {
 												creatures_commenting_to_fight_happen_now = false;
 												damagetotry = UnityEngine.Random.Range(damage_magic_min, damage_magic_max + 1);
@@ -306,8 +306,8 @@ public partial class FightSceneManagement : ManagersThatResizeStuff {
 												if (particles_wanted_elemental) { }
 												if (sound_wanted_elemental) { }
 								}
-								int damage_poison_max = (int)(0 + damp.dam_poison_max);
-								int damage_poison_min = (int)(0 + damp.dam_poison_min);
+								int damage_poison_max = 0 + damp.dam_poison_max;
+								int damage_poison_min = 0 + damp.dam_poison_min;
 								if (damage_poison_max > 0) {
 												// Poison goes only onto the ticker and is not added
 												// to totaldamage, so it is not shown, does not take
