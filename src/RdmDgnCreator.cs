@@ -1584,6 +1584,7 @@ public class RdmDgnCreator : MonoBehaviour
 						
 						int leaststringpick = -1;
 						int corridors_connectors_count = stencronclonspo.Count;
+						if (corridors_connectors_count == 0) { thoseleftround ++; continue; } //a room without connectors can't start a corridor
 						//each round picks the connector by another rule
 						if (thoseleftround > 5) { leaststringpick = Random.Range(0, stencronclonspo.Count);}
 						else if (thoseleftround == 5) { int leastest = -1; for (int i = 0; i < corridors_connectors_count; i ++) { if (stencronclonspo[i].y > leastest) {leaststringpick = 0 + i; leastest = stencronclonspo[i].y;}} }
@@ -1820,6 +1821,7 @@ public class RdmDgnCreator : MonoBehaviour
 				mapstructureinfo[x][y].Equals("W") | 
 				mapstructureinfo[x][y].Equals("O") | 
 				mapstructureinfo[x][y].Equals("N") | 
+				mapstructureinfo[x][y].Equals("L") | 
 				mapstructureinfo[x][y].Equals("?") 
 			)
 			{

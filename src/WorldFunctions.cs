@@ -472,10 +472,8 @@ public class WorldFunctions {
 									// heal reaches them too.
 									execute_ressurect(pl,i,16);
 								}
-								// This sits inside the loop, and each call heals every living
-								// hero, so the aura is applied six times in total.
-								execute_mapspell_healingaura(pl,16);
-							} //since it is not a spell you can't unlock it at trainers or by reading spellbooks
+							}
+							execute_mapspell_healingaura(pl,16); //since it is not a spell you can't unlock it at trainers or by reading spellbooks
 							w_scene.Music_mgr.play_spell_sound("blessing");
 							w_scene.MessageText.GetComponent<Text>().text="EVERYONE RECEIVED DIVINE HEALING.";
 							break;

@@ -210,4 +210,26 @@ public class WorldActionTests
 			Assert.False(world.ChooseMapSpellTargetPanel.activeSelf);
 		}
 	}
+
+	[Fact]
+	public void Divine_favour_revives_the_fallen_and_heals_the_party_once()
+	{
+		using (Scene scene = Scene.new_game())
+		{
+			WorldInput world = scene.get<WorldInput>();
+			Playerclass priest = world.players[0];
+			priest.raise_skilllevel_by(17, 1);
+			priest.add_to_tracker(17, 1);
+			Playerclass fallen = world.players[1], wounded = world.players[2];
+			fallen.plhp = 0;
+			wounded.plhpmax = 10000;
+			wounded.plhp = 1;
+
+			scene.run("click WorldInput.CastBtn_clicked");
+			scene.run("click WorldInput.MapSpellClicked " + world.ChoosableSpellSkillId[0].IndexOf(17));
+			Assert.Equal("EVERYONE RECEIVED DIVINE HEALING.", scene.text("MessageText"));
+			Assert.Equal(fallen.plhpmax, fallen.plhp);
+			Assert.Equal(1 + 300, wounded.plhp);   // one healing aura at level 16, not one for each hero
+		}
+	}
 }

@@ -2,6 +2,7 @@
 // the cogwheel menu, popups): a new game with the default party on map 0 BRACYA,
 // driven by the typed commands a player gives.
 using System.Collections.Generic;
+using System.Reflection;
 using SpriteTile;
 using Xunit;
 
@@ -172,6 +173,15 @@ public class WorldTravelTests
 			Assert.Equal((dungeon.teleportpoints[0].posx, dungeon.teleportpoints[0].posy), (party.posx, party.posy));
 			Assert.Equal("LEAVE", scene.text("TeleportBtnText"));
 			int x = party.posx, y = party.posy;
+			// every lightsource wall (L) of the placed rooms carries a wall feature
+			RdmDgnCreator creator = scene.get<RdmDgnCreator>();
+			var structure = (List<List<string>>)typeof(RdmDgnCreator).GetField("mapstructureinfo", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(creator);
+			var landmarks = (List<List<Int2>>)typeof(RdmDgnCreator).GetField("landmarks", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(creator);
+			int lightwalls = 0;
+			for (int cx = 0; cx < structure.Count; cx++)
+				for (int cy = 0; cy < structure[cx].Count; cy++)
+					if (structure[cx][cy] == "L") { lightwalls++; Assert.True(landmarks[cx][cy].x > -1); }
+			Assert.True(lightwalls > 0);
 
 			scene.run("click WorldInput.TeleportBtn_clicked", "wait 1");
 			Assert.Equal((0, 137, 66), (party.currentmap, party.posx, party.posy));
